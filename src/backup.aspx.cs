@@ -1,0 +1,60 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Diagnostics;
+
+
+public partial class admin_backup : System.Web.UI.Page
+{
+    Conn Conn = new Conn();
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!Page.IsPostBack)//如果不是首次加载
+        {
+            if ((Request.Cookies["dorvitra"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString())))) == 0))
+            {
+                Response.Write("<script>top.location.href='login.aspx'</script>");
+                return;
+            }
+            if (Clean.Admincode(Request.Cookies["manage"].Value, "backup"))
+            {
+            	Jscript.Url("main.aspx");//地址跳转
+            }
+        }
+    }
+    protected void Submit2_ServerClick(object sender, EventArgs e)//开始备份
+    {
+        try
+        {
+            string url = (Conn.accessString).ToString();
+            url = url.Substring(1, url.Length - 7);
+            string Fpath = "/data/#" + Server.MapPath("../data/#dorvitra.mdb");
+            ProcessStartInfo startInfo = new ProcessStartInfo();
+            startInfo.FileName = url;
+            startInfo.Arguments = Fpath;
+            startInfo.WindowStyle = ProcessWindowStyle.Hidden;
+            startInfo.WorkingDirectory = Server.MapPath("../data/#dorvitra.mdb") + "/../";
+            Process killprocess = new Process();
+            killprocess.StartInfo = startInfo;
+            killprocess.Start();
+            Jscript.Alert("备份成功！");
+            Jscript.Url(Request.Url.AbsoluteUri);
+        }
+        catch
+        {
+            Jscript.Alert("备份失败，请确认Access数据库是否关闭！");
+            Jscript.Url(Request.Url.AbsoluteUri);
+        }
+    }
+    protected void Submit3_ServerClick(object sender, EventArgs e)//开始下载
+    {
+        Response.ContentType = "application/x-zip-compressed";
+        Response.AddHeader("Content-Disposition", "attachment;filename=M.Net+\u5206\u7C7B\u4FE1\u606F\u53D1\u5E03\u7CFB\u7EDF\u4E13\u4E1A\u7248["+Convert.ToDateTime(System.DateTime.Now.ToString()).ToShortDateString() +"].zip");
+        String filepath = Server.MapPath("../data/#dorvitra.mdb");
+        Response.TransmitFile(filepath);
+    }
+}

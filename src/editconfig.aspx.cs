@@ -1,0 +1,66 @@
+using System;
+using System.Configuration;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Data.OleDb;
+using System.Web.Configuration;
+
+
+public partial class admin_editconfig : System.Web.UI.Page
+{
+    Text Text = new Text();
+    List List = new List();
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!Page.IsPostBack)//如果不是首次加载
+        {
+            if ((Request.Cookies["dorvitra"] == null))
+            {
+                Response.Write("<script>top.location.href='login.aspx'</script>");
+            }
+            else if (Clean.Admincode(Request.Cookies["manage"].Value, "editconfig"))
+            {
+                Jscript.Url("main.aspx");//地址跳转
+            }
+            else
+            {
+                //获取风格
+                List.Listskin(skin,"是否使用该风格？");
+                //系统设置
+                Configuration configuration = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+                AppSettingsSection appSettingsSection = configuration.AppSettings;
+                //传递值
+                website.Value = appSettingsSection.Settings["website"].Value;
+                defaulttitle.Value = appSettingsSection.Settings["defaulttitle"].Value;
+                defaultkeywords.Value = appSettingsSection.Settings["defaultkeywords"].Value;
+                defaultdescription.Value = appSettingsSection.Settings["defaultdescription"].Value;
+                conn.Value = appSettingsSection.Settings["Conn"].Value;
+                skin.SelectedValue = appSettingsSection.Settings["skin"].Value;
+                email.Text = appSettingsSection.Settings["email"].Value;
+                //结束
+            }
+
+        }
+        Button1.Attributes.Add("OnClick", "return CheckForm();");
+    }
+    protected void Button1_Click(object sender, EventArgs e)//处理数据
+    {
+        //系统设置
+        Configuration configuration = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+        AppSettingsSection appSettingsSection = configuration.AppSettings;
+        appSettingsSection.Settings["website"].Value = Clean.Encode(website.Value);
+        appSettingsSection.Settings["defaulttitle"].Value = Clean.Encode(defaulttitle.Value);
+        appSettingsSection.Settings["defaultkeywords"].Value = Clean.Encode(defaultkeywords.Value);
+        appSettingsSection.Settings["defaultdescription"].Value = Clean.Encode(defaultdescription.Value);
+        appSettingsSection.Settings["skin"].Value = Clean.Encode(skin.SelectedValue);
+        appSettingsSection.Settings["Conn"].Value = Clean.Encode(conn.Value);
+        appSettingsSection.Settings["email"].Value = Clean.Encode(email.Text);
+        configuration.Save();
+        //结束
+        Jscript.Url(Request.Url.AbsoluteUri);
+    }
+}

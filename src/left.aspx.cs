@@ -1,0 +1,24 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+public partial class admin_left : System.Web.UI.Page
+{
+    Conn ys = new Conn();
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!Page.IsPostBack)
+        {
+            if (Request.Cookies["Admin"] == null || Convert.ToInt32(ys.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["Admin"].Value.ToString())))) == 0)
+            {
+                Response.Write(Welcome.loginagain);
+                Response.End();
+            }
+        }
+
+    }
+}

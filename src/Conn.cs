@@ -15,6 +15,8 @@ public class Conn
     public OleDbDataReader dr;
     public DataSet ds;
     public DataView dv;
+    //备份时启动的程序，形如打开方式的命令行 "程序" "%1"
+    public string accessString = "\"/usr/bin/sqlite3\" \"%1\"";
     public Conn()
     {
 
@@ -23,7 +25,7 @@ public class Conn
     {
         Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
         AppSettingsSection app = config.AppSettings;
-        string conndata = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + HttpContext.Current.Server.MapPath(DbPath.getdbPath() + app.Settings["db"].Value) + ";";
+        string conndata = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + HttpContext.Current.Server.MapPath(DbPath.getdbPath() + app.Settings["Conn"].Value) + ";";
         conn = new OleDbConnection(conndata);
         if (conn.State != ConnectionState.Open || conn.State != ConnectionState.Broken)
             conn.Open();

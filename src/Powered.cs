@@ -24,11 +24,11 @@ public class Powered
         string webname = "";
         if (!Clean.Power())
         {
-            webname = section.Settings["powered"].Value;
+            webname = section.Settings["website"].Value;
         }
         else
         {
-            webname = section.Settings["powered"].Value;
+            webname = section.Settings["website"].Value;
         }
         return webname;
     }

@@ -70,11 +70,11 @@ public class _default : System.Web.UI.Page
             // null, and .Value then throws.
             skin = appSetting.Settings["skin"].Value;
             //读取title
-            defaulttitle = appSetting.Settings["title"].Value;
+            defaulttitle = appSetting.Settings["defaulttitle"].Value;
             //读取keywords
-            defaultkeywords = appSetting.Settings["keywords"].Value;
+            defaultkeywords = appSetting.Settings["defaultkeywords"].Value;
             //读取description
-            defaultdescription = appSetting.Settings["description"].Value;
+            defaultdescription = appSetting.Settings["defaultdescription"].Value;
             //加载模板
             Ph1.Controls.Add(this.LoadControl("" + skin + "/ListHome.ascx"));
         }

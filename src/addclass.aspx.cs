@@ -19,7 +19,7 @@ public partial class admin_addclass : System.Web.UI.Page
                 Response.Write("您没有权限查看本页面！");
                 return;
             }
-            if (Clean.Admincode(Request.Cookies["risk"].Value,"addclass"))
+            if (Clean.Admincode(Request.Cookies["admincode"].Value,"addclass"))
             {
                 Jscript.Url("login.aspx");
                 return;

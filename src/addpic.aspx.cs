@@ -22,7 +22,7 @@ public partial class admin_addpic : System.Web.UI.Page
                 Response.Write("您没有权限查看本页面！");
                 return;
             }
-            if (Clean.Admincode(Request.Cookies["risk"].Value,"addpic"))
+            if (Clean.Admincode(Request.Cookies["admincode"].Value,"addpic"))
             {
                 Jscript.Url("login.aspx");
                 return;

@@ -18,13 +18,13 @@ public class admin_adminclass : System.Web.UI.Page {
     protected HtmlForm form1;
 
     protected void Page_Load(object sender, System.EventArgs e) {
-        if ((Request.Cookies["adminChk"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["adminChk"].Value.ToString())))) == 0)) {
+        if ((Request.Cookies["admin"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0)) {
             Response.Write("<script language=javascript type=text/javascript>top.location.href='/'</script>");
             Response.End();
             return;
         }
-        if (Clean.Admincode(Request.Cookies["adminFlag"].Value, "adminclass")) {
-            Jscript.Url("error.aspx?flag=BANqx88DdReE");
+        if (Clean.Admincode(Request.Cookies["admincode"].Value, "adminclass")) {
+            Jscript.Url("right.aspx");
             Response.End();
             return;
         }

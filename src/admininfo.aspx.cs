@@ -23,7 +23,7 @@ public class admin_admininfo : System.Web.UI.Page
             {
                         if (Request.Cookies["admin"] == null || Convert.ToInt32(sysrs.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0)
                             {
-                                Response.Write("<script language=\"Javascript\">top.location.href='index.aspx';</script>");
+                                Response.Write("<script language=\"Javascript\">top.location.href='login.aspx';</script>");
                             }
                             else
                             {
@@ -32,26 +32,26 @@ public class admin_admininfo : System.Web.UI.Page
                                 {
                     if (Clean.Admincode(Request.Cookies["admincode"].Value, "1848"))
                                             {
-                                                Jscript.Url("nocheck.html");
+                                                Jscript.Url("right.aspx");
                                             }
                                 }
                                 else if (Request.QueryString["n"].ToString() == "2")
                                 {
                     if (Clean.Admincode(Request.Cookies["admincode"].Value, "148"))
                                             {
-                                                Jscript.Url("nocheck.html");
+                                                Jscript.Url("right.aspx");
                                             }
                                 }
                                 else if (Request.QueryString["n"].ToString() == "3")
                                 {
                     if (Clean.Admincode(Request.Cookies["admincode"].Value, "548"))
                                             {
-                                                Jscript.Url("nocheck.html");
+                                                Jscript.Url("right.aspx");
                                             }
                                 }
                                 else
                                 {
-                                    Jscript.Url("nocheck.html");
+                                    Jscript.Url("right.aspx");
                                 }
 
                                 string sql = "";

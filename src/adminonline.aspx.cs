@@ -17,14 +17,14 @@ public partial class admin_adminonline : System.Web.UI.Page
     {
         if (!Page.IsPostBack)//如果不是首次加载
         {
-            if ((Request.Cookies["dorvitra"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString())))) == 0))
+            if ((Request.Cookies["admin"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0))
             {
                 Response.Write("<script>top.location.href='login.aspx'</script>");
                 return;
             }
-            if (Clean.Admincode(Request.Cookies["manage"].Value, "adminonline"))
+            if (Clean.Admincode(Request.Cookies["admincode"].Value, "adminonline"))
             {
-            	Jscript.Url("main.aspx");//地址跳转
+            	Jscript.Url("right.aspx");//地址跳转
                 return;
             }
             int pageindex = 1;

@@ -18,13 +18,13 @@ public partial class admin_editconfig : System.Web.UI.Page
     {
         if (!Page.IsPostBack)//如果不是首次加载
         {
-            if ((Request.Cookies["dorvitra"] == null))
+            if ((Request.Cookies["admin"] == null))
             {
                 Response.Write("<script>top.location.href='login.aspx'</script>");
             }
-            else if (Clean.Admincode(Request.Cookies["manage"].Value, "editconfig"))
+            else if (Clean.Admincode(Request.Cookies["admincode"].Value, "editconfig"))
             {
-                Jscript.Url("main.aspx");//地址跳转
+                Jscript.Url("right.aspx");//地址跳转
             }
             else
             {

@@ -20,7 +20,7 @@ public partial class admin_editother : System.Web.UI.Page
                 Response.Write("您没有权限查看本页面！");
                 return;
             }
-            if (Clean.Admincode(Request.Cookies["risk"].Value,"editother"))
+            if (Clean.Admincode(Request.Cookies["admincode"].Value,"editother"))
             {
                 Jscript.Url("login.aspx");
                 return;

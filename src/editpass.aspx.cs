@@ -15,26 +15,26 @@ public partial class admin_editpass : System.Web.UI.Page
     {
         if (!Page.IsPostBack)//如果不是首次加载
         {
-            if ((Request.Cookies["dorvitra"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString())))) == 0))
+            if ((Request.Cookies["admin"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0))
             {
                 Response.Write("<script>top.location.href='login.aspx'</script>");
                 return;
             }
-            if (Clean.Admincode(Request.Cookies["manage"].Value, "editpass"))
+            if (Clean.Admincode(Request.Cookies["admincode"].Value, "editpass"))
             {
-                Jscript.Url("main.aspx");//地址跳转
+                Jscript.Url("right.aspx");//地址跳转
             }
         }
     }
     protected void Button1_Click(object sender, EventArgs e)
     {
         //提取数据
-        string url = Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString()));
+        string url = Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()));
         string password = FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Text).ToString(), "MD5");
         Conn.ConnOpen();
-        Conn.comm = new OleDbCommand("update [admin] set adminpass=? where adminname=?", Conn.conn);
+        Conn.comm = new OleDbCommand("update [admin] set adminpass=? where Adminuser=?", Conn.conn);
         Conn.comm.Parameters.AddWithValue("adminpass", password);
-        Conn.comm.Parameters.AddWithValue("adminname", url);
+        Conn.comm.Parameters.AddWithValue("Adminuser", url);
         Conn.comm.ExecuteNonQuery();
         Conn.ConnClose();
         Jscript.Alert("修改密码成功！");

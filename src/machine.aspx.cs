@@ -41,7 +41,7 @@ public partial class web_machine : System.Web.UI.Page
         {
             Configuration config = WebConfigurationManager.OpenWebConfiguration(System.Web.HttpContext.Current.Request.ApplicationPath);
             AppSettingsSection app = config.AppSettings;
-            this.skin = app.Settings["templatepath"].Value;
+            this.skin = app.Settings["skin"].Value;
             siteurl = Request.Url.Host;
             website = Powered.website();
             int id = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));

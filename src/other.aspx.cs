@@ -25,7 +25,7 @@ public partial class web_other : System.Web.UI.Page
         {
             Configuration config = WebConfigurationManager.OpenWebConfiguration(System.Web.HttpContext.Current.Request.ApplicationPath);
             AppSettingsSection app = config.AppSettings;
-            this.skin = app.Settings["templatepath"].Value;
+            this.skin = app.Settings["skin"].Value;
             siteurl = Request.Url.Host;
             website = Powered.website();
             Ph1.Controls.Add(LoadControl("/templates/" + skin + "/other_content.ascx"));

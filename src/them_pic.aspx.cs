@@ -30,7 +30,7 @@ public partial class them_pic : System.Web.UI.Page
            int Number3 = A + B;
             //定义随机生成的验证码存储
 
-            Session["CodeCharacter"] = Number3;
+            Session["chednum"] = Number3;
 
            
             // This sets the timeout of the whole session, not only of the captcha value.

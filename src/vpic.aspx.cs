@@ -18,7 +18,7 @@ public partial class web_vpic : System.Web.UI.Page
         {
             if (Request.QueryString["vpv"] == null)
             {
-                Jscript.Url("/404.aspx");
+                Jscript.Url("/default.aspx");
                 return;
             }
             string imgsul = Clean.Encode(Request.QueryString["vpv"].ToString().Replace("@", ",").Replace("$", "/").Replace("#", ""));

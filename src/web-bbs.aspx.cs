@@ -180,7 +180,7 @@ public class web_bbs : System.Web.UI.Page
 
         System.Configuration.AppSettingsSection appconfig = (System.Configuration.AppSettingsSection)config.AppSettings;
 
-        string sendmail = appconfig.Settings["sendmail"].Value;
+        string sendmail = appconfig.Settings["email"].Value;
 
         string emailtitle = "您好，有客户来电！客户主题:  " + stype + ":" + stitle;
 

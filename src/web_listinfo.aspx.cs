@@ -28,7 +28,7 @@ public partial class web_listinfo : System.Web.UI.Page
             // the deployed configuration.
             System.Configuration.Configuration rootWebConfig = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(System.Web.HttpContext.Current.Request.ApplicationPath);
             System.Configuration.AppSettingsSection app = (System.Configuration.AppSettingsSection)rootWebConfig.GetSection("appSettings");
-            skin = app.Settings["webskinname"].Value;//皮肤
+            skin = app.Settings["skin"].Value;//皮肤
             siteurl = Request.Url.Host;//URL
             website = Powered.website();//网站名称
             try

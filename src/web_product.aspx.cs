@@ -29,7 +29,7 @@ public partial class web_product : System.Web.UI.Page
         {
             System.Configuration.Configuration rootWebConfig = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(System.Web.HttpContext.Current.Request.ApplicationPath);
             System.Configuration.AppSettingsSection app = (System.Configuration.AppSettingsSection)rootWebConfig.GetSection("appSettings");
-            skin = app.Settings["webskinname"].Value;//皮肤
+            skin = app.Settings["skin"].Value;//皮肤
             siteurl = Request.Url.Host;//URL
             website = Powered.website();//网站名称
             // This parse is outside the try, so a missing or non-numeric id is not caught here.

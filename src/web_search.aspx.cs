@@ -18,7 +18,7 @@ public partial class web_search : System.Web.UI.Page
         {
             System.Configuration.Configuration configuration = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
             System.Configuration.AppSettingsSection appSettingsSection = configuration.AppSettings;
-            skin = appSettingsSection.Settings["Skin"].Value;
+            skin = appSettingsSection.Settings["skin"].Value;
             siteurl = Request.Url.Host;
             this.website = Powered.website();
 

@@ -15,7 +15,7 @@ public partial class web_spic : System.Web.UI.Page
             if (Request.QueryString["id"] == null)
             {
                 // Without an id the request is sent to web_index.aspx and no picture is produced.
-                Jscript.Url("web_index.aspx");
+                Jscript.Url("/default.aspx");
             }
             else
             {

@@ -1,0 +1,30 @@
+using System.Web;
+
+/// <summary>
+/// Welcome 的摘要说明
+/// 黑色风格与后台共用的文字
+/// </summary>
+public class Welcome
+{
+    public Welcome()
+    {
+    }
+
+    //查询语句开头，后接表名
+    public static string mos = "select * from ";
+
+    //往期新闻标题
+    public static string new1 = "往期新闻";
+
+    //产品标题
+    public static string new2 = "最新产品";
+
+    //分页链接地址：当前页面
+    public static string skin
+    {
+        get { return HttpContext.Current.Request.Path; }
+    }
+
+    //未登录时把顶层框架转到登录页
+    public static string loginagain = "<script>top.location.href='login.aspx'</script>";
+}

@@ -1,0 +1,4 @@
+public partial class skin_black_ascx_tree {
+
+    protected global::System.Web.UI.WebControls.Label listtree;
+}

@@ -1,0 +1,106 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Xunit;
+
+namespace Site.Tests;
+
+/// <summary>
+/// Starts a copy of web/ with start.sh, as the README does, on a free loopback port, with a fresh
+/// database made from schema.sql and its own mail pickup folder; stops it after the last test.
+/// </summary>
+public sealed class SiteFixture : IDisposable
+{
+    public static readonly string Repo = FindRepo();
+    public readonly string Dir = Path.Combine(Path.GetTempPath(), "site-tests-" + Guid.NewGuid().ToString("N"));
+    public string Web => Path.Combine(Dir, "web");
+    public string Mail => Path.Combine(Dir, "mail");
+    public string Db => Path.Combine(Web, "data", "#dorvitra.mdb");
+    public readonly int Port = FreePortPair();
+
+    public SiteFixture()
+    {
+        CopyDir(Path.Combine(Repo, "web"), Web);
+        foreach (var f in Directory.GetFiles(Path.Combine(Web, "data"), "#dorvitra.mdb*")) File.Delete(f);
+        var config = Path.Combine(Web, "web.config");
+        File.WriteAllText(config, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(config),
+            "pickupDirectoryLocation=\"[^\"]*\"", "pickupDirectoryLocation=\"" + Mail + "\""));
+        var (code, output) = Run(Path.Combine(Repo, "start.sh"));
+        Assert.True(code == 0, "start.sh failed: " + output);
+    }
+
+    public void Dispose()
+    {
+        Run(Path.Combine(Repo, "stop.sh"));
+        try { Directory.Delete(Dir, true); } catch (IOException) { }
+    }
+
+    public HttpClient Client(bool redirects = true) =>
+        new(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = redirects })
+        { BaseAddress = new Uri($"http://127.0.0.1:{Port}/") };
+
+    /// <summary>Runs SQL on the site's database through sqlite3 and returns what it prints.</summary>
+    public string Sql(string sql)
+    {
+        var psi = new ProcessStartInfo("sqlite3", $"\"{Db}\"") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+        using var p = Process.Start(psi)!;
+        p.StandardInput.Write(".timeout 10000\n" + sql + "\n");
+        p.StandardInput.Close();
+        var output = p.StandardOutput.ReadToEnd();
+        var error = p.StandardError.ReadToEnd();
+        p.WaitForExit();
+        Assert.True(p.ExitCode == 0 && error == "", "sqlite3: " + error);
+        return output.Trim();
+    }
+
+    private (int, string) Run(string script)
+    {
+        var psi = new ProcessStartInfo("bash", $"\"{script}\"") { RedirectStandardOutput = true, RedirectStandardError = true };
+        psi.Environment["SITE_ROOT"] = Web;
+        psi.Environment["PORT"] = Port.ToString();
+        using var p = Process.Start(psi)!;
+        var output = p.StandardOutput.ReadToEndAsync();
+        var error = p.StandardError.ReadToEnd();
+        p.WaitForExit();
+        return (p.ExitCode, output.Result + error);
+    }
+
+    private static string FindRepo()
+    {
+        var d = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(d.FullName, "Site.csproj"))) d = d.Parent!;
+        return d.FullName;
+    }
+
+    private static int FreePortPair()
+    {
+        for (var i = 0; ; i++)
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            var port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            try
+            {
+                var next = new TcpListener(IPAddress.Loopback, port + 1);
+                next.Start();
+                next.Stop();
+                return port;
+            }
+            catch (SocketException) when (i < 20) { }
+        }
+    }
+
+    private static void CopyDir(string from, string to)
+    {
+        Directory.CreateDirectory(to);
+        foreach (var f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+        foreach (var d in Directory.GetDirectories(from)) CopyDir(d, Path.Combine(to, Path.GetFileName(d)));
+    }
+}
+
+[CollectionDefinition("site")]
+public class SiteCollection : ICollectionFixture<SiteFixture>
+{
+}

@@ -10,7 +10,7 @@ fcgi=${FCGI_PORT:-$((port + 1))}
 run=$(dirname "$root")/.run
 mkdir -p "$run/body" "$run/fastcgi"
 
-dotnet build "$here/Site.csproj" -nologo -v q >"$run/build.log" || { cat "$run/build.log"; exit 1; }
+flock "$here" dotnet build "$here/Site.csproj" -nologo -v q >"$run/build.log" || { cat "$run/build.log"; exit 1; }
 [ "$root" = "$here/web" ] || cp -r "$here/web/bin/." "$root/bin/"
 
 db="$root/data/#dorvitra.mdb"

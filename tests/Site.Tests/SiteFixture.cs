@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Site.Tests;
@@ -24,7 +25,7 @@ public sealed class SiteFixture : IDisposable
         CopyDir(Path.Combine(Repo, "web"), Web);
         foreach (var f in Directory.GetFiles(Path.Combine(Web, "data"), "#dorvitra.mdb*")) File.Delete(f);
         var config = Path.Combine(Web, "web.config");
-        File.WriteAllText(config, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(config),
+        File.WriteAllText(config, Regex.Replace(File.ReadAllText(config),
             "pickupDirectoryLocation=\"[^\"]*\"", "pickupDirectoryLocation=\"" + Mail + "\""));
         var (code, output) = Run(Path.Combine(Repo, "start.sh"));
         Assert.True(code == 0, "start.sh failed: " + output);
@@ -39,6 +40,51 @@ public sealed class SiteFixture : IDisposable
     public HttpClient Client(bool redirects = true) =>
         new(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = redirects })
         { BaseAddress = new Uri($"http://127.0.0.1:{Port}/") };
+
+    /// <summary>Posts the form of <paramref name="page"/> back to <paramref name="path"/> with its
+    /// hidden fields (view state, event validation) and the given fields; returns the answer.</summary>
+    public static async Task<string> PostBack(HttpClient client, string path, string page, Dictionary<string, string> fields)
+    {
+        var form = new Dictionary<string, string>();
+        foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]+)\"[^>]*? value=\"([^\"]*)\""))
+            form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+        foreach (var f in fields) form[f.Key] = f.Value;
+        var response = await client.PostAsync(path, new FormUrlEncodedContent(form));
+        return await response.Content.ReadAsStringAsync();
+    }
+
+    /// <summary>A client logged in through admin/login.aspx, answering its sum captcha.</summary>
+    public async Task<HttpClient> Admin(string user = "admin", string password = "admin123")
+    {
+        var client = Client();
+        var page = await client.GetStringAsync("admin/login.aspx");
+        var sum = Regex.Match(page, @"(\d+) \+ (\d+) = ");
+        var answer = int.Parse(sum.Groups[1].Value) + int.Parse(sum.Groups[2].Value);
+        await PostBack(client, "admin/login.aspx", page, new()
+        {
+            ["adminuser"] = user, ["adminpass"] = password, ["yan"] = answer.ToString(), ["Button1"] = "登录",
+        });
+        return client;
+    }
+
+    /// <summary>Sets an appSettings value in the running copy's web.config and waits until Mono
+    /// has restarted the application on it (a request sent at once can be lost in the restart).</summary>
+    public async Task Setting(string key, string value)
+    {
+        var config = Path.Combine(Web, "web.config");
+        File.WriteAllText(config, Regex.Replace(File.ReadAllText(config),
+            "key=\"" + key + "\" value=\"[^\"]*\"", "key=\"" + key + "\" value=\"" + value + "\""));
+        await Settled();
+    }
+
+    /// <summary>Waits out the application restart that a change of web.config starts.</summary>
+    public async Task Settled()
+    {
+        await Task.Delay(2500);
+        using var client = Client();
+        client.Timeout = TimeSpan.FromSeconds(20);
+        await client.GetAsync("sitemap.aspx");
+    }
 
     /// <summary>Runs SQL on the site's database through sqlite3 and returns what it prints.</summary>
     public string Sql(string sql)

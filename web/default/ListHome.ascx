@@ -1,0 +1,5 @@
+<%@ Control Language="C#" Inherits="skin_default_ascx_default" %>
+<div class="info"><asp:Label ID="listinfo" runat="server" /></div>
+<div class="news"><asp:Label ID="listnews" runat="server" /></div>
+<div class="bbs"><asp:Label ID="listbbs" runat="server" /></div>
+<div class="link"><asp:Label ID="link" runat="server" /></div>

@@ -175,7 +175,7 @@ public class Conn
         int pageEnd = ((page + 4) > pages) ? pages : (page + 4);
         if (pageStart > 1)
         {
-            fenye.Text = fenye.Text + "<a href=" + url + "?page=1>1</a><span> …</span>";
+            fenye.Text = fenye.Text + "<a href=" + url + (url.Contains("?") ? "&" : "?") + "page=1>1</a><span> …</span>";
         }
         int i = pageStart;
         for (; i < (pageEnd + 1); i++)
@@ -186,12 +186,12 @@ public class Conn
             }
             else
             {
-                fenye.Text += "<a href=" + url + "?page=" + (i) + ">" + (i) + "</a>";
+                fenye.Text += "<a href=" + url + (url.Contains("?") ? "&" : "?") + "page=" + (i) + ">" + (i) + "</a>";
             }
         }
         if (pages > pageEnd)
         {
-            fenye.Text += "<a href=" + url + "?page=" + (i) + ">..." + pages + "</a>";
+            fenye.Text += "<a href=" + url + (url.Contains("?") ? "&" : "?") + "page=" + (i) + ">..." + pages + "</a>";
         }
         fenye.Text += "";
         Repeater1.DataSource = ps;

@@ -34,6 +34,10 @@ public class Imail
         message.HeadersEncoding = myEncoding;
 
         SmtpClient sc = new SmtpClient();
+        // Mono's SmtpClient does not take the delivery method and pickup folder from mailSettings.
+        System.Net.Configuration.SmtpSection smtp = (System.Net.Configuration.SmtpSection)System.Configuration.ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+        sc.DeliveryMethod = smtp.DeliveryMethod;
+        sc.PickupDirectoryLocation = smtp.SpecifiedPickupDirectory.PickupDirectoryLocation;
         sc.Send(message);
 
     }

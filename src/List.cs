@@ -42,9 +42,8 @@ public class List
         foreach (FileInfo nextFile in theInfoFile)
         {
             DataRow row = dtCourseFiles.NewRow();
-            // Storing a FileInfo in a string column keeps its ToString() text, which is the file
-            // name rather than a full path.
-            row[0] = nextFile;
+            // Only the file name is stored; a FileInfo's text can be its full path.
+            row[0] = nextFile.Name;
             dtCourseFiles.Rows.Add(row);
         }
         ListBox1.DataSource = dtCourseFiles;
@@ -71,7 +70,7 @@ public class List
         foreach (DirectoryInfo nextFile in theDirectoryFile)
         {
             DataRow row = dtCourseFiles.NewRow();
-            row[0] = nextFile;
+            row[0] = nextFile.Name;
             dtCourseFiles.Rows.Add(row);
         }
         ListBox1.DataSource = dtCourseFiles;

@@ -30,14 +30,14 @@ public class admin_adminclass : System.Web.UI.Page {
         }
         if (!IsPostBack) {
             int i = 1;
-            if (HttpContext.Current.Request.QueryString["PageNo"] != null) {
+            if (HttpContext.Current.Request.QueryString["page"] != null) {
                 try {
-                    i = Convert.ToInt32(HttpContext.Current.Request.QueryString["PageNo"]);
+                    i = Convert.ToInt32(HttpContext.Current.Request.QueryString["page"]);
                 } catch {
                     i = 1;
                 }
             }
-            Conn.Adminlist(Repeater1, fenye, "crm_adminclass", "orders,AdminClassId", i);
+            Conn.Adminlist(Repeater1, fenye, "select * from crm_adminclass order by orders,AdminClassId", "adminclass.aspx", i);
             Submit1.Attributes.Add("onclick", "return Choice('确定更新选中的(此操作不可逆!)')");
         }
     }

@@ -28,7 +28,7 @@ public partial class skin_black_ascx_other : System.Web.UI.UserControl
             listtree.Text += "<dd>";
             if (ba.Tables["MyFunny05"].Rows.Count != 0)
                 for (int i = 0; i < ba.Tables["MyFunny05"].Rows.Count; i++)
-                    listtree.Text += "<a href='http://" + Request.Url.Host + "/product.aspx?id=" + ba.Tables["MyFunny05"].Rows[i]["dd"].ToString() + "'>" + ba.Tables["MyFunny05"].Rows[i]["nae"].ToString() + "</a>";
+                    listtree.Text += "<a href='http://" + Request.Url.Host + "/product.aspx?id=" + ba.Tables["MyFunny05"].Rows[i]["tid"].ToString() + "'>" + ba.Tables["MyFunny05"].Rows[i]["title"].ToString() + "</a>";
             listtree.Text += "</dd><dd></dd><dd></dd></dl>";
             ys.ConnClose();
         }

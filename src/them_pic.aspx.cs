@@ -44,7 +44,7 @@ public partial class them_pic : System.Web.UI.Page
 
             // 图片绘制要显示的字符串
 
-            Bitmap Image = new Bitmap(HttpContext.Current.Server.MapPath("/images/ttt.gif"));
+            Bitmap Image = new Bitmap(new Bitmap(HttpContext.Current.Server.MapPath("/images/ttt.gif")));
 
             // Draws on the background loaded from /images/ttt.gif, so that file must exist or the
             // Bitmap constructor throws.

@@ -51,7 +51,7 @@ public partial class skin_black_ascx_tree : System.Web.UI.UserControl
             Conn.ConnOpen();
             // The class value is passed as an OLE DB positional parameter. The ? marker is bound
             // by order, not by the @Class_Name name.
-            OleDbCommand cmd = new OleDbCommand("select ClassZ_Name,ClassZ_Url,ClassZ_Tips from ReadMe where Class_Name =?", Conn.conn);
+            OleDbCommand cmd = new OleDbCommand("select ClassZ_Name,ClassZ_Url,ClassZ_Tips,class from ReadMe where Class_Name =?", Conn.conn);
             cmd.Parameters.AddWithValue("@Class_Name", Request_class);
             OleDbDataAdapter ref_da = new OleDbDataAdapter();
             ref_da.SelectCommand = cmd;
@@ -110,7 +110,7 @@ public partial class skin_black_ascx_tree : System.Web.UI.UserControl
                 }
                 // The same parameterised query as above, run once per level entry on the already
                 // open connection.
-                OleDbCommand cmd_app = new OleDbCommand("select ClassZ_Name,ClassZ_Url,ClassZ_Tips from ReadMe where Class_Name =?", Conn.conn);
+                OleDbCommand cmd_app = new OleDbCommand("select ClassZ_Name,ClassZ_Url,ClassZ_Tips,class from ReadMe where Class_Name =?", Conn.conn);
                 cmd_app.Parameters.AddWithValue("@Class_Name", LevelArray[LevelNum]);
                 OleDbDataAdapter da_app = new OleDbDataAdapter();
                 da_app.SelectCommand = cmd_app;

@@ -95,7 +95,7 @@ public class web_bbs : System.Web.UI.Page
             this.siteurl = Request.Url.Host;
             this.website = Powered.website();
             Ph1.Controls.Add(this.TemplateControl.LoadControl("~/" + skin + "/web-head.ascx"));//动态加载公用模板
-            list.Listonline(onlinetitle, "online");//调用绑定上线级别属性值以及内容方法
+            list.Listonline(onlinetitle, "select * from onlineset");//调用绑定上线级别属性值以及内容方法
             int xxx = Convert.ToInt32(Clean.Encode(Request.QueryString["xxx"].ToString()));//接收参数
             onlinetitle.SelectedValue = xxx.ToString();//选择对应的级别
             try
@@ -112,7 +112,7 @@ public class web_bbs : System.Web.UI.Page
                     {
                         onlinetext.Text = db.dr["info"].ToString().Replace("|", "<br>");
                     }
-                    email.Value = Clean.Encodeurl(db.dr["email"].ToString(), "gbk");
+                    email.Value = Clean.Encodeurl(db.dr["email"].ToString(), "YOUR_DES_KEY");
                     db.dr.Close();
                     db.ConnClose();
                 }
@@ -158,6 +158,7 @@ public class web_bbs : System.Web.UI.Page
 
         string snum = Clean.Encode(onlinetitle.SelectedItem.Text.ToString());
 
+        db.ConnOpen();
         using (OleDbCommand icmd = new OleDbCommand("insert into guestbook(title,username,type,tel,eamil,bbstxt,onlinetitle)values(?,?,?,?,?,?,?)", db.conn))
         {
             icmd.Parameters.AddWithValue("@title", stitle);
@@ -204,7 +205,7 @@ public class web_bbs : System.Web.UI.Page
 
         Imail jxmail = new Imail();
 
-        jxmail.sendemail(sendmail, Clean.Decodeurl(email.Value, "gbk"), emailtitle, emailtext, webname, emailname);
+        jxmail.sendemail(sendmail, Clean.Decodeurl(email.Value, "YOUR_DES_KEY"), emailtitle, emailtext, webname, emailname);
 
         Jscript.Alert("我们会尽快来电，请耐心等待！");
 

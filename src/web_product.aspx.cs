@@ -65,9 +65,7 @@ public partial class web_product : System.Web.UI.Page
                         listproduct.Text += "<ul class='spannew'>";
                         for (int j = 0; j < myset2.Tables["ds_table"].Rows.Count; j++)
                         {
-                            // The link puts the row's id into both id and classid, while this page
-                            // looks products up by src.
-                            listproduct.Text += "<li><a href='http://" + System.Web.HttpContext.Current.Request.Url.Host + "/web_product.aspx?id=" + myset2.Tables["ds_table"].Rows[j]["id"].ToString() + "&classid=" + myset2.Tables["ds_table"].Rows[j]["id"].ToString() + "'>" + myset2.Tables["ds_table"].Rows[j]["Name"].ToString() + "</a></li>";
+                            listproduct.Text += "<li><a href='http://" + System.Web.HttpContext.Current.Request.Url.Host + "/web_product.aspx?id=" + myset2.Tables["ds_table"].Rows[j]["src"].ToString() + "&classid=" + myset2.Tables["ds_table"].Rows[j]["id"].ToString() + "'>" + myset2.Tables["ds_table"].Rows[j]["Name"].ToString() + "</a></li>";
                         }
                         listproduct.Text += "</ul></div>";
                     }

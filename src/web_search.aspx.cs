@@ -49,12 +49,12 @@ public partial class web_search : System.Web.UI.Page
             OleDbCommand cmd1 = new OleDbCommand("select count(*) from sl_searchkey where s_keyword=?", conn.conn);
             cmd1.Parameters.AddWithValue("@s_keyword", keywords);
             int total = Convert.ToInt32(cmd1.ExecuteScalar());
-            OleDbCommand cmd2 = new OleDbCommand("select total(s_paixu) from sl_search where s_keyword=?", conn.conn);
+            OleDbCommand cmd2 = new OleDbCommand("select total(s_paixu) from sl_searchkey where s_keyword=?", conn.conn);
             cmd2.Parameters.AddWithValue("@s_keyword", keywords);
             int s_paixus = Convert.ToInt32(cmd2.ExecuteScalar());
-            // A new keyword row is inserted only when none exists and the second query returns
-            // non-zero; otherwise the existing row's s_paixu is incremented and s_time refreshed.
-            if (total == 0 && s_paixus != 0)
+            // A new keyword row is inserted when none exists; otherwise the existing row's s_paixu
+            // is incremented and s_time refreshed.
+            if (total == 0)
             {
                 // Empty keywords are never recorded.
                 if (keywords != "")
@@ -69,8 +69,6 @@ public partial class web_search : System.Web.UI.Page
             {
                 if (keywords != "")
                 {
-                    // If no row matches, this update changes nothing and the search goes
-                    // uncounted.
                     OleDbCommand cmd = new OleDbCommand("update sl_searchkey set s_paixu=s_paixu+1,s_time=? where s_keyword=?", conn.conn);
                     cmd.Parameters.AddWithValue("@s_time", MyTime);
                     cmd.Parameters.AddWithValue("@s_keyword", keywords);

@@ -72,8 +72,10 @@ public sealed class SiteFixture : IDisposable
     public async Task Setting(string key, string value)
     {
         var config = Path.Combine(Web, "web.config");
-        File.WriteAllText(config, Regex.Replace(File.ReadAllText(config),
-            "key=\"" + key + "\" value=\"[^\"]*\"", "key=\"" + key + "\" value=\"" + value + "\""));
+        var text = File.ReadAllText(config);
+        var changed = Regex.Replace(text, "key=\"" + key + "\" value=\"[^\"]*\"", "key=\"" + key + "\" value=\"" + value + "\"");
+        if (changed == text) return;
+        File.WriteAllText(config, changed);
         await Settled();
     }
 

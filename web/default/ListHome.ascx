@@ -1,4 +1,6 @@
 <%@ Control Language="C#" Inherits="skin_default_ascx_default" %>
+<%@ Register TagPrefix="skin" TagName="other" Src="~/skin/default/other.ascx" %>
+<skin:other ID="other1" runat="server" />
 <div class="info"><asp:Label ID="listinfo" runat="server" /></div>
 <div class="news"><asp:Label ID="listnews" runat="server" /></div>
 <div class="bbs"><asp:Label ID="listbbs" runat="server" /></div>

@@ -1,0 +1,8 @@
+<%@ Control Language="C#" %>
+<%= Skin.head() %>
+<div class="jbf">
+<p><%= ((web_info)Page).infostitle %></p>
+<h1><%= ((web_info)Page).infotitle %></h1>
+<div><%= ((web_info)Page).infotext %></div>
+</div>
+<%= Skin.foot() %>

@@ -1,0 +1,1 @@
+<div class="footer default"><a href="##失志求##/sitemap.aspx">网站地图</a> ##版权##</div>

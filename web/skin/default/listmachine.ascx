@@ -1,0 +1,9 @@
+<%@ Control Language="C#" Inherits="skin_default_ascx_listmachine" %>
+<%@ Register TagPrefix="skin" TagName="tree" Src="~/skin/default/tree.ascx" %>
+<skin:tree ID="tree1" runat="server" />
+<ul class="list">
+<asp:Repeater ID="Repeater1" runat="server" OnItemCreated="Repeater1_ItemCreated">
+<ItemTemplate><asp:Label ID="lblListItem" runat="server" /></ItemTemplate>
+</asp:Repeater>
+</ul>
+<div class="fenye"><asp:Label ID="fenye" runat="server" /></div>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="skin_jbf_ascx_other" %>
+<div class="menu"><asp:Label ID="listtree" runat="server" /></div>

@@ -1,0 +1,9 @@
+<%@ Control Language="C#" %>
+<%= Skin.head() %>
+<div class="jbf">
+<p><%= ((web_machine)Page).classname %></p>
+<h1><%= ((web_machine)Page).infotitle %></h1>
+<p><%= ((web_machine)Page).infostitle %></p>
+<div><%= ((web_machine)Page).infotext %></div>
+</div>
+<%= Skin.foot() %>

@@ -41,7 +41,7 @@ public partial class admin_adminonline : System.Web.UI.Page
                 }
             }
             //调用函数
-            Conn.Adminlist(Repeater1, fenye, "[admin] order by adminid desc", "adminonline", pageindex);
+            Conn.Adminlist(Repeater1, fenye, "select * from [admin] order by adminid desc", "adminonline.aspx", pageindex);
         }
     }
     protected void Repeater1_ItemCommand(object source, RepeaterCommandEventArgs e)//Repeater中的列表删除

@@ -37,7 +37,7 @@ public partial class admin_backup : System.Web.UI.Page
             startInfo.FileName = url;
             startInfo.Arguments = Fpath;
             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            startInfo.WorkingDirectory = Server.MapPath("../data/#dorvitra.mdb") + "/../";
+            startInfo.WorkingDirectory = Server.MapPath("../data/");
             Process killprocess = new Process();
             killprocess.StartInfo = startInfo;
             killprocess.Start();

@@ -29,7 +29,7 @@ public partial class admin_editconfig : System.Web.UI.Page
             else
             {
                 //获取风格
-                List.Listskin(skin,"是否使用该风格？");
+                List.Listskin(skin,"/skin/");
                 //系统设置
                 Configuration configuration = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
                 AppSettingsSection appSettingsSection = configuration.AppSettings;
@@ -59,7 +59,7 @@ public partial class admin_editconfig : System.Web.UI.Page
         appSettingsSection.Settings["skin"].Value = Clean.Encode(skin.SelectedValue);
         appSettingsSection.Settings["Conn"].Value = Clean.Encode(conn.Value);
         appSettingsSection.Settings["email"].Value = Clean.Encode(email.Text);
-        configuration.Save();
+        configuration.Save(ConfigurationSaveMode.Minimal);
         //结束
         Jscript.Url(Request.Url.AbsoluteUri);
     }

@@ -24,7 +24,7 @@ public partial class admin_top : System.Web.UI.Page
     }
     protected void LinkButton1_Click(object sender, EventArgs e)
     {
-        HttpCookie cookie = new HttpCookie ("Admin");
+        HttpCookie cookie = new HttpCookie ("admin");
         cookie.Value = "";
         cookie.Expires = System.DateTime.Now.AddYears(-1);
         System.Web.HttpContext.Current.Response.Cookies.Add(cookie);

@@ -66,7 +66,7 @@ public class _default : System.Web.UI.Page
             //根据webconfig中appSettings的设置读取配置信息
             Configuration configuration = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
             System.Configuration.AppSettingsSection appSetting = configuration.AppSettings;
-            // A missing "skin", "title", "keywords" or "description" key makes the indexer return
+            // A missing "skin", "defaulttitle", "defaultkeywords" or "defaultdescription" key makes the indexer return
             // null, and .Value then throws.
             skin = appSetting.Settings["skin"].Value;
             //读取title

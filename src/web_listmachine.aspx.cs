@@ -50,7 +50,7 @@ public partial class web_listmachine : System.Web.UI.Page
                 conn.ConnClose();
             }
 
-            // The template path is built from the Skin setting, so each skin folder must contain
+            // The template path is built from the skin setting, so each skin folder must contain
             // listmachine.ascx.
             Ph1.Controls.Add(this.TemplateControl.LoadControl("/skin/" + skin + "/listmachine.ascx"));
 

@@ -14,7 +14,7 @@ public partial class web_spic : System.Web.UI.Page
         {
             if (Request.QueryString["id"] == null)
             {
-                // Without an id the request is sent to web_index.aspx and no picture is produced.
+                // Without an id the request is sent to /default.aspx and no picture is produced.
                 Jscript.Url("/default.aspx");
             }
             else

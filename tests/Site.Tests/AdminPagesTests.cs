@@ -1,6 +1,5 @@
 using System.Net;
 using System.Net.Http.Headers;
-using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -195,8 +194,7 @@ public class AdminPagesTests(SiteFixture site)
     [Fact]
     public async Task Admin_pages_send_a_user_without_the_permission_away()
     {
-        var hash = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes("pw60400")));
-        site.Sql($"insert into [admin](adminid,Adminuser,adminpass,admincode) values (60400,'user60400','{hash}','editpass');");
+        site.Sql($"insert into [admin](adminid,Adminuser,adminpass,admincode) values (60400,'user60400','{SiteFixture.Md5("pw60400")}','editpass');");
         var user = await site.Admin("user60400", "pw60400");
         foreach (var (path, to) in new[] { ("addclass.aspx", "login.aspx"), ("adminclass.aspx", "right.aspx"), ("admininfo.aspx?n=1", "right.aspx"),
                      ("addother.aspx", "login.aspx"), ("editother.aspx?otherid=1", "login.aspx"), ("addpic.aspx", "login.aspx") })

@@ -1,6 +1,4 @@
 using System.Net;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -9,31 +7,17 @@ namespace Site.Tests;
 [Collection("site")]
 public class AdminTests(SiteFixture site)
 {
-    static string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s)));
-
     static string Val(string page, string name) => WebUtility.HtmlDecode(Regex.Match(
         Regex.Match(page, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>").Value, "value=\"([^\"]*)\"").Groups[1].Value);
-
-    // Posts the login form; offset is added to the captcha's answer.
-    static async Task<string> Login(HttpClient client, string user, string password, int offset = 0)
-    {
-        var page = await client.GetStringAsync("admin/login.aspx");
-        var sum = Regex.Match(page, @"(\d+) \+ (\d+) = ");
-        var answer = int.Parse(sum.Groups[1].Value) + int.Parse(sum.Groups[2].Value) + offset;
-        return await SiteFixture.PostBack(client, "admin/login.aspx", page, new()
-        {
-            ["adminuser"] = user, ["adminpass"] = password, ["yan"] = answer.ToString(), ["Button1"] = "登录",
-        });
-    }
 
     [Fact]
     public async Task A1_login_checks_captcha_and_password_and_records_the_time()
     {
-        site.Sql($"insert into [admin](adminid,Adminuser,adminpass,admincode) values (50010,'u50010','{Md5("pw50010")}','editpass');");
-        Assert.Contains("用户名或密码错误", await Login(site.Client(), "u50010", "wrong"));
-        Assert.Contains("验证码错误", await Login(site.Client(), "u50010", "pw50010", 1));
+        site.Sql($"insert into [admin](adminid,Adminuser,adminpass,admincode) values (50010,'u50010','{SiteFixture.Md5("pw50010")}','editpass');");
+        Assert.Contains("用户名或密码错误", await SiteFixture.Login(site.Client(), "u50010", "wrong"));
+        Assert.Contains("验证码错误", await SiteFixture.Login(site.Client(), "u50010", "pw50010", 1));
         Assert.Equal("", site.Sql("select ifnull(admindatetime,'') from [admin] where adminid=50010"));
-        Assert.Contains("<frame name=\"main\" src=\"right.aspx\"", await Login(site.Client(), "u50010", "pw50010"));
+        Assert.Contains("<frame name=\"main\" src=\"right.aspx\"", await SiteFixture.Login(site.Client(), "u50010", "pw50010"));
         Assert.NotEqual("", site.Sql("select ifnull(admindatetime,'') from [admin] where adminid=50010"));
     }
 
@@ -75,12 +59,12 @@ public class AdminTests(SiteFixture site)
     [Fact]
     public async Task A4_password_change_lets_the_new_password_log_in()
     {
-        site.Sql($"insert into [admin](adminid,Adminuser,adminpass,admincode) values (50040,'u50040','{Md5("old50040")}','editpass');");
+        site.Sql($"insert into [admin](adminid,Adminuser,adminpass,admincode) values (50040,'u50040','{SiteFixture.Md5("old50040")}','editpass');");
         var client = await site.Admin("u50040", "old50040");
         var page = await client.GetStringAsync("admin/editpass.aspx");
         Assert.Contains("修改密码成功", await SiteFixture.PostBack(client, "admin/editpass.aspx", page, new() { ["adminpass"] = "new50040", ["Button1"] = "修改" }));
-        Assert.Equal(Md5("new50040"), site.Sql("select adminpass from [admin] where adminid=50040"));
-        Assert.Contains("<frame name=\"main\"", await Login(site.Client(), "u50040", "new50040"));
+        Assert.Equal(SiteFixture.Md5("new50040"), site.Sql("select adminpass from [admin] where adminid=50040"));
+        Assert.Contains("<frame name=\"main\"", await SiteFixture.Login(site.Client(), "u50040", "new50040"));
     }
 
     [Fact]

@@ -142,9 +142,8 @@ public class DetailTests(SiteFixture site)
         site.Sql("insert into SKPz_Product(id,src,Name) values (48101,48111,'黑品'); insert into article(id,ClassID,Title,contents) values (48102,48100,'黑文','x');" +
                  "insert into news(id,title) values (48103,'黑他'); insert into products(id,classid,title) values (48104,48100,'黑机');" +
                  "insert into onlineset(id,serviceName,titlenub) values (48105,'黑服','黑服号');");
-        try
+        await site.InSkin("black", async () =>
         {
-            await site.Setting("skin", "black");
             var client = site.Client();
             foreach (var (url, text) in new[] { ("web_product.aspx?id=48111", "黑品"), ("web-info.aspx?id=48102", "黑文"), ("other.aspx?id=48103", "黑他"),
                                                  ("machine.aspx?id=48104", "黑机"), ("web-bbs.aspx?xxx=48105", "黑服号") })
@@ -155,11 +154,7 @@ public class DetailTests(SiteFixture site)
                 Assert.Contains("<div class=\"header black\">", page);
             }
             Assert.Contains("<div class=\"footer black\">", await client.GetStringAsync("web_search.aspx?keyword=黑"));
-        }
-        finally
-        {
-            await site.Setting("skin", "default");
-        }
+        });
     }
 
     // A 24-bit bottom-up BMP of one colour.

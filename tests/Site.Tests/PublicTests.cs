@@ -8,14 +8,6 @@ public class PublicTests(SiteFixture site)
 {
     private Task<string> Get(string path) => site.Client().GetStringAsync(path);
 
-    /// <summary>Runs the body with the site on the given skin, then puts the default skin back.</summary>
-    private async Task InSkin(string skin, Func<Task> body)
-    {
-        await site.Setting("skin", skin);
-        try { await body(); }
-        finally { await site.Setting("skin", "default"); }
-    }
-
     [Fact]
     public async Task F1_home_page_shows_the_configured_title_and_the_skin_home()
     {
@@ -45,7 +37,7 @@ public class PublicTests(SiteFixture site)
     }
 
     [Fact]
-    public Task F3_black_home_lists_newest_and_most_viewed_products_news_board_and_links() => InSkin("black", async () =>
+    public Task F3_black_home_lists_newest_and_most_viewed_products_news_board_and_links() => site.InSkin("black", async () =>
     {
         site.Sql("""
             insert into product(Info_Id,Info_Title,Info_Time) values (10011,'F3新品','2999-01-01');
@@ -66,7 +58,7 @@ public class PublicTests(SiteFixture site)
     });
 
     [Fact]
-    public Task F4_jbf_home_lists_about_product_information_solutions_and_links() => InSkin("jbf", async () =>
+    public Task F4_jbf_home_lists_about_product_information_solutions_and_links() => site.InSkin("jbf", async () =>
     {
         site.Sql("""
             insert into channel_about(id,chinaname,recommend,sortrank) values (10021,'F4关于',1,-900000),(10022,'F4不推荐',0,-900000);
@@ -103,7 +95,7 @@ public class PublicTests(SiteFixture site)
     }
 
     [Fact]
-    public Task F6_black_menus_link_readme_entries_old_news_and_production() => InSkin("black", async () =>
+    public Task F6_black_menus_link_readme_entries_old_news_and_production() => site.InSkin("black", async () =>
     {
         site.Sql("""
             insert into ReadMe(Class_Name,class,ClassZ_Name,ClassZ_Url) values ('guestbook','f6c','F6留言管理','f6list');
@@ -121,7 +113,7 @@ public class PublicTests(SiteFixture site)
     });
 
     [Fact]
-    public Task F7_jbf_menus_link_channel_sortings() => InSkin("jbf", async () =>
+    public Task F7_jbf_menus_link_channel_sortings() => site.InSkin("jbf", async () =>
     {
         site.Sql("""
             insert into channel_sorting(id,channel,chinaname) values (10051,'other','F7其他'),(10052,'3','F7品牌');
@@ -152,9 +144,9 @@ public class PublicTests(SiteFixture site)
         const string sort = "insert into SKPz_Sort(src,title) values (10061,'列表');";
         await Paged("web_listinfo.aspx", sort + "insert into web_class(classid,cname,bclassname) values (1,'x','news');",
             "?id=10061&kw=&classid=news", "insert into Zalrenia_information(Zalrenia_classid,Zalrenia_name) values (10061,'F8资讯{0}');", "F8资讯\\d+</a>");
-        await InSkin("black", () => Paged("web_listinfo.aspx", "", "?id=10061&ptid=10062&Keyword=&class=info",
+        await site.InSkin("black", () => Paged("web_listinfo.aspx", "", "?id=10061&ptid=10062&Keyword=&class=info",
             "insert into news(tid,title,table_name) values ({0},'F8黑{0}','10062');", "F8黑\\d+</a>"));
-        await InSkin("jbf", () => Paged("web_listinfo.aspx", "", "?id=10061&nodeid=10063&classid=1&channel=1",
+        await site.InSkin("jbf", () => Paged("web_listinfo.aspx", "", "?id=10061&nodeid=10063&classid=1&channel=1",
             "insert into B_info(nodeid,title) values (10063,'F8蓝{0}');", "F8蓝\\d+</a>"));
     }
 
@@ -164,9 +156,9 @@ public class PublicTests(SiteFixture site)
         const string sort = "insert into SKPz_Sort(src,title) values (10071,'列表');";
         await Paged("web_listproduct.aspx", sort, "?id=10071&kw=&classid=show",
             "insert into Zalrenia_product(Zalrenia_classid,Zalrenia_name) values (10071,'F9产品{0}');", "<br />F9产品\\d+</a>");
-        await InSkin("black", () => Paged("web_listproduct.aspx", "", "?id=10071&ptid=10072&Keyword=&class=product",
+        await site.InSkin("black", () => Paged("web_listproduct.aspx", "", "?id=10071&ptid=10072&Keyword=&class=product",
             "insert into production(tid,title,table_name) values ({0},'F9黑{0}','10072');", "<br />F9黑\\d+</a>"));
-        await InSkin("jbf", () => Paged("web_listproduct.aspx", "", "?id=10071&nodeid=10073&classid=1&channel=2",
+        await site.InSkin("jbf", () => Paged("web_listproduct.aspx", "", "?id=10071&nodeid=10073&classid=1&channel=2",
             "insert into B_product(nodeid,title) values (10073,'F9蓝{0}');", ">F9蓝\\d+</span></a>"));
     }
 
@@ -176,9 +168,9 @@ public class PublicTests(SiteFixture site)
         const string sort = "insert into sl_class(id,c_name) values (10081,'列表');";
         await Paged("web_listmachine.aspx", sort, "?typeid=10081&id=10081&kw=&classid=down",
             "insert into Zalrenia_machine(Zalrenia_classid,Zalrenia_name) values (10081,'F10机器{0}');", "<br />F10机器\\d+</a>");
-        await InSkin("black", () => Paged("web_listmachine.aspx", "", "?typeid=10081&ptid=10082&Keyword=&class=product",
+        await site.InSkin("black", () => Paged("web_listmachine.aspx", "", "?typeid=10081&ptid=10082&Keyword=&class=product",
             "insert into production(tid,title,table_name) values ({0},'F10黑{0}','10082');", "<br />F10黑\\d+</a>"));
-        await InSkin("jbf", () => Paged("web_listmachine.aspx", "", "?typeid=10081&nodeid=10083&classid=1&channel=2",
+        await site.InSkin("jbf", () => Paged("web_listmachine.aspx", "", "?typeid=10081&nodeid=10083&classid=1&channel=2",
             "insert into B_machine(nodeid,title) values (10083,'F10蓝{0}');", ">F10蓝\\d+</span></a>"));
     }
 

@@ -57,15 +57,25 @@ public sealed class SiteFixture : IDisposable
     public async Task<HttpClient> Admin(string user = "admin", string password = "admin123")
     {
         var client = Client();
+        await Login(client, user, password);
+        return client;
+    }
+
+    /// <summary>Posts the login form with the captcha's answer plus <paramref name="offset"/>;
+    /// returns the answer.</summary>
+    public static async Task<string> Login(HttpClient client, string user, string password, int offset = 0)
+    {
         var page = await client.GetStringAsync("admin/login.aspx");
         var sum = Regex.Match(page, @"(\d+) \+ (\d+) = ");
-        var answer = int.Parse(sum.Groups[1].Value) + int.Parse(sum.Groups[2].Value);
-        await PostBack(client, "admin/login.aspx", page, new()
+        var answer = int.Parse(sum.Groups[1].Value) + int.Parse(sum.Groups[2].Value) + offset;
+        return await PostBack(client, "admin/login.aspx", page, new()
         {
             ["adminuser"] = user, ["adminpass"] = password, ["yan"] = answer.ToString(), ["Button1"] = "登录",
         });
-        return client;
     }
+
+    /// <summary>A password as [admin].adminpass stores it (FormsAuthentication's MD5).</summary>
+    public static string Md5(string s) => Convert.ToHexString(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(s)));
 
     /// <summary>Sets an appSettings value in the running copy's web.config and waits until Mono
     /// has restarted the application on it (a request sent at once can be lost in the restart).</summary>
@@ -77,6 +87,14 @@ public sealed class SiteFixture : IDisposable
         if (changed == text) return;
         File.WriteAllText(config, changed);
         await Settled();
+    }
+
+    /// <summary>Runs the body with the site on the given skin, then puts the default skin back.</summary>
+    public async Task InSkin(string skin, Func<Task> body)
+    {
+        await Setting("skin", skin);
+        try { await body(); }
+        finally { await Setting("skin", "default"); }
     }
 
     /// <summary>Waits out the application restart that a change of web.config starts.</summary>

@@ -1,11 +1,12 @@
 #!/usr/bin/env bash
 # Starts the site: builds web/bin/Site.dll, makes the database from web/data/schema.sql when it is
-# absent, starts fastcgi-mono-server4 and nginx on 127.0.0.1:$PORT (8080) and prints the address.
+# absent, starts fastcgi-mono-server4 and nginx on 127.0.0.1:$PORT (80: the code
+# writes its own absolute links without a port) and prints the address.
 # SITE_ROOT runs another copy of web/ (the tests do); its run files go beside it in .run/.
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 root=$(cd "${SITE_ROOT:-$here/web}" && pwd)
-port=${PORT:-8080}
+port=${PORT:-80}
 fcgi=${FCGI_PORT:-$((port + 1))}
 run=$(dirname "$root")/.run
 mkdir -p "$run/body" "$run/fastcgi"

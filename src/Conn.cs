@@ -15,8 +15,8 @@ public class Conn
     public OleDbDataReader dr;
     public DataSet ds;
     public DataView dv;
-    //备份时启动的程序，形如打开方式的命令行 "程序" "%1"
-    public string accessString = "\"/usr/bin/sqlite3\" \"%1\"";
+    //备份时启动的程序，形如打开方式的命令行 "程序" "%1"（stubs/access.sh，生成时复制到 bin）
+    public string accessString = "\"" + HttpRuntime.BinDirectory + "access.sh\" \"%1\"";
     public Conn()
     {
 
@@ -231,7 +231,7 @@ public class Conn
         int pageEnd = ((page + 4) > pages) ? pages : (page + 4);
         if (pageStart > 1)
         {
-            fenye.Text = fenye.Text + "<a href=" + url + "?classid=" + classid + ">首页</a>";
+            fenye.Text = fenye.Text + "<a href=" + url + (url.Contains("?") ? "" : "?classid=" + classid) + ">首页</a>";
         }
         for (int i = pageStart; i < (pageEnd + 1); i++)
         {
@@ -241,12 +241,12 @@ public class Conn
             }
             else
             {
-                fenye.Text += "<a href=" + url + "?classid=" + classid + "&page=" + (i) + ">" + (i) + "</a>";
+                fenye.Text += "<a href=" + url + (url.Contains("?") ? "&" : "?classid=" + classid + "&") + "page=" + (i) + ">" + (i) + "</a>";
             }
         }
         if (pages > pageEnd)
         {
-            fenye.Text += "<a href=" + url + "?classid=" + classid + "&page=" + (pages) + ">" + pages + "...</a>";
+            fenye.Text += "<a href=" + url + (url.Contains("?") ? "&" : "?classid=" + classid + "&") + "page=" + (pages) + ">" + pages + "...</a>";
         }
         fenye.Text += "";
         Repeater1.DataSource = ps;
@@ -284,7 +284,7 @@ public class Conn
         int pageEnd = ((page + 4) > pages) ? pages : (page + 4);
         if (pageStart > 1)
         {
-            fenye.Text = fenye.Text + "<a href=" + url + "?keywords=" + HttpUtility.UrlEncode(keywords) + ">首页</a>";
+            fenye.Text = fenye.Text + "<a href=" + url + "?keyword=" + HttpUtility.UrlEncode(keywords) + ">首页</a>";
         }
         for (int i = pageStart; i < (pageEnd + 1); i++)
         {
@@ -294,12 +294,12 @@ public class Conn
             }
             else
             {
-                fenye.Text += "<a href=" + url + "?keywords=" + HttpUtility.UrlEncode(keywords) + "&page=" + (i) + ">" + (i) + "</a>";
+                fenye.Text += "<a href=" + url + "?keyword=" + HttpUtility.UrlEncode(keywords) + "&page=" + (i) + ">" + (i) + "</a>";
             }
         }
         if (pages > pageEnd)
         {
-            fenye.Text += "<a href=" + url + "?keywords=" + HttpUtility.UrlEncode(keywords) + "&page=" + (pages) + ">" + pages + "...</a>";
+            fenye.Text += "<a href=" + url + "?keyword=" + HttpUtility.UrlEncode(keywords) + "&page=" + (pages) + ">" + pages + "...</a>";
         }
         fenye.Text += "";
         Repeater1.DataSource = ps;

@@ -19,10 +19,15 @@ public class Welcome
     //产品标题
     public static string new2 = "最新产品";
 
-    //分页链接地址：当前页面
+    //分页链接地址：当前页面及其参数，页码由分页另加
     public static string skin
     {
-        get { return HttpContext.Current.Request.Path; }
+        get
+        {
+            System.Collections.Specialized.NameValueCollection query = HttpUtility.ParseQueryString(HttpContext.Current.Request.Url.Query);
+            query.Remove("page");
+            return HttpContext.Current.Request.Path + "?" + query;
+        }
     }
 
     //未登录时把顶层框架转到登录页

@@ -88,7 +88,7 @@ public class admin_admininfo : System.Web.UI.Page
                                 {
                                     thisPageNO = 1;
                                 }
-                                sysrs.Adminlist(Repeater1, fenye, "select * from c_ad" + sql1, "admininfo.aspx?n=" + Server.UrlEncode(Clean.Encode(Request.QueryString["n"].ToString())), thisPageNO);
+                                sysrs.Adminlist(Repeater1, fenye, "select * from c_ad" + sql1, "admininfo.aspx?n=" + Server.UrlEncode(Clean.Encode(Request.QueryString["n"].ToString())) + (Request.QueryString["keywords"] == null ? "" : "&keywords=" + Server.UrlEncode(Request.QueryString["keywords"])), thisPageNO);
                             }
                 Submit2.Attributes.Add("onclick", "return confirm('真的要批量删除吗?');");
 

@@ -56,5 +56,6 @@ public partial class admin_backup : System.Web.UI.Page
         Response.AddHeader("Content-Disposition", "attachment;filename=M.Net+\u5206\u7C7B\u4FE1\u606F\u53D1\u5E03\u7CFB\u7EDF\u4E13\u4E1A\u7248["+Convert.ToDateTime(System.DateTime.Now.ToString()).ToShortDateString() +"].zip");
         String filepath = Server.MapPath("../data/#dorvitra.mdb");
         Response.TransmitFile(filepath);
+        Response.End();
     }
 }

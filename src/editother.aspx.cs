@@ -25,7 +25,7 @@ public partial class admin_editother : System.Web.UI.Page
                 Jscript.Url("login.aspx");
                 return;
             }
-            ViewState["url"] = Request.UrlReferrer.ToString();
+            ViewState["url"] = (Request.UrlReferrer ?? Request.Url).ToString();
             try
             {
                 string Manager = Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()));

@@ -50,8 +50,8 @@ public partial class web_listinfo : System.Web.UI.Page
             }
             catch
             {
-                Conn.dr.Close();
-                Conn.ConnClose();
+                if (Conn.dr != null) Conn.dr.Close();
+                if (Conn.conn != null) Conn.ConnClose();
             }
             // The skin name is part of the control path, so every configured skin needs its own
             // web_listinfo.ascx.

@@ -46,8 +46,8 @@ public partial class web_listmachine : System.Web.UI.Page
             }
             catch
             {
-                conn.dr.Close();
-                conn.ConnClose();
+                if (conn.dr != null) conn.dr.Close();
+                if (conn.conn != null) conn.ConnClose();
             }
 
             // The template path is built from the skin setting, so each skin folder must contain

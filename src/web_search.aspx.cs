@@ -38,7 +38,7 @@ public partial class web_search : System.Web.UI.Page
             // below.
             string safeKeywords = keywords == null ? "" : keywords.Replace("'", "''");
             // Only approved messages (m_ifcheck=1) are listed, newest first.
-            conn.Search(Repeater1, fenye, "select * from sl_message where m_title like '%" + safeKeywords + "%' and m_ifcheck=1 order by id desc", "message/message_list.htm", keywords, p_Page);
+            conn.Search(Repeater1, fenye, "select * from sl_message where m_title like '%" + safeKeywords + "%' and m_ifcheck=1 order by id desc", "web_search.aspx", keywords, p_Page);
 
 
             System.DateTime dtNow = System.DateTime.Now;

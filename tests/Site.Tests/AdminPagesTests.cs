@@ -101,7 +101,9 @@ public class AdminPagesTests(SiteFixture site)
     public async Task A7_admininfo_lists_ads_by_type_and_finds_by_keyword()
     {
         site.Sql("insert into c_ad values (60101,'1','甲广告60101','<b>甲内容</b>','2099-01-01 00:00:00','admin'),"
-               + "(60102,'2','乙广告60102','乙内容','2001-01-01 00:00:00','admin'),(60103,'3','丙广告60103','丙内容','2099-01-01 00:00:00','admin');");
+               + "(60102,'2','乙广告60102','乙内容','2001-01-01 00:00:00','admin'),(60103,'3','丙广告60103','丙内容','2099-01-01 00:00:00','admin'),"
+               + "(60090,'1','丁广告60090','','2099-01-01 00:00:00','admin');"
+               + string.Concat(Enumerable.Range(60091, 9).Select(i => $"insert into c_ad values ({i},'1','甲广告{i}','','2099-01-01 00:00:00','admin');")));
         var admin = await site.Admin();
         var one = await admin.GetStringAsync("admin/admininfo.aspx?n=1");
         Assert.Contains("甲广告60101", one);
@@ -115,7 +117,11 @@ public class AdminPagesTests(SiteFixture site)
         Assert.Contains("admininfo.aspx?keywords=%e7%94%b2%e5%b9%bf%e5%91%8a&n=1", answer);
         var found = await admin.GetStringAsync("admin/admininfo.aspx?keywords=%e7%94%b2%e5%b9%bf%e5%91%8a&n=1");
         Assert.Contains("甲广告60101", found);
-        Assert.Contains("共1条", found);
+        Assert.Contains("共10条", found);
+        var second = await admin.GetStringAsync("admin/" + SiteFixture.PageLink(found, 2));
+        Assert.Contains("共10条", second);
+        Assert.Contains("甲广告60091", second);
+        Assert.DoesNotContain("丁广告60090", second);
     }
 
     [Fact]
@@ -137,7 +143,7 @@ public class AdminPagesTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A11_addother_saves_a_page_and_editother_loads_and_saves_it()
+    public async Task A11_addother_saves_a_page_and_editother_opened_by_its_address_loads_and_saves_it()
     {
         var admin = await site.Admin();
         var page = await admin.GetStringAsync("admin/addother.aspx");
@@ -149,16 +155,14 @@ public class AdminPagesTests(SiteFixture site)
         Assert.Equal("/images/a60201.gif|10|admin", site.Sql($"select picadr,classid,manager from picinfo where picid={id};"));
 
         site.Sql("insert into Product_other values (60210,'旧60210','旧内容60210','admin');");
-        var open = new HttpRequestMessage(HttpMethod.Get, "admin/editother.aspx?otherid=60210");
-        open.Headers.Referrer = new Uri(admin.BaseAddress, "admin/addother.aspx");
-        var edit = await (await admin.SendAsync(open)).Content.ReadAsStringAsync();
+        var edit = await admin.GetStringAsync("admin/editother.aspx?otherid=60210");
         Assert.Contains("value=\"旧60210\"", edit);
         Assert.Contains("旧内容60210</textarea>", edit);
         var back = await Send(admin, "admin/editother.aspx?otherid=60210", edit, new()
         {
             ["othertitle"] = "新60210", ["othertext"] = "新<img src=\"/images/e60210.gif\">", ["Button1"] = "修改",
         });
-        Assert.Contains("id=\"othertitle\"", back);
+        Assert.Contains("value=\"新60210\"", back);
         Assert.Equal("新60210", site.Sql("select othertitle from Product_other where id=60210;"));
         Assert.Equal("/images/e60210.gif", site.Sql("select picadr from picinfo where picid=60210;"));
     }

@@ -89,12 +89,19 @@ public class AdminTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A9_backup_starts_the_program_and_sends_the_database()
+    public async Task A9_backup_copies_the_database_beside_it_and_sends_the_file()
     {
+        site.Sql("insert into SKPz_Sort(src,title) values (50090,'备份50090');");
         var client = await site.Admin();
         var page = await client.GetStringAsync("admin/backup.aspx");
         Assert.Contains("备份成功", await SiteFixture.PostBack(client, "admin/backup.aspx", page, new() { ["Submit2"] = "开始备份" }));
-        Assert.StartsWith("SQLite format 3", await SiteFixture.PostBack(client, "admin/backup.aspx", page, new() { ["Submit3"] = "下载数据库" }));
+        string[] copies = [];
+        for (var i = 0; i < 50 && copies.Length == 0; i++, await Task.Delay(100))
+            copies = Directory.GetFiles(Path.GetDirectoryName(site.Db)!, "#dorvitra-*.mdb");
+        await Task.Delay(500);
+        Assert.Equal("备份50090", site.Sql("select title from SKPz_Sort where src=50090;", Assert.Single(copies)));
+        var download = await SiteFixture.Post(client, "admin/backup.aspx", page, new() { ["Submit3"] = "下载数据库" });
+        Assert.Equal(File.ReadAllBytes(site.Db), await download.Content.ReadAsByteArrayAsync());
     }
 
     [Fact]

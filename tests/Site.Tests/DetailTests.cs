@@ -29,7 +29,8 @@ public class DetailTests(SiteFixture site)
         Assert.Contains("共13条", first);
         Assert.Equal(12, Regex.Matches(first, "id=\"Repeater1_ctl").Count);
         Assert.DoesNotContain("锤四二未审", first);
-        var second = await client.GetStringAsync("web_search.aspx?keyword=锤四二&page=2");
+        var second = await client.GetStringAsync(SiteFixture.PageLink(first, 2));
+        Assert.Contains("共13条", second);
         Assert.Contains("m/1.html", second);
         Assert.DoesNotContain("锤四二2号", second);
         Assert.Equal("2", site.Sql("select s_paixu from sl_searchkey where s_keyword='锤四二'"));

@@ -126,7 +126,8 @@ public class PublicTests(SiteFixture site)
     });
 
     /// <summary>Inserts 14 rows with the given SQL template ({0} = 1..14) and checks the list page
-    /// shows its heading, 12 rows on page 1 and the other 2 on page 2, in each skin.</summary>
+    /// shows its heading, 12 rows on page 1 and, through the pager's link "2" as written, the same
+    /// heading and pager with the other 2 rows.</summary>
     private async Task Paged(string page, string heading, string query, string rows, string item)
     {
         site.Sql(heading + string.Concat(Enumerable.Range(1, 14).Select(i => string.Format(rows, i))));
@@ -134,7 +135,9 @@ public class PublicTests(SiteFixture site)
         Assert.Contains("<h1>" + "列表" + "</h1>", first);
         Assert.Contains("共14条", first);
         Assert.Equal(12, Regex.Matches(first, item).Count);
-        var second = await Get(page + query + "&page=2");
+        var second = await Get(SiteFixture.PageLink(first, 2));
+        Assert.Contains("<h1>" + "列表" + "</h1>", second);
+        Assert.Contains("共14条", second);
         Assert.Equal(2, Regex.Matches(second, item).Count);
     }
 
@@ -175,12 +178,14 @@ public class PublicTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task Lists_without_the_ids_their_skin_requires_fail()
+    public async Task Lists_without_their_ids_fail_or_render_an_empty_heading()
     {
         site.Sql("insert into SKPz_Sort(src,title) values (10091,'F');");
         var response = await site.Client().GetAsync("web_listinfo.aspx?id=10091&classid=news");
         Assert.Equal(System.Net.HttpStatusCode.InternalServerError, response.StatusCode);
         Assert.Contains("NullReferenceException", await response.Content.ReadAsStringAsync());
+        await site.InSkin("black", async () =>
+            Assert.Contains("<h1></h1>", await Get("web_listinfo.aspx?id=abc&ptid=1&Keyword=&class=info")));
     }
 
     [Fact]

@@ -23,7 +23,7 @@ public sealed class SiteFixture : IDisposable
     public SiteFixture()
     {
         CopyDir(Path.Combine(Repo, "web"), Web);
-        foreach (var f in Directory.GetFiles(Path.Combine(Web, "data"), "#dorvitra.mdb*")) File.Delete(f);
+        foreach (var f in Directory.GetFiles(Path.Combine(Web, "data"), "#dorvitra*.mdb*")) File.Delete(f);
         var config = Path.Combine(Web, "web.config");
         File.WriteAllText(config, Regex.Replace(File.ReadAllText(config),
             "pickupDirectoryLocation=\"[^\"]*\"", "pickupDirectoryLocation=\"" + Mail + "\""));
@@ -43,14 +43,16 @@ public sealed class SiteFixture : IDisposable
 
     /// <summary>Posts the form of <paramref name="page"/> back to <paramref name="path"/> with its
     /// hidden fields (view state, event validation) and the given fields; returns the answer.</summary>
-    public static async Task<string> PostBack(HttpClient client, string path, string page, Dictionary<string, string> fields)
+    public static async Task<string> PostBack(HttpClient client, string path, string page, Dictionary<string, string> fields) =>
+        await (await Post(client, path, page, fields)).Content.ReadAsStringAsync();
+
+    public static async Task<HttpResponseMessage> Post(HttpClient client, string path, string page, Dictionary<string, string> fields)
     {
         var form = new Dictionary<string, string>();
         foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]+)\"[^>]*? value=\"([^\"]*)\""))
             form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
         foreach (var f in fields) form[f.Key] = f.Value;
-        var response = await client.PostAsync(path, new FormUrlEncodedContent(form));
-        return await response.Content.ReadAsStringAsync();
+        return await client.PostAsync(path, new FormUrlEncodedContent(form));
     }
 
     /// <summary>A client logged in through admin/login.aspx, answering its sum captcha.</summary>
@@ -76,6 +78,9 @@ public sealed class SiteFixture : IDisposable
 
     /// <summary>A password as [admin].adminpass stores it (FormsAuthentication's MD5).</summary>
     public static string Md5(string s) => Convert.ToHexString(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(s)));
+
+    /// <summary>The address of a pager's link to the given page, as the page wrote it.</summary>
+    public static string PageLink(string html, int page) => Regex.Match(html, $"<a href=([^ >]+)>{page}</a>").Groups[1].Value;
 
     /// <summary>Sets an appSettings value in the running copy's web.config and waits until Mono
     /// has restarted the application on it (a request sent at once can be lost in the restart).</summary>
@@ -106,10 +111,10 @@ public sealed class SiteFixture : IDisposable
         await client.GetAsync("sitemap.aspx");
     }
 
-    /// <summary>Runs SQL on the site's database through sqlite3 and returns what it prints.</summary>
-    public string Sql(string sql)
+    /// <summary>Runs SQL on the site's database (or another file) through sqlite3 and returns what it prints.</summary>
+    public string Sql(string sql, string db = null)
     {
-        var psi = new ProcessStartInfo("sqlite3", $"\"{Db}\"") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+        var psi = new ProcessStartInfo("sqlite3", $"\"{db ?? Db}\"") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
         using var p = Process.Start(psi)!;
         p.StandardInput.Write(".timeout 10000\n" + sql + "\n");
         p.StandardInput.Close();

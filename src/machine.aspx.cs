@@ -44,10 +44,10 @@ public partial class web_machine : System.Web.UI.Page
             this.skin = app.Settings["skin"].Value;
             siteurl = Request.Url.Host;
             website = Powered.website();
-            int id = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));
 
             try
             {
+                int id = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));
                 conn.Xiandatadr("select* from products where id=" + id);
                 OleDbCommand su = new OleDbCommand("update products set samount=samount+1 where id=" + id, conn.conn);
                 su.ExecuteNonQuery();
@@ -74,14 +74,14 @@ public partial class web_machine : System.Web.UI.Page
                         listproduct.Text += "</div>";
                     }
 
-                    conn.dr.Close();
-                    conn.ConnClose();
                 }
+                conn.dr.Close();
+                conn.ConnClose();
             }
             catch
             {
-                conn.dr.Close();
-                conn.ConnClose();
+                if (conn.dr != null) conn.dr.Close();
+                if (conn.conn != null) conn.ConnClose();
 
             }
             Ph1.Controls.Add(LoadControl("/templates/" + skin + "/machine_content.ascx"));

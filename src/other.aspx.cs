@@ -29,24 +29,24 @@ public partial class web_other : System.Web.UI.Page
             siteurl = Request.Url.Host;
             website = Powered.website();
             Ph1.Controls.Add(LoadControl("/templates/" + skin + "/other_content.ascx"));
-            int id = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));
             try
             {
+                int id = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));
                 conn.Xiandatadr("select * from news where id=" + id);
 
                 if (conn.dr.Read())
                 {
                     othertitle = conn.dr["title"].ToString();
                     othertext = Clean.Decodehtml(conn.dr["content"].ToString());
-                    conn.dr.Close();
-                    conn.ConnClose();
 
                 }
+                conn.dr.Close();
+                conn.ConnClose();
             }
             catch
             {
-                conn.dr.Close();
-                conn.ConnClose();
+                if (conn.dr != null) conn.dr.Close();
+                if (conn.conn != null) conn.ConnClose();
 
 
             }

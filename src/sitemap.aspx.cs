@@ -47,7 +47,7 @@ public partial class web_sitemap : System.Web.UI.Page
                     url = "machines";
                 }
                 Response.Write("<url>");
-                Response.Write("<loc>http://" + System.Web.HttpContext.Current.Request.Url.Host + "/" + url + "/" + r["classname"].ToString() + "/" + r["id"].ToString() + ".html</loc>");
+                Response.Write("<loc>http://" + System.Web.HttpContext.Current.Request.Url.Host + "/" + url + "/" + HttpUtility.HtmlEncode(r["classname"].ToString()) + "/" + r["id"].ToString() + ".html</loc>");
                 Response.Write("<lastmod>" + DateTime.Now.ToString("yyyy-MM-dd") + "</lastmod>");
                 Response.Write("<changefreq>daily</changefreq>");
                 Response.Write("<priority>0.8</priority>");

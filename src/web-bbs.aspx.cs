@@ -96,10 +96,10 @@ public class web_bbs : System.Web.UI.Page
             this.website = Powered.website();
             Ph1.Controls.Add(this.TemplateControl.LoadControl("~/" + skin + "/web-head.ascx"));//动态加载公用模板
             list.Listonline(onlinetitle, "select * from onlineset");//调用绑定上线级别属性值以及内容方法
-            int xxx = Convert.ToInt32(Clean.Encode(Request.QueryString["xxx"].ToString()));//接收参数
-            onlinetitle.SelectedValue = xxx.ToString();//选择对应的级别
             try
             {
+                int xxx = Convert.ToInt32(Clean.Encode(Request.QueryString["xxx"].ToString()));//接收参数
+                onlinetitle.SelectedValue = xxx.ToString();//选择对应的级别
                 db.Xiandatadr("select * from onlineset where id=" + xxx);
                 if (db.dr.Read())
                 {
@@ -113,15 +113,15 @@ public class web_bbs : System.Web.UI.Page
                         onlinetext.Text = db.dr["info"].ToString().Replace("|", "<br>");
                     }
                     email.Value = Clean.Encodeurl(db.dr["email"].ToString(), "YOUR_DES_KEY");
-                    db.dr.Close();
-                    db.ConnClose();
                 }
+                db.dr.Close();
+                db.ConnClose();
 
             }
             catch
             {
-                db.dr.Close();
-                db.ConnClose();
+                if (db.dr != null) db.dr.Close();
+                if (db.conn != null) db.ConnClose();
             }
         }
     }
@@ -174,6 +174,10 @@ public class web_bbs : System.Web.UI.Page
             }
             icmd.ExecuteNonQuery();//留言入库
         }
+        //收件地址取所选客服在onlineset中的邮箱
+        OleDbCommand ecmd = new OleDbCommand("select email from onlineset where id=?", db.conn);
+        ecmd.Parameters.AddWithValue("@id", onlinetitle.SelectedValue);
+        string onlineemail = Convert.ToString(ecmd.ExecuteScalar());
         db.conn.Close();
 
         //发送邮件
@@ -205,7 +209,7 @@ public class web_bbs : System.Web.UI.Page
 
         Imail jxmail = new Imail();
 
-        jxmail.sendemail(sendmail, Clean.Decodeurl(email.Value, "YOUR_DES_KEY"), emailtitle, emailtext, webname, emailname);
+        jxmail.sendemail(sendmail, onlineemail, emailtitle, emailtext, webname, emailname);
 
         Jscript.Alert("我们会尽快来电，请耐心等待！");
 

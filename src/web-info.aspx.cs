@@ -153,9 +153,9 @@ public class web_info : System.Web.UI.Page
             }
             this.siteurl = Request.Url.Host;
             this.website = Powered.website();
-            int id = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));//接收参数
             try 
             {
+            int id = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));//接收参数
             db.Xiandatadr("select * from article where theme=0 and id="+id);//查询文章子文章中属性为0
             OleDbCommand scmd = new OleDbCommand("update article set hits=hits+1 where id=" + id, db.conn);//更新文章的点击量+1
             scmd.ExecuteNonQuery();
@@ -180,13 +180,13 @@ public class web_info : System.Web.UI.Page
                         }
                         listnews.Text  +=  "</div>";
                     }
-                    db.dr.Close();
-                    db.ConnClose();
                 }
+                db.dr.Close();
+                db.ConnClose();
             }
             catch{
-            db.dr.Close();
-            db.ConnClose();
+            if (db.dr != null) db.dr.Close();
+            if (db.conn != null) db.ConnClose();
             }
             Ph1.Controls.Add(this.TemplateControl.LoadControl("~/" + skin + "/web-content.ascx"));//动态加载当前模板
         }

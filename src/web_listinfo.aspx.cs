@@ -47,6 +47,8 @@ public partial class web_listinfo : System.Web.UI.Page
                     Conn.dr.Close();
                     Conn.ConnClose();
                 }
+                Conn.dr.Close();
+                Conn.ConnClose();
             }
             catch
             {

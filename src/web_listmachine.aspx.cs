@@ -43,6 +43,8 @@ public partial class web_listmachine : System.Web.UI.Page
                     conn.dr.Close();
                     conn.ConnClose();
                 }
+                conn.dr.Close();
+                conn.ConnClose();
             }
             catch
             {

@@ -46,6 +46,8 @@ public partial class web_listproduct : System.Web.UI.Page
                     Conn.dr.Close();
                     Conn.ConnClose();
                 }
+                Conn.dr.Close();
+                Conn.ConnClose();
             }
             catch
             {

@@ -32,10 +32,10 @@ public partial class web_product : System.Web.UI.Page
             skin = app.Settings["skin"].Value;//皮肤
             siteurl = Request.Url.Host;//URL
             website = Powered.website();//网站名称
-            // This parse is outside the try, so a missing or non-numeric id is not caught here.
-            int id = Convert.ToInt32(Clean.Encode((Request.QueryString["id"].ToString())));
             try
             {
+                // A missing or non-numeric id throws here; the catch leaves the fields empty.
+                int id = Convert.ToInt32(Clean.Encode((Request.QueryString["id"].ToString())));
                 Conn.Xiandatadr("select * from SKPz_Product where src = " + id);
                 //更新点击数
                 OleDbCommand cmd3 = new OleDbCommand("UPDATE SKPz_Product SET Integral = Integral + 1 Where src=" + id, Conn.conn);
@@ -69,16 +69,14 @@ public partial class web_product : System.Web.UI.Page
                         }
                         listproduct.Text += "</ul></div>";
                     }
-                    // Closing happens only when a row was read; with no row the reader and
-                    // connection stay open here.
-                    Conn.dr.Close();
-                    Conn.ConnClose();
                 }
+                Conn.dr.Close();
+                Conn.ConnClose();
             }
             catch
             {
-                Conn.dr.Close();
-                Conn.ConnClose();
+                if (Conn.dr != null) Conn.dr.Close();
+                if (Conn.conn != null) Conn.ConnClose();
             }
             Ph1.Controls.Add(LoadControl("/skins/" + skin + "/web_product.ascx"));
         }

@@ -22,8 +22,8 @@ public partial class web_search : System.Web.UI.Page
             siteurl = Request.Url.Host;
             this.website = Powered.website();
 
-            // Throws when the keyword parameter is absent, since ToString is called on null.
-            keywords = Server.UrlDecode(Clean.Encode(Request.QueryString["keyword"].ToString()));
+            // An absent keyword parameter is taken as an empty keyword.
+            keywords = Server.UrlDecode(Clean.Encode(Request.QueryString["keyword"] + ""));
             int p_Page = 1;
             if (System.Web.HttpContext.Current.Request.QueryString["page"] != null)
             {

@@ -33,9 +33,9 @@ public partial class web_spic : System.Web.UI.Page
                     if (Conn.dr.Read())
                     {
                         imageurl = Conn.dr["picrul"].ToString();
-                        Conn.dr.Close();
-                        Conn.ConnClose();
                     }
+                    Conn.dr.Close();
+                    Conn.ConnClose();
                 }
                 catch
                 {

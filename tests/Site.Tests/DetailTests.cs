@@ -60,7 +60,8 @@ public class DetailTests(SiteFixture site)
         Assert.Contains("<option selected=\"selected\" value=\"44001\">客服四四</option>", page);
         Assert.Contains("电话一<br>电话二", page);
         await client.GetByteArrayAsync("them_pic.aspx");
-        var email = Regex.Match(page, "name=\"email\" value=\"([^\"]*)\"").Groups[1].Value;
+        // The hidden field of another service's page must not redirect the mail.
+        var email = Regex.Match(await client.GetStringAsync("web-bbs.aspx?xxx=44002"), "name=\"email\" value=\"([^\"]*)\"").Groups[1].Value;
         Task<string> Post(int answer) => SiteFixture.PostBack(client, "web-bbs.aspx?xxx=44001", page, new()
         {
             ["email"] = email, ["onlinetitle"] = "44001", ["bbstype"] = "建议", ["bbstitle"] = "题四四",
@@ -73,6 +74,7 @@ public class DetailTests(SiteFixture site)
         while (!(await Post(answer)).Contains("我们会尽快来电")) Assert.True(++answer <= 98);
         Assert.Equal("张四|客服四四", site.Sql("select username,onlinetitle from guestbook where title='题四四'"));
         Assert.Contains(Directory.GetFiles(site.Mail, "*.eml"), f => File.ReadAllText(f).Contains("<svc44001@site.example>"));
+        Assert.DoesNotContain(Directory.GetFiles(site.Mail, "*.eml"), f => File.ReadAllText(f).Contains("<x@site.example>"));
     }
 
     [Fact]

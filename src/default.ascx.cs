@@ -40,7 +40,7 @@ public partial class skin_default_ascx_default : System.Web.UI.UserControl
                 {
                     // Links are absolute, built from the request host with an http scheme; the
                     // image URL is relative and keyed by the same Zalrenia_id.
-                    listinfo.Text =listinfo.Text+ @"<li><a href='http://" + System.Web.HttpContext.Current.Request.Url.Host + @"/information_content.html?id=" + DS1.Tables["aldarex_user"].Rows[i]["Zalrenia_id"].ToString() + @"'><img src='/image.html?id=" + DS1.Tables["aldarex_user"].Rows[i]["Zalrenia_id"].ToString() + @"' alt='' /><br />" + DS1.Tables["aldarex_user"].Rows[i]["Zalrenia_name"].ToString() + @"</a></li>";
+                    listinfo.Text =listinfo.Text+ @"<li><a href='http://" + System.Web.HttpContext.Current.Request.Url.Host + @"/information_content.html?id=" + DS1.Tables["aldarex_user"].Rows[i]["Zalrenia_id"].ToString() + @"'><img src='/image.html?id=" + DS1.Tables["aldarex_user"].Rows[i]["Zalrenia_id"].ToString() + @"' alt='' /><br />" + HttpUtility.HtmlEncode(DS1.Tables["aldarex_user"].Rows[i]["Zalrenia_name"].ToString()) + @"</a></li>";
                 }
                 listinfo.Text += @"</ul>";
             }
@@ -58,7 +58,7 @@ public partial class skin_default_ascx_default : System.Web.UI.UserControl
                 listinfo.Text += @"<ul>";
                 for (int i = 0; i < DS2.Tables["Zalrenia_case"].Rows.Count; i++)
                 {
-                    listinfo.Text = listinfo.Text + @"<li><a href='http://" + System.Web.HttpContext.Current.Request.Url.Host + @"/case_content.html?id=" + DS2.Tables["Zalrenia_case"].Rows[i]["Zalrenia_id"].ToString() + @"'><img src='/image.html?id=" + DS2.Tables["Zalrenia_case"].Rows[i]["Zalrenia_id"].ToString() + @"' alt='' /><br />" + DS2.Tables["Zalrenia_case"].Rows[i]["Zalrenia_name"].ToString() + @"</a></li>";
+                    listinfo.Text = listinfo.Text + @"<li><a href='http://" + System.Web.HttpContext.Current.Request.Url.Host + @"/case_content.html?id=" + DS2.Tables["Zalrenia_case"].Rows[i]["Zalrenia_id"].ToString() + @"'><img src='/image.html?id=" + DS2.Tables["Zalrenia_case"].Rows[i]["Zalrenia_id"].ToString() + @"' alt='' /><br />" + HttpUtility.HtmlEncode(DS2.Tables["Zalrenia_case"].Rows[i]["Zalrenia_name"].ToString()) + @"</a></li>";
                 }
                 listinfo.Text += @"</ul>";
             }
@@ -97,8 +97,8 @@ public partial class skin_default_ascx_default : System.Web.UI.UserControl
                 listbbs.Text += @"<ul>";
                 for (int i = 0; i < DS5.Tables["mimeren_guestbook"].Rows.Count; i++)
                 {
-                    // Only the guestbook title is HTML-encoded here; the other lists write
-                    // database values into markup as they are.
+                    // The guestbook title is HTML-encoded here, like the information names above;
+                    // the news and link lists write database values into markup as they are.
                     listbbs.Text =listbbs.Text + @"<li>" + HttpUtility.HtmlEncode(DS5.Tables["mimeren_guestbook"].Rows[i]["_title"].ToString()) + @"</li>";
                 }
                 listbbs.Text += @"</ul>";

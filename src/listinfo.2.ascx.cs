@@ -18,11 +18,11 @@ public partial class skin_default_ascx_listinfo : System.Web.UI.UserControl
     {
         if (!Page.IsPostBack)
         { 
-        // A missing id or kw query value throws on ToString, and a non-numeric id throws in
-        // ToInt32, so both must be present.
+        // A missing id throws on ToString, and a non-numeric id throws in ToInt32, so id must be
+        // present; a missing kw reads as empty.
         int classid = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));
         // keyWord is read but not used in the query below.
-        string keyWord = Clean.Encode(Request.QueryString["kw"].ToString());
+        string keyWord = Clean.Encode(Request.QueryString["kw"] ?? "");
         int PageNo = 1;
         if (System.Web.HttpContext.Current.Request.QueryString["page"] != null)
         {
@@ -56,7 +56,7 @@ public partial class skin_default_ascx_listinfo : System.Web.UI.UserControl
             {
                 // Zalrenia_addtime is turned to text and parsed back, so it must be a date string
                 // the current culture can read.
-                lblListItem.Text = lblListItem.Text + @"<li><a href='http://" + Request.Url.Host + @"/information_content.html?id=" + rowv["Zalrenia_id"].ToString() + @"'>" + rowv["Zalrenia_name"].ToString() + @"</a><span>" + Convert.ToDateTime(rowv["Zalrenia_addtime"].ToString()).ToShortDateString() + @"</span></li>";
+                lblListItem.Text = lblListItem.Text + @"<li><a href='http://" + Request.Url.Host + @"/information_content.html?id=" + rowv["Zalrenia_id"].ToString() + @"'>" + HttpUtility.HtmlEncode(rowv["Zalrenia_name"].ToString()) + @"</a><span>" + Convert.ToDateTime(rowv["Zalrenia_addtime"].ToString()).ToShortDateString() + @"</span></li>";
             }
         }
     }

@@ -10,7 +10,7 @@ public partial class skin_black_ascx_listinfo : System.Web.UI.UserControl
         if (!Page.IsPostBack)
         {
             int xk = Convert.ToInt32(Clean.Encode(Request.QueryString["ptid"].ToString()));
-            string tty = Clean.Encode(Request.QueryString["Keyword"].ToString());
+            string tty = Clean.Encode(Request.QueryString["Keyword"] ?? "");
             string page_index;
           
             if (System.Web.HttpContext.Current.Request.QueryString["page"] != null)
@@ -38,7 +38,7 @@ public partial class skin_black_ascx_listinfo : System.Web.UI.UserControl
 
              if (dataItem != null)
              {
-                 pic.Text += "<a href='http://" + Request.Url.Host + "/show.aspx?id=" + dataItem["tid"].ToString() + "'>" + dataItem["title"].ToString() + "</a><span>" + dataItem["date"].ToString() + "</span>";
+                 pic.Text += "<a href='http://" + Request.Url.Host + "/show.aspx?id=" + dataItem["tid"].ToString() + "'>" + System.Web.HttpUtility.HtmlEncode(dataItem["title"].ToString()) + "</a><span>" + dataItem["date"].ToString() + "</span>";
             }
         }
     }

@@ -18,10 +18,11 @@ public partial class skin_default_ascx_listmachine : System.Web.UI.UserControl
     {
         if (!Page.IsPostBack)
         { 
-        // A missing id or kw value throws on ToString, and a non-numeric id throws in ToInt32.
+        // A missing id throws on ToString, and a non-numeric id throws in ToInt32; a missing kw
+        // reads as empty.
         int classid = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));
         // keyWord is read but not used in the query.
-        string keyWord = Clean.Encode(Request.QueryString["kw"].ToString());
+        string keyWord = Clean.Encode(Request.QueryString["kw"] ?? "");
         int PageNo = 1;
         if (System.Web.HttpContext.Current.Request.QueryString["page"] != null)
         {
@@ -52,8 +53,8 @@ public partial class skin_default_ascx_listmachine : System.Web.UI.UserControl
             // label stays empty.
             if (rowv != null)
             {
-                // The machine name is written raw into both the alt attribute and the link text.
-                lblListItem.Text = lblListItem.Text + @"<li><a href='http://" + System.Web.HttpContext.Current.Request.Url.Host + @"/machine_content.html?id=" + rowv["Zalrenia_id"].ToString() + @"'><img src='/image.html?id=" + rowv["Zalrenia_id"].ToString() + @"' alt='" + rowv["Zalrenia_name"].ToString() + @"' /><br />" + rowv["Zalrenia_name"].ToString() + @"</a></li>";
+                // The machine name is encoded for both the alt attribute and the link text.
+                lblListItem.Text = lblListItem.Text + @"<li><a href='http://" + System.Web.HttpContext.Current.Request.Url.Host + @"/machine_content.html?id=" + rowv["Zalrenia_id"].ToString() + @"'><img src='/image.html?id=" + rowv["Zalrenia_id"].ToString() + @"' alt='" + HttpUtility.HtmlAttributeEncode(rowv["Zalrenia_name"].ToString()) + @"' /><br />" + HttpUtility.HtmlEncode(rowv["Zalrenia_name"].ToString()) + @"</a></li>";
             }
         }
     }

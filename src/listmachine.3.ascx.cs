@@ -11,7 +11,7 @@ public partial class skin_black_ascx_listmachine : System.Web.UI.UserControl
         {
 
             int xk = Convert.ToInt32(Clean.Encode(Request.QueryString["ptid"].ToString()));
-             string tty = Clean.Encode(Request.QueryString["Keyword"].ToString());
+             string tty = Clean.Encode(Request.QueryString["Keyword"] ?? "");
             string page_index;
           
             if (System.Web.HttpContext.Current.Request.QueryString["page"] != null)
@@ -39,7 +39,7 @@ public partial class skin_black_ascx_listmachine : System.Web.UI.UserControl
 
              if (dataItem != null)
              {
-                 pic.Text += "<a href='http://" + Request.Url.Host + "/machine_show.aspx?id=" + dataItem["tid"].ToString() + "'><img src='/upfile/" + dataItem["tid"].ToString() + "' width='223' height='168' onerror='this.src=\"/skin/black/pic/nopic.jpg\"' alt='" + dataItem["title"].ToString() + "' /><br />" + dataItem["title"].ToString() + "</a>";
+                 pic.Text += "<a href='http://" + Request.Url.Host + "/machine_show.aspx?id=" + dataItem["tid"].ToString() + "'><img src='/upfile/" + dataItem["tid"].ToString() + "' width='223' height='168' onerror='this.src=\"/skin/black/pic/nopic.jpg\"' alt='" + System.Web.HttpUtility.HtmlAttributeEncode(dataItem["title"].ToString()) + "' /><br />" + System.Web.HttpUtility.HtmlEncode(dataItem["title"].ToString()) + "</a>";
             }
         }
     }

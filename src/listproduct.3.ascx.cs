@@ -10,7 +10,7 @@ public partial class skin_black_ascx_listproduct : System.Web.UI.UserControl
         if (!Page.IsPostBack)
         {
             int xk = Convert.ToInt32(Clean.Encode(Request.QueryString["ptid"].ToString()));
-            string tty = Clean.Encode(Request.QueryString["Keyword"].ToString());
+            string tty = Clean.Encode(Request.QueryString["Keyword"] ?? "");
             string page_index;
           
             if (System.Web.HttpContext.Current.Request.QueryString["page"] != null)
@@ -37,7 +37,7 @@ public partial class skin_black_ascx_listproduct : System.Web.UI.UserControl
 
              if (dataItem != null)
              {
-                 pic.Text += "<a href='http://"+Request.Url.Host+"/product_show.aspx?id=" + dataItem["tid"].ToString() + "'><img src='/upfile/" + dataItem["tid"].ToString() + "' width='223' height='168' onerror='this.src=\"/skin/black/pic/nopic.jpg\"' alt='" + dataItem["title"].ToString() + "' /><br />" + dataItem["title"].ToString() + "</a>"; 
+                 pic.Text += "<a href='http://"+Request.Url.Host+"/product_show.aspx?id=" + dataItem["tid"].ToString() + "'><img src='/upfile/" + dataItem["tid"].ToString() + "' width='223' height='168' onerror='this.src=\"/skin/black/pic/nopic.jpg\"' alt='" + System.Web.HttpUtility.HtmlAttributeEncode(dataItem["title"].ToString()) + "' /><br />" + System.Web.HttpUtility.HtmlEncode(dataItem["title"].ToString()) + "</a>"; 
             }
         }
     }

@@ -86,18 +86,19 @@ public class skin_default_ascx_tree : System.Web.UI.UserControl
             {
                 string bclassname2 = "";
                 string sclassname2 = "";
-                // These branches compare each list entry, not classid, to the section names.
-                if (aArray[i] == "news")   //新闻
+                // Each related block takes the section's label and link folder; the list entry is
+                // the bclassname its categories are stored under.
+                if (classid == "news")   //新闻
                 {
                     bclassname2 = "news";
                     sclassname2 = "news_sc";
                 }
-                else if (aArray[i] == "show")
+                else if (classid == "show")
                 {
                     bclassname2 = "show";
                     sclassname2 = "show_sc";
                 }
-                else if (aArray[i] == "down")
+                else if (classid == "down")
                 {
                     bclassname2 = "down";
                     sclassname2 = "down_sc";
@@ -108,7 +109,7 @@ public class skin_default_ascx_tree : System.Web.UI.UserControl
                 oda1.SelectCommand = oCmd1;
                 DataSet ds1 = new DataSet();
                 oda1.Fill(ds1, "web_class");	//指派并存储区域的名称
-                // Node 88888 heads each related block, with the entry's section label.
+                // Node 88888 heads each related block, with the section label.
                 listtree.Text = listtree.Text + "tree.add(88888,0,'" + bclassname2 + "','');";
                 listtree.Text += "tree.add(99999,0,'','');";
                 if (ds1.Tables["web_class"].Rows.Count != 0)

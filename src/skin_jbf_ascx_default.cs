@@ -27,113 +27,119 @@ public class skin_jbf_ascx_default : System.Web.UI.UserControl
         if (!Page.IsPostBack)
         {
             myconn.ConnOpen();
-            // A nonzero recommend flag selects the entry; within the same sortrank the newest
-            // sendtime comes first, and top 3 caps the list.
-            OleDbCommand cmdbound = new OleDbCommand("select top 3 * from channel_about where recommend<>0 order by sortrank asc,sendtime desc", myconn.conn);
-            OleDbDataAdapter dabound = new OleDbDataAdapter();
-            dabound.SelectCommand = cmdbound;
-            DataSet dsbound = new DataSet();
-            dabound.Fill(dsbound, "table");
-            if (dsbound.Tables["table"].Rows.Count != 0)
+            try
             {
-                // Company entries go in a left-floated column and product entries in a
-                // right-floated one, so both lists share the listinfo label side by side.
-                listinfo.Text += "<div style=\"width:189px;float:left;\">";
-                for (int i = 0; i < dsbound.Tables["table"].Rows.Count; i++)
+                // A nonzero recommend flag selects the entry; within the same sortrank the newest
+                // sendtime comes first, and top 3 caps the list.
+                OleDbCommand cmdbound = new OleDbCommand("select top 3 * from channel_about where recommend<>0 order by sortrank asc,sendtime desc", myconn.conn);
+                OleDbDataAdapter dabound = new OleDbDataAdapter();
+                dabound.SelectCommand = cmdbound;
+                DataSet dsbound = new DataSet();
+                dabound.Fill(dsbound, "table");
+                if (dsbound.Tables["table"].Rows.Count != 0)
                 {
-                    listinfo.Text = listinfo.Text + "<li><a href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + "/about/" + dsbound.Tables["table"].Rows[i]["id"].ToString() + "/\" title=\"" + dsbound.Tables["table"].Rows[i]["id"].ToString() + "\">" + dsbound.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
-                }
-                listinfo.Text += "</div>";
-            }
-            OleDbCommand cmdnews = new OleDbCommand("select top 3 * from channel_product where recommend<>0 order by sortrank asc,sendtime desc", myconn.conn);
-            OleDbDataAdapter daadvert = new OleDbDataAdapter();
-            daadvert.SelectCommand = cmdnews;
-            DataSet dsadvert = new DataSet();
-            daadvert.Fill(dsadvert, "table");
-            if (dsadvert.Tables["table"].Rows.Count != 0)
-            {
-                listinfo.Text += "<div style=\"width:189px;float:right;\">";
-                for (int i = 0; i < dsadvert.Tables["table"].Rows.Count; i++)
-                {
-                    listinfo.Text = listinfo.Text + "<li><a href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + "/product/" + dsadvert.Tables["table"].Rows[i]["id"].ToString() + "/\" title=\"" + dsadvert.Tables["table"].Rows[i]["id"].ToString() + "\">" + dsadvert.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
-                }
-                listinfo.Text += "</div>";
-            }
-            OleDbCommand cmdblist = new OleDbCommand("select top 6 * from channel_information where recommend<>0 order by sortrank asc,sendtime desc", myconn.conn);
-            OleDbDataAdapter dalist = new OleDbDataAdapter();
-            dalist.SelectCommand = cmdblist;
-            DataSet dslist = new DataSet();
-            dalist.Fill(dslist, "table");
-            if (dslist.Tables["table"].Rows.Count != 0)
-            {
-                listnews.Text += "<div style=\"width:92px; float:left;\">";
-                for (int i = 0; i < dslist.Tables["table"].Rows.Count; i++)
-                {
-                    // The first three news items get a floated number, the rest a plain one; the
-                    // number is "0" plus position, so it only stays two digits while top 6 keeps
-                    // the count under 10.
-                    if (i < 3)
+                    // Company entries go in a left-floated column and product entries in a
+                    // right-floated one, so both lists share the listinfo label side by side.
+                    listinfo.Text += "<div style=\"width:189px;float:left;\">";
+                    for (int i = 0; i < dsbound.Tables["table"].Rows.Count; i++)
                     {
-                        listnews.Text = listnews.Text + "<li><span style=\"float:left\">0" + (i + 1) + "</span><a title=\"" + dslist.Tables["table"].Rows[i]["chinaname"].ToString() +
-                            "\" href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + "/information/" + dslist.Tables["table"].Rows[i]["id"].ToString() + "/\">&nbsp;" + dslist.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
+                        listinfo.Text = listinfo.Text + "<li><a href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + "/about/" + dsbound.Tables["table"].Rows[i]["id"].ToString() + "/\" title=\"" + dsbound.Tables["table"].Rows[i]["id"].ToString() + "\">" + dsbound.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
                     }
-                    else
-                    {
-                        listnews.Text = listnews.Text + "<li><span>0" + (i + 1) + "</span><a title=\"" + dslist.Tables["table"].Rows[i]["chinaname"].ToString() +
-                            "\" href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + "/information/" + dslist.Tables["table"].Rows[i]["id"].ToString() + "/\">&nbsp;" + dslist.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
-                    }
+                    listinfo.Text += "</div>";
                 }
-                listnews.Text += "</div>";
-            }
-            // Solutions have no recommend filter, so the four entries with the lowest sortrank
-            // always show; they are plain text with no link.
-            OleDbCommand cmdrecbbs = new OleDbCommand("select top 4 * from channel_solutions order by sortrank asc,sendtime desc", myconn.conn);
-            OleDbDataAdapter dalistbbs = new OleDbDataAdapter();
-            dalistbbs.SelectCommand = cmdrecbbs;
-            DataSet dslistbbs = new DataSet();
-            dalistbbs.Fill(dslistbbs, "tablebbs");
-            if (dslistbbs.Tables["tablebbs"].Rows.Count != 0)
-            {
-                listbbs.Text += "<div style=\"width:92px; float:left;\">";
-                for (int i = 0; i < dslistbbs.Tables["tablebbs"].Rows.Count; i++)
+                OleDbCommand cmdnews = new OleDbCommand("select top 3 * from channel_product where recommend<>0 order by sortrank asc,sendtime desc", myconn.conn);
+                OleDbDataAdapter daadvert = new OleDbDataAdapter();
+                daadvert.SelectCommand = cmdnews;
+                DataSet dsadvert = new DataSet();
+                daadvert.Fill(dsadvert, "table");
+                if (dsadvert.Tables["table"].Rows.Count != 0)
                 {
-                    // Here only the first two items get the floated number, unlike the news list
-                    // above.
-                    if (i < 2)
+                    listinfo.Text += "<div style=\"width:189px;float:right;\">";
+                    for (int i = 0; i < dsadvert.Tables["table"].Rows.Count; i++)
                     {
-                        listbbs.Text = listbbs.Text + "<li><span style=\"float:left\">0" + (i + 1) + "</span>&nbsp;" + dslistbbs.Tables["tablebbs"].Rows[i]["chinaname"].ToString() + "</li>";
+                        listinfo.Text = listinfo.Text + "<li><a href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + "/product/" + dsadvert.Tables["table"].Rows[i]["id"].ToString() + "/\" title=\"" + dsadvert.Tables["table"].Rows[i]["id"].ToString() + "\">" + dsadvert.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
                     }
-                    else
-                    {
-                        listbbs.Text = listbbs.Text + "<li><span>0" + (i + 1) + "</span>&nbsp;" + dslistbbs.Tables["tablebbs"].Rows[i]["chinaname"].ToString() + "</li>";
-                    }
+                    listinfo.Text += "</div>";
                 }
-                listbbs.Text += "</div>";
-            }
-            // The title and the opening ul are written only when Clean.Power() is false; the link
-            // items below are added either way.
-            if (!Clean.Power())
-            {
-                link.Text += "<div class=\"cp_right_title\"><div class=\"images\"><img src=\"/images/index/ziyuan.gif\" alt=\"\" /></div></div><ul>";
-            }
-            // Only links with levels 0 and controlposition 2 appear here, and the stored url goes
-            // into the href as it stands.
-            OleDbCommand cmdlink = new OleDbCommand("select * from channel_link where levels=0 and controlposition=2 order by sortrank asc,sendtime desc", myconn.conn);
-            OleDbDataAdapter dalink = new OleDbDataAdapter();
-            dalink.SelectCommand = cmdlink;
-            DataSet dslink = new DataSet();
-            dalink.Fill(dslink, "tablelink");
-            if (dslink.Tables["tablelink"].Rows.Count != 0)
-            {
-                for (int i = 0; i < dslink.Tables["tablelink"].Rows.Count; i++)
+                OleDbCommand cmdblist = new OleDbCommand("select top 6 * from channel_information where recommend<>0 order by sortrank asc,sendtime desc", myconn.conn);
+                OleDbDataAdapter dalist = new OleDbDataAdapter();
+                dalist.SelectCommand = cmdblist;
+                DataSet dslist = new DataSet();
+                dalist.Fill(dslist, "table");
+                if (dslist.Tables["table"].Rows.Count != 0)
                 {
-                    link.Text = link.Text + "<li><a href=\"" + dslink.Tables["tablelink"].Rows[i]["url"].ToString() +
-                        "\" target=\"blank\" >" + dslink.Tables["tablelink"].Rows[i]["chinaname"].ToString() + "</a></li>";
+                    listnews.Text += "<div style=\"width:92px; float:left;\">";
+                    for (int i = 0; i < dslist.Tables["table"].Rows.Count; i++)
+                    {
+                        // The first three news items get a floated number, the rest a plain one; the
+                        // number is "0" plus position, so it only stays two digits while top 6 keeps
+                        // the count under 10.
+                        if (i < 3)
+                        {
+                            listnews.Text = listnews.Text + "<li><span style=\"float:left\">0" + (i + 1) + "</span><a title=\"" + dslist.Tables["table"].Rows[i]["chinaname"].ToString() +
+                                "\" href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + "/information/" + dslist.Tables["table"].Rows[i]["id"].ToString() + "/\">&nbsp;" + dslist.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
+                        }
+                        else
+                        {
+                            listnews.Text = listnews.Text + "<li><span>0" + (i + 1) + "</span><a title=\"" + dslist.Tables["table"].Rows[i]["chinaname"].ToString() +
+                                "\" href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + "/information/" + dslist.Tables["table"].Rows[i]["id"].ToString() + "/\">&nbsp;" + dslist.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
+                        }
+                    }
+                    listnews.Text += "</div>";
+                }
+                // Solutions have no recommend filter, so the four entries with the lowest sortrank
+                // always show; they are plain text with no link.
+                OleDbCommand cmdrecbbs = new OleDbCommand("select top 4 * from channel_solutions order by sortrank asc,sendtime desc", myconn.conn);
+                OleDbDataAdapter dalistbbs = new OleDbDataAdapter();
+                dalistbbs.SelectCommand = cmdrecbbs;
+                DataSet dslistbbs = new DataSet();
+                dalistbbs.Fill(dslistbbs, "tablebbs");
+                if (dslistbbs.Tables["tablebbs"].Rows.Count != 0)
+                {
+                    listbbs.Text += "<div style=\"width:92px; float:left;\">";
+                    for (int i = 0; i < dslistbbs.Tables["tablebbs"].Rows.Count; i++)
+                    {
+                        // Here only the first two items get the floated number, unlike the news list
+                        // above.
+                        if (i < 2)
+                        {
+                            listbbs.Text = listbbs.Text + "<li><span style=\"float:left\">0" + (i + 1) + "</span>&nbsp;" + dslistbbs.Tables["tablebbs"].Rows[i]["chinaname"].ToString() + "</li>";
+                        }
+                        else
+                        {
+                            listbbs.Text = listbbs.Text + "<li><span>0" + (i + 1) + "</span>&nbsp;" + dslistbbs.Tables["tablebbs"].Rows[i]["chinaname"].ToString() + "</li>";
+                        }
+                    }
+                    listbbs.Text += "</div>";
+                }
+                // The title and the opening ul are written only when Clean.Power() is false; the link
+                // items below are added either way.
+                if (!Clean.Power())
+                {
+                    link.Text += "<div class=\"cp_right_title\"><div class=\"images\"><img src=\"/images/index/ziyuan.gif\" alt=\"\" /></div></div><ul>";
+                }
+                // Only links with levels 0 and controlposition 2 appear here, and the stored url goes
+                // into the href as it stands.
+                OleDbCommand cmdlink = new OleDbCommand("select * from channel_link where levels=0 and controlposition=2 order by sortrank asc,sendtime desc", myconn.conn);
+                OleDbDataAdapter dalink = new OleDbDataAdapter();
+                dalink.SelectCommand = cmdlink;
+                DataSet dslink = new DataSet();
+                dalink.Fill(dslink, "tablelink");
+                if (dslink.Tables["tablelink"].Rows.Count != 0)
+                {
+                    for (int i = 0; i < dslink.Tables["tablelink"].Rows.Count; i++)
+                    {
+                        link.Text = link.Text + "<li><a href=\"" + dslink.Tables["tablelink"].Rows[i]["url"].ToString() +
+                            "\" target=\"blank\" >" + dslink.Tables["tablelink"].Rows[i]["chinaname"].ToString() + "</a></li>";
+                    }
                 }
             }
-            // The connection stays open across all five queries and is closed once here; an
-            // exception in any query skips this close.
-            myconn.ConnClose();
+            finally
+            {
+                // The connection stays open across all five queries and is closed once here, also
+                // when a query throws.
+                myconn.ConnClose();
+            }
         }
     }
 }

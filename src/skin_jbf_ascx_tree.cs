@@ -21,9 +21,8 @@ public class skin_jbf_ascx_tree : System.Web.UI.UserControl
     {
         if (!Page.IsPostBack)
         {
-            // A missing "channel" query value makes ToString throw here, so every page hosting
-            // this control must pass it.
-            string channel = Clean.Encode(Request.QueryString["channel"].ToString());
+            // A missing "channel" query value reads as empty, like any unknown value below.
+            string channel = Clean.Encode(Request.QueryString["channel"] ?? "");
             string image = "";
             string tpath = "";
             // Only "1", "2" and "3" set an image and path; any other value leaves both empty,
@@ -44,26 +43,32 @@ public class skin_jbf_ascx_tree : System.Web.UI.UserControl
                 tpath = "brand";
             }
             myconn.ConnOpen();
-            // The channel value is passed as a parameter, so it never becomes part of the SQL
-            // text.
-            OleDbCommand cmdnews = new OleDbCommand("select * from channel_sorting where channel=? order by sortrank asc", myconn.conn);
-            cmdnews.Parameters.AddWithValue("@channel", channel);
-            OleDbDataAdapter daadvert = new OleDbDataAdapter();
-            daadvert.SelectCommand = cmdnews;
-            DataSet dsadvert = new DataSet();
-            daadvert.Fill(dsadvert, "table");
-            listtree.Text = listtree.Text + "<div class=\"cp_left_title\"><div class=\"images\"><img src=\"/images/menu/" + image + ".png\" alt=\"\" /></div>";
-            listtree.Text += "</div><ul class=\"tree-menu\">";
-            // On no rows the menu still renders its title and an empty list.
-            if (dsadvert.Tables["table"].Rows.Count != 0)
+            try
             {
-                for (int i = 0; i < dsadvert.Tables["table"].Rows.Count; i++)
+                // The channel value is passed as a parameter, so it never becomes part of the SQL
+                // text.
+                OleDbCommand cmdnews = new OleDbCommand("select * from channel_sorting where channel=? order by sortrank asc", myconn.conn);
+                cmdnews.Parameters.AddWithValue("@channel", channel);
+                OleDbDataAdapter daadvert = new OleDbDataAdapter();
+                daadvert.SelectCommand = cmdnews;
+                DataSet dsadvert = new DataSet();
+                daadvert.Fill(dsadvert, "table");
+                listtree.Text = listtree.Text + "<div class=\"cp_left_title\"><div class=\"images\"><img src=\"/images/menu/" + image + ".png\" alt=\"\" /></div>";
+                listtree.Text += "</div><ul class=\"tree-menu\">";
+                // On no rows the menu still renders its title and an empty list.
+                if (dsadvert.Tables["table"].Rows.Count != 0)
                 {
-                    listtree.Text = listtree.Text + "<li><a href=\"http://" + Request.Url.Host + "/" + tpath + "/" + dsadvert.Tables["table"].Rows[i]["channel"].ToString() + "/" + dsadvert.Tables["table"].Rows[i]["id"].ToString() + "/\">" + dsadvert.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
+                    for (int i = 0; i < dsadvert.Tables["table"].Rows.Count; i++)
+                    {
+                        listtree.Text = listtree.Text + "<li><a href=\"http://" + Request.Url.Host + "/" + tpath + "/" + dsadvert.Tables["table"].Rows[i]["channel"].ToString() + "/" + dsadvert.Tables["table"].Rows[i]["id"].ToString() + "/\">" + dsadvert.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
+                    }
                 }
+                listtree.Text += "</ul>";
             }
-            listtree.Text += "</ul>";
-            myconn.ConnClose();
+            finally
+            {
+                myconn.ConnClose();
+            }
         }
     }
 }

@@ -86,24 +86,24 @@ public partial class skin_black_ascx_tree : System.Web.UI.UserControl
             {
                 LevelElement = "Lv2|Lv21";
             }
-            // Each level entry is queried and rendered as its own heading and list, in the order
-            // listed.
+            // Each level entry is queried as the Class_Name of its rows and rendered as its own list
+            // under the class's heading and level prefix, in the order listed.
             string[] LevelArray = LevelElement.Split('|');
             for (int LevelNum = 0; LevelNum < LevelArray.Length; LevelNum++)
             {
                 string LevelShendu = "";
                 string LevelHref = "";
-                if (LevelArray[LevelNum] == "product")
+                if (Request_class == "product")
                 {
                     LevelShendu = "添加商品";
                     LevelHref = "Lv0";
                 }
-                else if (LevelArray[LevelNum] == "info")
+                else if (Request_class == "info")
                 {
                     LevelShendu = "企业介绍";
                     LevelHref = "Lv1";
                 }
-                else if (LevelArray[LevelNum] == "guestbook")
+                else if (Request_class == "guestbook")
                 {
                     LevelShendu = "在线留言";
                     LevelHref = "Lv2";

@@ -21,13 +21,13 @@ public class PublicTests(SiteFixture site)
     public async Task F2_default_home_lists_information_cases_news_guestbook_and_links()
     {
         site.Sql("""
-            insert into Zalrenia_information(Zalrenia_id,Zalrenia_classid,Zalrenia_name,Zalrenia_specl) values (10001,1,'F2资讯',900000),(10002,3,'F2案例',900000),(10003,2,'F2不显示',900000);
+            insert into Zalrenia_information(Zalrenia_id,Zalrenia_classid,Zalrenia_name,Zalrenia_specl) values (10001,1,'F2<b>资讯',900000),(10002,3,'F2案例',900000),(10003,2,'F2不显示',900000);
             insert into Zalrenia_news(Zalrenia_id,Zalrenia_name,Zalrenia_specl) values (10004,'F2新闻',900000);
             insert into Zalrenia_guestbook(_title) values ('F2<留言>');
             insert into faq_column(faq_tit,faq_link) values ('F2问题','http://faq.example/f2');
             """);
         var page = await Get("default.aspx");
-        Assert.Contains("information_content.html?id=10001'><img src='/image.html?id=10001' alt='' /><br />F2资讯", page);
+        Assert.Contains("information_content.html?id=10001'><img src='/image.html?id=10001' alt='' /><br />F2&lt;b&gt;资讯", page);
         Assert.Contains("case_content.html?id=10002'><img src='/image.html?id=10002' alt='' /><br />F2案例", page);
         Assert.DoesNotContain("F2不显示", page);
         Assert.Contains("F2新闻</a>", page);
@@ -82,7 +82,7 @@ public class PublicTests(SiteFixture site)
     {
         site.Sql("""
             insert into web_class(classid,cname,url,real_url,xtype) values (10031,'F5专题','f5.html','f5r.html','@');
-            insert into web_class(classid,cname,real_url,bclassname,sclassname) values (10032,'F5新闻类','f5list.html','news','');
+            insert into web_class(classid,cname,real_url,bclassname,sclassname) values (10032,'F5新闻类','f5list.html','news',''),(10034,'F5子类','f5s.html','2','');
             insert into SKPz_Sort(src,title) values (10033,'F5');
             """);
         var home = await Get("default.aspx");
@@ -90,6 +90,7 @@ public class PublicTests(SiteFixture site)
         var list = await Get("web_listinfo.aspx?id=10033&kw=&classid=news");
         Assert.Contains("tree.add(0,-1,'news', 'javascript:void(0)');", list);
         Assert.Contains("tree.add(0,0, '','http://127.0.0.1/news_sc/10032/f5list.html','F5新闻类','_self');", list);
+        Assert.Contains("tree.add(88888,0,'news','');tree.add(99999,0,'','');tree.add(0,0, '','http://127.0.0.1/news_sc/10034/f5s.html'", list);
         Assert.Contains("src=\"/skin/default/tree.js\"", list);
         Assert.Contains("function soso(el)", await Get("skin/default/tree.js"));
     }
@@ -98,18 +99,19 @@ public class PublicTests(SiteFixture site)
     public Task F6_black_menus_link_readme_entries_old_news_and_production() => site.InSkin("black", async () =>
     {
         site.Sql("""
-            insert into ReadMe(Class_Name,class,ClassZ_Name,ClassZ_Url) values ('guestbook','f6c','F6留言管理','f6list');
-            insert into news(tid,title,table_name,date) values (10041,'F6旧闻','f6','2000-01-01'),(10042,'F6新闻','f6','2999-01-01');
-            insert into production(tid,title,date) values (10043,'F6产品','2000-01-01');
+            insert into ReadMe(Class_Name,class,ClassZ_Name,ClassZ_Url) values ('guestbook','f6c','F6留言管理','f6list'),('Lv2','f6s','F6子项','f6s');
+            insert into news(tid,title,table_name,date) values (10041,'F6<b>旧闻','f6','2000-01-01'),(10042,'F6新闻','f6','2999-01-01');
+            insert into production(tid,title,date) values (10043,'F6<b>产品','2000-01-01');
             insert into SKPz_Sort(src,title) values (10044,'F6');
             """);
         var home = await Get("default.aspx");
-        Assert.Contains("<a href='http://127.0.0.1/show.aspx?id=10041'>F6旧闻</a>", home);
+        Assert.Contains("<a href='http://127.0.0.1/show.aspx?id=10041'>F6&lt;b&gt;旧闻</a>", home);
         Assert.DoesNotContain("F6新闻", home);
-        Assert.Contains("<a href='http://127.0.0.1/product.aspx?id=10043'>F6产品</a>", home);
+        Assert.Contains("<a href='http://127.0.0.1/product.aspx?id=10043'>F6&lt;b&gt;产品</a>", home);
         var list = await Get("web_listinfo.aspx?id=10044&ptid=10045&Keyword=&class=guestbook");
         Assert.Contains("<div class=arial>在线留言管理</div>", list);
         Assert.Contains("<a href=\"http://127.0.0.1/skin/black/index.aspx?Lv2/f6c/f6list\">F6留言管理</a>", list);
+        Assert.Contains("index.aspx?Lv2/f6s/f6s\">F6子项</a>", list);
     });
 
     [Fact]
@@ -146,9 +148,9 @@ public class PublicTests(SiteFixture site)
     {
         const string sort = "insert into SKPz_Sort(src,title) values (10061,'列表');";
         await Paged("web_listinfo.aspx", sort + "insert into web_class(classid,cname,bclassname) values (1,'x','news');",
-            "?id=10061&kw=&classid=news", "insert into Zalrenia_information(Zalrenia_classid,Zalrenia_name) values (10061,'F8资讯{0}');", "F8资讯\\d+</a>");
+            "?id=10061&kw=&classid=news", "insert into Zalrenia_information(Zalrenia_classid,Zalrenia_name) values (10061,'F8<b>资讯{0}');", "F8&lt;b&gt;资讯\\d+</a>");
         await site.InSkin("black", () => Paged("web_listinfo.aspx", "", "?id=10061&ptid=10062&Keyword=&class=info",
-            "insert into news(tid,title,table_name) values ({0},'F8黑{0}','10062');", "F8黑\\d+</a>"));
+            "insert into news(tid,title,table_name) values ({0},'F8<b>黑{0}','10062');", "F8&lt;b&gt;黑\\d+</a>"));
         await site.InSkin("jbf", () => Paged("web_listinfo.aspx", "", "?id=10061&nodeid=10063&classid=1&channel=1",
             "insert into B_info(nodeid,title) values (10063,'F8蓝{0}');", "F8蓝\\d+</a>"));
     }
@@ -157,10 +159,10 @@ public class PublicTests(SiteFixture site)
     public async Task F9_product_lists_show_the_heading_and_page_by_twelve_in_each_skin()
     {
         const string sort = "insert into SKPz_Sort(src,title) values (10071,'列表');";
-        await Paged("web_listproduct.aspx", sort, "?id=10071&kw=&classid=show",
-            "insert into Zalrenia_product(Zalrenia_classid,Zalrenia_name) values (10071,'F9产品{0}');", "<br />F9产品\\d+</a>");
-        await site.InSkin("black", () => Paged("web_listproduct.aspx", "", "?id=10071&ptid=10072&Keyword=&class=product",
-            "insert into production(tid,title,table_name) values ({0},'F9黑{0}','10072');", "<br />F9黑\\d+</a>"));
+        await Paged("web_listproduct.aspx", sort, "?id=10071&classid=show",
+            "insert into Zalrenia_product(Zalrenia_classid,Zalrenia_name) values (10071,'F9''产品{0}');", "alt='F9&#39;产品\\d+' /><br />F9&#39;产品\\d+</a>");
+        await site.InSkin("black", () => Paged("web_listproduct.aspx", "", "?id=10071&ptid=10072&class=product",
+            "insert into production(tid,title,table_name) values ({0},'F9''黑{0}','10072');", "alt='F9&#39;黑\\d+' /><br />F9&#39;黑\\d+</a>"));
         await site.InSkin("jbf", () => Paged("web_listproduct.aspx", "", "?id=10071&nodeid=10073&classid=1&channel=2",
             "insert into B_product(nodeid,title) values (10073,'F9蓝{0}');", ">F9蓝\\d+</span></a>"));
     }
@@ -169,10 +171,10 @@ public class PublicTests(SiteFixture site)
     public async Task F10_machine_lists_show_the_heading_and_page_by_twelve_in_each_skin()
     {
         const string sort = "insert into sl_class(id,c_name) values (10081,'列表');";
-        await Paged("web_listmachine.aspx", sort, "?typeid=10081&id=10081&kw=&classid=down",
-            "insert into Zalrenia_machine(Zalrenia_classid,Zalrenia_name) values (10081,'F10机器{0}');", "<br />F10机器\\d+</a>");
-        await site.InSkin("black", () => Paged("web_listmachine.aspx", "", "?typeid=10081&ptid=10082&Keyword=&class=product",
-            "insert into production(tid,title,table_name) values ({0},'F10黑{0}','10082');", "<br />F10黑\\d+</a>"));
+        await Paged("web_listmachine.aspx", sort, "?typeid=10081&id=10081&classid=down",
+            "insert into Zalrenia_machine(Zalrenia_classid,Zalrenia_name) values (10081,'F10''机器{0}');", "alt='F10&#39;机器\\d+' /><br />F10&#39;机器\\d+</a>");
+        await site.InSkin("black", () => Paged("web_listmachine.aspx", "", "?typeid=10081&ptid=10082&class=product",
+            "insert into production(tid,title,table_name) values ({0},'F10''黑{0}','10082');", "alt='F10&#39;黑\\d+' /><br />F10&#39;黑\\d+</a>"));
         await site.InSkin("jbf", () => Paged("web_listmachine.aspx", "", "?typeid=10081&nodeid=10083&classid=1&channel=2",
             "insert into B_machine(nodeid,title) values (10083,'F10蓝{0}');", ">F10蓝\\d+</span></a>"));
     }
@@ -180,8 +182,7 @@ public class PublicTests(SiteFixture site)
     [Fact]
     public async Task Lists_without_their_ids_fail_or_render_an_empty_heading()
     {
-        site.Sql("insert into SKPz_Sort(src,title) values (10091,'F');");
-        var response = await site.Client().GetAsync("web_listinfo.aspx?id=10091&classid=news");
+        var response = await site.Client().GetAsync("web_listinfo.aspx?kw=&classid=news");
         Assert.Equal(System.Net.HttpStatusCode.InternalServerError, response.StatusCode);
         Assert.Contains("NullReferenceException", await response.Content.ReadAsStringAsync());
         await site.InSkin("black", async () =>

@@ -126,9 +126,11 @@ public class Conn
         ConnClose();
         return i;
     }
-    //后台登录
+    //后台登录：只认本会话登录时记下的用户（login.aspx 写入 Session["admin"]）
     public int Countadmin(string adminuser)
     {
+        if (adminuser != (string)HttpContext.Current.Session["admin"])
+            return 0;
         ConnOpen();
         comm = new OleDbCommand("select  Count(*) From admin where Adminuser=?", conn);
         comm.Parameters.AddWithValue("@Adminuser", (object)adminuser ?? "");
@@ -145,9 +147,8 @@ public class Conn
         int num2 = Convert.ToInt32(b1.ToString());
         int num = num1 + num2;
 
-        HttpCookie user_age_cookie = new HttpCookie("yan");
-        user_age_cookie.Value = Convert.ToString(num);
-        HttpContext.Current.Response.Cookies.Add(user_age_cookie);
+        //答案只留在服务器端的会话里，login.aspx 从 Session["yan"] 读取
+        HttpContext.Current.Session["yan"] = Convert.ToString(num);
         label1.Text = (num1) + " + " + (num2) + " = ";
     }
     //后台分页

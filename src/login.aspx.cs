@@ -19,7 +19,7 @@ public partial class admin_login : System.Web.UI.Page
     protected void Button1_Click(object sender, EventArgs e)
     {
         //验证码
-        if (Request.Cookies["yan"] == null || yan.Text.Trim() != Request.Cookies["yan"].Value)
+        if (Session["yan"] == null || yan.Text.Trim() != Session["yan"].ToString())
         {
             Jscript.Alert("验证码错误！");
             Conn.yan1(yanlabel);
@@ -46,7 +46,8 @@ public partial class admin_login : System.Web.UI.Page
         Conn.comm.Parameters.AddWithValue("Adminuser", user);
         Conn.comm.ExecuteNonQuery();
         Conn.ConnClose();
-        //写入用户与权限
+        //写入用户与权限；会话记下登录的用户，Conn.Countadmin 只认与它相同的 admin Cookie
+        Session["admin"] = user;
         Response.Cookies.Add(new HttpCookie("admin", Server.UrlEncode(user)));
         Response.Cookies.Add(new HttpCookie("admincode", Clean.Encodeurl(admincode.ToString(), "YOUR_DES_KEY")));
         Response.Redirect("default.aspx");

@@ -32,6 +32,7 @@ public partial class admin_top : System.Web.UI.Page
         cookie2.Value = "";
         cookie2.Expires = System.DateTime.Now.AddYears(-1);
         System.Web.HttpContext.Current.Response.Cookies.Add(cookie2);
+        Session.Remove("admin");
         
         Response.Write("<script language=\"javascript\" type=\"text/javascript\">top.location=\"login.aspx\";</" + "script>");
 

@@ -14,6 +14,8 @@ public class AdminTests(SiteFixture site)
     public async Task A1_login_checks_captcha_and_password_and_records_the_time()
     {
         site.Sql($"insert into [admin](adminid,Adminuser,adminpass,admincode) values (50010,'u50010','{SiteFixture.Md5("pw50010")}','editpass');");
+        var form = await site.Client().GetAsync("admin/login.aspx");
+        Assert.DoesNotContain(form.Headers.TryGetValues("Set-Cookie", out var set) ? set : [], c => c.StartsWith("yan="));
         Assert.Contains("用户名或密码错误", await SiteFixture.Login(site.Client(), "u50010", "wrong"));
         Assert.Contains("验证码错误", await SiteFixture.Login(site.Client(), "u50010", "pw50010", 1));
         Assert.Equal("", site.Sql("select ifnull(admindatetime,'') from [admin] where adminid=50010"));
@@ -34,6 +36,10 @@ public class AdminTests(SiteFixture site)
         Assert.Contains("top.location=\"login.aspx\"", await SiteFixture.PostBack(client, "admin/top.aspx", top, new() { ["__EVENTTARGET"] = "LinkButton1" }));
         Assert.StartsWith("<script>top.location.href='login.aspx'</script>", await client.GetStringAsync("admin/right.aspx"));
         Assert.StartsWith("<script>top.location.href='login.aspx'</script>", await client.GetStringAsync("admin/top.aspx"));
+        var named = site.Client();
+        named.DefaultRequestHeaders.Add("Cookie", "admin=admin");
+        foreach (var p in new[] { "right", "editconfig" })
+            Assert.StartsWith("<script>top.location.href='login.aspx'</script>", await named.GetStringAsync($"admin/{p}.aspx"));
     }
 
     [Fact]

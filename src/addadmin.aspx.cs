@@ -25,20 +25,22 @@ public class admin_addadmin : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        //每次请求（含回发）都检查登录与权限，不通过即结束响应
+        if ((Request.Cookies["admin"] == null) ||
+            (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.KVE"]].Value.ToString())))) == 0))
+        {
+            Response.Write(CTXHp863dhDz0.Res["CTXHp863dhDz.WT1"]);
+            Response.End();
+            return;
+        }
+        if (Clean.Admincode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.Ig5"]].Value, CTXHp863dhDz0.Res["CTXHp863dhDz.DI3"]))
+        {
+            Jscript.Url(CTXHp863dhDz0.Res["CTXHp863dhDz.551"]);
+            Response.End();
+            return;
+        }
         if (!Page.IsPostBack)
         {
-            if ((Request.Cookies["admin"] == null) ||
-                (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.KVE"]].Value.ToString())))) == 0))
-            {
-                Response.Write(CTXHp863dhDz0.Res["CTXHp863dhDz.WT1"]);
-                return;
-            }
-            if (Clean.Admincode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.Ig5"]].Value, CTXHp863dhDz0.Res["CTXHp863dhDz.DI3"]))
-            {
-                Jscript.Url(CTXHp863dhDz0.Res["CTXHp863dhDz.551"]);
-                return;
-            }
-
             List.Listrole(admincode);
             List.Listadmin(DropDownList1, CTXHp863dhDz0.Res["CTXHp863dhDz.DI4"], CTXHp863dhDz0.Res["CTXHp863dhDz.KVE"], CTXHp863dhDz0.Res["CTXHp863dhDz.DI5"]);
         }
@@ -89,7 +91,7 @@ public class admin_addadmin : System.Web.UI.Page
             }
             catch
             {
-                Conn.dr.Close();
+                if (Conn.dr != null) Conn.dr.Close();
             }
 
             Conn.ConnClose();
@@ -98,7 +100,9 @@ public class admin_addadmin : System.Web.UI.Page
 
             for (int i = 0; i < codelist.Length; i++)
             {
-                CheckBoxList1.Items.FindByValue(codelist[i]).Selected = true;
+                //空的或已不在角色表里的代码没有对应项
+                ListItem item = CheckBoxList1.Items.FindByValue(codelist[i]);
+                if (item != null) item.Selected = true;
             }
         }
     }

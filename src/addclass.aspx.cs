@@ -12,18 +12,21 @@ public partial class admin_addclass : System.Web.UI.Page
     List Ls = new List();
     protected void Page_Load(object sender, EventArgs e)
     {
+        //每次请求（含回发）都检查登录与权限，不通过即结束响应
+        if (Request.Cookies["admin"] == null || Convert.ToInt32(MyConn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))))==0)
+        {
+            Response.Write("您没有权限查看本页面！");
+            Response.End();
+            return;
+        }
+        if (Clean.Admincode(Request.Cookies["admincode"].Value,"addclass"))
+        {
+            Jscript.Url("login.aspx");
+            Response.End();
+            return;
+        }
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["admin"] == null || Convert.ToInt32(MyConn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))))==0)
-            {
-                Response.Write("您没有权限查看本页面！");
-                return;
-            }
-            if (Clean.Admincode(Request.Cookies["admincode"].Value,"addclass"))
-            {
-                Jscript.Url("login.aspx");
-                return;
-            }
             Ls.Listclass(classid, "");
             Ls.Listtype(classfather);
         }

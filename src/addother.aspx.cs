@@ -13,17 +13,17 @@ public partial class admin_addother : System.Web.UI.Page
     Publicconfig Pc = new Publicconfig();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!Page.IsPostBack)
+        //每次请求（含回发）都检查登录与权限，不通过即结束响应
+        if (Request.Cookies["admin"] == null || Convert.ToInt32(MyConn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))))==0)
         {
-            if (Request.Cookies["admin"] == null || Convert.ToInt32(MyConn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))))==0)
-            {
-                Response.Write("您没有权限查看本页面！");
-                return;
-            }
-            if (Clean.Admincode(Request.Cookies["admincode"].Value,"editother"))
-            {
-                Jscript.Url("login.aspx");
-            }
+            Response.Write("您没有权限查看本页面！");
+            Response.End();
+            return;
+        }
+        if (Clean.Admincode(Request.Cookies["admincode"].Value,"editother"))
+        {
+            Jscript.Url("login.aspx");
+            Response.End();
         }
     }
     protected void Button1_Click(object sender, EventArgs e)

@@ -15,18 +15,21 @@ public partial class admin_addpic : System.Web.UI.Page
     Conn MyConn = new Conn();
     protected void Page_Load(object sender, EventArgs e)
     {
+        //每次请求（含回发）都检查登录与权限，不通过即结束响应
+        if (Request.Cookies["admin"] == null || Convert.ToInt32(MyConn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))))==0)
+        {
+            Response.Write("您没有权限查看本页面！");
+            Response.End();
+            return;
+        }
+        if (Clean.Admincode(Request.Cookies["admincode"].Value,"addpic"))
+        {
+            Jscript.Url("login.aspx");
+            Response.End();
+            return;
+        }
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["admin"] == null || Convert.ToInt32(MyConn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))))==0)
-            {
-                Response.Write("您没有权限查看本页面！");
-                return;
-            }
-            if (Clean.Admincode(Request.Cookies["admincode"].Value,"addpic"))
-            {
-                Jscript.Url("login.aspx");
-                return;
-            }
             jscode.Value = T.Textpath("/templates/index.html").Replace("\r\n", "\n");
             ls.Listfile(ListBox1, "/images/");
         }
@@ -35,7 +38,7 @@ public partial class admin_addpic : System.Web.UI.Page
     {
         string filepath = File1.PostedFile.FileName;
         string filename = filepath.Substring(filepath.LastIndexOf("\\")+1);
-        string endname=filename.Substring(filename.LastIndexOf("."));
+        string endname=Path.GetExtension(filename);//没有扩展名时为空
         string allendname=",.jpg,.JPG,.gif,.GIF,.png,.PNG,";
         /*验证图片文件合法性*/
         try
@@ -48,13 +51,14 @@ public partial class admin_addpic : System.Web.UI.Page
                 uploadImage.Dispose();
                 return;
             }
+            uploadImage.Dispose();
         }
         catch
         {
             Jscript.Alert("上传文件不是正确的图片格式");
             return;
         }
-        if (allendname.IndexOf(endname.ToString()) < 0)
+        if (allendname.IndexOf("," + endname + ",") < 0)
         {
             Jscript.Alert("只允许图片文件上传，文件格式必须是" + allendname + "格式！");
             Jscript.Url(Request.Url.AbsoluteUri);

@@ -16,20 +16,22 @@ public class admin_adminbbs : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        //每次请求（含回发）都检查登录与权限，不通过即结束响应
+        if ((Request.Cookies["admin"] == null) ||
+            (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.KVE"]].Value.ToString())))) == 0))
+        {
+            Response.Write(CTXHp863dhDz0.Res["CTXHp863dhDz.WT1"]);
+            Response.End();
+            return;
+        }
+        if (Clean.Admincode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.Ig5"]].Value, CTXHp863dhDz0.Res["CTXHp863dhDz.DIP"]))
+        {
+            Jscript.Url(CTXHp863dhDz0.Res["CTXHp863dhDz.551"]);
+            Response.End();
+            return;
+        }
         if (!Page.IsPostBack)
         {
-            if ((Request.Cookies["admin"] == null) ||
-                (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.KVE"]].Value.ToString())))) == 0))
-            {
-                Response.Write(CTXHp863dhDz0.Res["CTXHp863dhDz.WT1"]);
-                return;
-            }
-            if (Clean.Admincode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.Ig5"]].Value, CTXHp863dhDz0.Res["CTXHp863dhDz.DIP"]))
-            {
-                Jscript.Url(CTXHp863dhDz0.Res["CTXHp863dhDz.551"]);
-                return;
-            }
-
             string biaoming = "";
             string xianshi = "";
             if (Request.QueryString["keywords"] == null)

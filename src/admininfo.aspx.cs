@@ -19,40 +19,43 @@ public class admin_admininfo : System.Web.UI.Page
     {
 
 
-            if (!Page.IsPostBack)
-            {
+                        //每次请求（含回发）都检查登录与权限，不通过（或没有 n）即结束响应
                         if (Request.Cookies["admin"] == null || Convert.ToInt32(sysrs.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0)
                             {
                                 Response.Write("<script language=\"Javascript\">top.location.href='login.aspx';</script>");
+                                Response.End();
                             }
-                            else
-                            {
-
-                                if (Request.QueryString["n"].ToString() == "1")
+                                if (Request.QueryString["n"] == "1")
                                 {
                     if (Clean.Admincode(Request.Cookies["admincode"].Value, "1848"))
                                             {
                                                 Jscript.Url("right.aspx");
+                                                Response.End();
                                             }
                                 }
-                                else if (Request.QueryString["n"].ToString() == "2")
+                                else if (Request.QueryString["n"] == "2")
                                 {
                     if (Clean.Admincode(Request.Cookies["admincode"].Value, "148"))
                                             {
                                                 Jscript.Url("right.aspx");
+                                                Response.End();
                                             }
                                 }
-                                else if (Request.QueryString["n"].ToString() == "3")
+                                else if (Request.QueryString["n"] == "3")
                                 {
                     if (Clean.Admincode(Request.Cookies["admincode"].Value, "548"))
                                             {
                                                 Jscript.Url("right.aspx");
+                                                Response.End();
                                             }
                                 }
                                 else
                                 {
                                     Jscript.Url("right.aspx");
+                                    Response.End();
                                 }
+            if (!Page.IsPostBack)
+            {
 
                                 string sql = "";
                                 string sql1 = "";
@@ -89,7 +92,6 @@ public class admin_admininfo : System.Web.UI.Page
                                     thisPageNO = 1;
                                 }
                                 sysrs.Adminlist(Repeater1, fenye, "select * from c_ad" + sql1, "admininfo.aspx?n=" + Server.UrlEncode(Clean.Encode(Request.QueryString["n"].ToString())) + (Request.QueryString["keywords"] == null ? "" : "&keywords=" + Server.UrlEncode(Request.QueryString["keywords"])), thisPageNO);
-                            }
                 Submit2.Attributes.Add("onclick", "return confirm('真的要批量删除吗?');");
 
             }
@@ -155,8 +157,10 @@ public class admin_admininfo : System.Web.UI.Page
                 command.ExecuteNonQuery();
 
 
-                string sqlw = "select * from [c_ad_img] WHERE [c_ad_id] = " + c_id + "";
+                //只删本人名下（下面将删除记录的）图片文件
+                string sqlw = "select * from [c_ad_img] WHERE [c_ad_id] = " + c_id + " and [c_ad_admin] = ?";
                 OleDbCommand objCommandw = new OleDbCommand(sqlw, sysrs.conn);
+                objCommandw.Parameters.AddWithValue("@c_ad_admin", admin);
                 OleDbDataAdapter adaw = new OleDbDataAdapter();
                 adaw.SelectCommand = objCommandw;
                 DataSet dsw = new DataSet();

@@ -15,18 +15,21 @@ public partial class admin_adminonline : System.Web.UI.Page
     Conn Conn = new Conn();
     protected void Page_Load(object sender, EventArgs e)
     {
+        //每次请求（含回发）都检查登录与权限，不通过即结束响应
+        if ((Request.Cookies["admin"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0))
+        {
+            Response.Write("<script>top.location.href='login.aspx'</script>");
+            Response.End();
+            return;
+        }
+        if (Clean.Admincode(Request.Cookies["admincode"].Value, "adminonline"))
+        {
+        	Jscript.Url("right.aspx");//地址跳转
+            Response.End();
+            return;
+        }
         if (!Page.IsPostBack)//如果不是首次加载
         {
-            if ((Request.Cookies["admin"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0))
-            {
-                Response.Write("<script>top.location.href='login.aspx'</script>");
-                return;
-            }
-            if (Clean.Admincode(Request.Cookies["admincode"].Value, "adminonline"))
-            {
-            	Jscript.Url("right.aspx");//地址跳转
-                return;
-            }
             int pageindex = 1;
             //判断页数 
             if (System.Web.HttpContext.Current.Request.QueryString["page"] != null)

@@ -14,36 +14,36 @@ public partial class admin_editconfig : System.Web.UI.Page
 {
     Text Text = new Text();
     List List = new List();
+    Conn MyConn = new Conn();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!Page.IsPostBack)//如果不是首次加载
+        //每次请求（含回发）都检查登录与权限，不通过即结束响应
+        if ((Request.Cookies["admin"] == null) || (Convert.ToInt32(MyConn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0))
         {
-            if ((Request.Cookies["admin"] == null))
-            {
-                Response.Write("<script>top.location.href='login.aspx'</script>");
-            }
-            else if (Clean.Admincode(Request.Cookies["admincode"].Value, "editconfig"))
-            {
-                Jscript.Url("right.aspx");//地址跳转
-            }
-            else
-            {
-                //获取风格
-                List.Listskin(skin,"/skin/");
-                //系统设置
-                Configuration configuration = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
-                AppSettingsSection appSettingsSection = configuration.AppSettings;
-                //传递值
-                website.Value = appSettingsSection.Settings["website"].Value;
-                defaulttitle.Value = appSettingsSection.Settings["defaulttitle"].Value;
-                defaultkeywords.Value = appSettingsSection.Settings["defaultkeywords"].Value;
-                defaultdescription.Value = appSettingsSection.Settings["defaultdescription"].Value;
-                conn.Value = appSettingsSection.Settings["Conn"].Value;
-                skin.SelectedValue = appSettingsSection.Settings["skin"].Value;
-                email.Text = appSettingsSection.Settings["email"].Value;
-                //结束
-            }
-
+            Response.Write("<script>top.location.href='login.aspx'</script>");
+            Response.End();
+        }
+        else if (Clean.Admincode(Request.Cookies["admincode"].Value, "editconfig"))
+        {
+            Jscript.Url("right.aspx");//地址跳转
+            Response.End();
+        }
+        else if (!Page.IsPostBack)//如果不是首次加载
+        {
+            //获取风格
+            List.Listskin(skin,"/skin/");
+            //系统设置
+            Configuration configuration = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+            AppSettingsSection appSettingsSection = configuration.AppSettings;
+            //传递值
+            website.Value = appSettingsSection.Settings["website"].Value;
+            defaulttitle.Value = appSettingsSection.Settings["defaulttitle"].Value;
+            defaultkeywords.Value = appSettingsSection.Settings["defaultkeywords"].Value;
+            defaultdescription.Value = appSettingsSection.Settings["defaultdescription"].Value;
+            conn.Value = appSettingsSection.Settings["Conn"].Value;
+            skin.SelectedValue = appSettingsSection.Settings["skin"].Value;
+            email.Text = appSettingsSection.Settings["email"].Value;
+            //结束
         }
         Button1.Attributes.Add("OnClick", "return CheckForm();");
     }

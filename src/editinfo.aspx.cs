@@ -25,37 +25,49 @@ public class admin_editinfo : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!Page.IsPostBack)
+        //每次请求（含回发）都检查登录与权限，不通过即结束响应
+        if ((Request.Cookies["admin"] == null) ||
+            (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.KVE"]].Value.ToString())))) == 0))
         {
-            if ((Request.Cookies["admin"] == null) ||
-                (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.KVE"]].Value.ToString())))) == 0))
-            {
-                Response.Write(CTXHp863dhDz0.Res["CTXHp863dhDz.WT1"]);
-                return;
-            }
-            if (Request.QueryString["type"].ToString() == CTXHp863dhDz0.Res["CTXHp863dhDz.DIZ"])
-            {
-                if (Clean.Admincode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.Ig5"]].Value, CTXHp863dhDz0.Res["CTXHp863dhDz.DJ0"]))
-                    Jscript.Url(CTXHp863dhDz0.Res["CTXHp863dhDz.551"]);
-            }
-            else if (Request.QueryString["type"].ToString() == CTXHp863dhDz0.Res["CTXHp863dhDz.DJ1"])
-            {
-                if (Clean.Admincode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.Ig5"]].Value, CTXHp863dhDz0.Res["CTXHp863dhDz.DJ2"]))
-                    Jscript.Url(CTXHp863dhDz0.Res["CTXHp863dhDz.551"]);
-            }
-            else if (Request.QueryString["type"].ToString() == CTXHp863dhDz0.Res["CTXHp863dhDz.DJ3"])
-            {
-                if (Clean.Admincode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.Ig5"]].Value, CTXHp863dhDz0.Res["CTXHp863dhDz.DJ4"]))
-                    Jscript.Url(CTXHp863dhDz0.Res["CTXHp863dhDz.551"]);
-            }
-            else
+            Response.Write(CTXHp863dhDz0.Res["CTXHp863dhDz.WT1"]);
+            Response.End();
+            return;
+        }
+        if (Request.QueryString["type"] == CTXHp863dhDz0.Res["CTXHp863dhDz.DIZ"])
+        {
+            if (Clean.Admincode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.Ig5"]].Value, CTXHp863dhDz0.Res["CTXHp863dhDz.DJ0"]))
             {
                 Jscript.Url(CTXHp863dhDz0.Res["CTXHp863dhDz.551"]);
+                Response.End();
             }
-
+        }
+        else if (Request.QueryString["type"] == CTXHp863dhDz0.Res["CTXHp863dhDz.DJ1"])
+        {
+            if (Clean.Admincode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.Ig5"]].Value, CTXHp863dhDz0.Res["CTXHp863dhDz.DJ2"]))
+            {
+                Jscript.Url(CTXHp863dhDz0.Res["CTXHp863dhDz.551"]);
+                Response.End();
+            }
+        }
+        else if (Request.QueryString["type"] == CTXHp863dhDz0.Res["CTXHp863dhDz.DJ3"])
+        {
+            if (Clean.Admincode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.Ig5"]].Value, CTXHp863dhDz0.Res["CTXHp863dhDz.DJ4"]))
+            {
+                Jscript.Url(CTXHp863dhDz0.Res["CTXHp863dhDz.551"]);
+                Response.End();
+            }
+        }
+        else
+        {
+            Jscript.Url(CTXHp863dhDz0.Res["CTXHp863dhDz.551"]);
+            Response.End();
+        }
+        if (!Page.IsPostBack)
+        {
             try
             {
-                ViewState["url"] = Request.UrlReferrer.ToString();
+                //没有来源页时返回本页（同 editother）
+                ViewState["url"] = (Request.UrlReferrer ?? Request.Url).ToString();
                 int classnextid = Convert.ToInt32(Clean.Encode(Request.QueryString[CTXHp863dhDz0.Res["CTXHp863dhDz.DJ5"]].ToString()));
                 string username = Server.UrlDecode(Clean.Encode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.KVE"]].Value.ToString()));
                 Conn.Xiandatadr(CTXHp863dhDz0.Res["CTXHp863dhDz.DJ6"] + classnextid + CTXHp863dhDz0.Res["CTXHp863dhDz.DJ7"] + username + CTXHp863dhDz0.Res["CTXHp863dhDz.DJ8"]);
@@ -75,8 +87,9 @@ public class admin_editinfo : System.Web.UI.Page
             }
             catch
             {
-                Conn.dr.Close();
-                Conn.ConnClose();
+                //只关闭已打开的（编号有误时尚未连接）
+                if (Conn.dr != null) Conn.dr.Close();
+                if (Conn.conn != null) Conn.ConnClose();
             }
         }
     }

@@ -13,24 +13,31 @@ public partial class admin_editother : System.Web.UI.Page
     Publicconfig Pc = new Publicconfig();
     protected void Page_Load(object sender, EventArgs e)
     {
+        //每次请求（含回发）都检查登录与权限，不通过即结束响应
+        if (Request.Cookies["admin"] == null || Convert.ToInt32(MyConn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))))==0)
+        {
+            Response.Write("您没有权限查看本页面！");
+            Response.End();
+            return;
+        }
+        if (Clean.Admincode(Request.Cookies["admincode"].Value,"editother"))
+        {
+            Jscript.Url("login.aspx");
+            Response.End();
+            return;
+        }
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["admin"] == null || Convert.ToInt32(MyConn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))))==0)
-            {
-                Response.Write("您没有权限查看本页面！");
-                return;
-            }
-            if (Clean.Admincode(Request.Cookies["admincode"].Value,"editother"))
-            {
-                Jscript.Url("login.aspx");
-                return;
-            }
             ViewState["url"] = (Request.UrlReferrer ?? Request.Url).ToString();
             try
             {
                 string Manager = Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()));
                 int thisid = Convert.ToInt32(Clean.Encode(Request.QueryString["otherid"].ToString()));
-                MyConn.Xiandatadr("Select * from Product_other where id=" + thisid + " and manager='" + Manager + "'");
+                MyConn.ConnOpen();
+                MyConn.comm = new OleDbCommand("Select * from Product_other where id=? and manager=?", MyConn.conn);
+                MyConn.comm.Parameters.AddWithValue("@id", thisid);
+                MyConn.comm.Parameters.AddWithValue("@manager", Manager);
+                MyConn.dr = MyConn.comm.ExecuteReader();
                 if (MyConn.dr.Read())
                 {
                     othertitle.Text = MyConn.dr["othertitle"].ToString();
@@ -41,8 +48,9 @@ public partial class admin_editother : System.Web.UI.Page
             }
             catch
             {
-                MyConn.dr.Close();
-                MyConn.ConnClose();
+                //只关闭已打开的（编号有误时尚未连接）
+                if (MyConn.dr != null) MyConn.dr.Close();
+                if (MyConn.conn != null) MyConn.ConnClose();
             }
         }
     }

@@ -13,17 +13,17 @@ public partial class admin_editpass : System.Web.UI.Page
     Conn Conn = new Conn();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!Page.IsPostBack)//如果不是首次加载
+        //每次请求（含回发）都检查登录与权限，不通过即结束响应
+        if ((Request.Cookies["admin"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0))
         {
-            if ((Request.Cookies["admin"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0))
-            {
-                Response.Write("<script>top.location.href='login.aspx'</script>");
-                return;
-            }
-            if (Clean.Admincode(Request.Cookies["admincode"].Value, "editpass"))
-            {
-                Jscript.Url("right.aspx");//地址跳转
-            }
+            Response.Write("<script>top.location.href='login.aspx'</script>");
+            Response.End();
+            return;
+        }
+        if (Clean.Admincode(Request.Cookies["admincode"].Value, "editpass"))
+        {
+            Jscript.Url("right.aspx");//地址跳转
+            Response.End();
         }
     }
     protected void Button1_Click(object sender, EventArgs e)

@@ -112,6 +112,7 @@ public class AdminPagesTests(SiteFixture site)
         var two = await admin.GetStringAsync("admin/admininfo.aspx?n=2");
         Assert.Matches("乙广告60102</td>\\s*<td><span[^>]*>乙内容</span></td>\\s*<td><span[^>]*>[^<]*2001</span></td>\\s*<td><span[^>]*><font COLOR=red>过期", two);
         Assert.Contains("丙广告60103", await admin.GetStringAsync("admin/admininfo.aspx?n=3"));
+        Assert.Contains("window.location.href = 'right.aspx'", await admin.GetStringAsync("admin/admininfo.aspx"));
 
         var answer = await Send(admin, "admin/admininfo.aspx?n=1", one, new() { ["keywords"] = "甲广告", ["Button1"] = "搜索" });
         Assert.Contains("admininfo.aspx?keywords=%e7%94%b2%e5%b9%bf%e5%91%8a&n=1", answer);
@@ -128,9 +129,11 @@ public class AdminPagesTests(SiteFixture site)
     public async Task A7_admininfo_deletes_the_checked_ads_of_the_user_with_their_files()
     {
         site.Sql("insert into c_ad values (60111,'1','删60111','','2099-01-01 00:00:00','admin'),(60112,'1','他人60112','','2099-01-01 00:00:00','other60112');"
-               + "insert into c_ad_img values (60113,60111,'/images/ad60111.gif','admin');");
+               + "insert into c_ad_img values (60113,60111,'/images/ad60111.gif','admin'),(60114,60112,'/images/ad60112.gif','other60112');");
         var file = Path.Combine(site.Web, "images", "ad60111.gif");
+        var others = Path.Combine(site.Web, "images", "ad60112.gif");
         File.WriteAllBytes(file, Gif);
+        File.WriteAllBytes(others, Gif);
         var admin = await site.Admin();
         var page = await admin.GetStringAsync("admin/admininfo.aspx?n=1");
         var fields = new Dictionary<string, string> { ["Submit2"] = "删除选中" };
@@ -140,6 +143,7 @@ public class AdminPagesTests(SiteFixture site)
         Assert.Equal("60112", site.Sql("select c_ad_id from c_ad where c_ad_id in (60111,60112);"));
         Assert.Equal("0", site.Sql("select count(*) from c_ad_img where id=60113;"));
         Assert.False(File.Exists(file));
+        Assert.True(File.Exists(others));
     }
 
     [Fact]
@@ -178,6 +182,7 @@ public class AdminPagesTests(SiteFixture site)
         var refused = await Send(admin, "admin/addpic.aspx", page, new() { ["Submit1"] = "上传" }, ("File1", "bad60302.gif", Encoding.ASCII.GetBytes("no image")));
         Assert.Contains("alert('上传文件不是正确的图片格式')", refused);
         Assert.False(File.Exists(Path.Combine(images, "bad60302.gif")));
+        Assert.Contains("alert('只允许图片文件上传", await Send(admin, "admin/addpic.aspx", page, new() { ["Submit1"] = "上传" }, ("File1", "nodot60304", Gif)));
 
         var template = Path.Combine(site.Web, "templates", "index.html");
         var original = File.ReadAllText(template);
@@ -203,6 +208,10 @@ public class AdminPagesTests(SiteFixture site)
         foreach (var (path, to) in new[] { ("addclass.aspx", "login.aspx"), ("adminclass.aspx", "right.aspx"), ("admininfo.aspx?n=1", "right.aspx"),
                      ("addother.aspx", "login.aspx"), ("editother.aspx?otherid=1", "login.aspx"), ("addpic.aspx", "login.aspx") })
             Assert.Contains("window.location.href = '" + to + "'", await user.GetStringAsync("admin/" + path));
+        var list = await (await site.Admin()).GetStringAsync("admin/adminonline.aspx");
+        var row = Regex.Match(list, @"name=""(Repeater1\$ctl\d+)\$yzcode""[^>]*value=""60400""").Groups[1].Value;
+        await SiteFixture.PostBack(user, "admin/adminonline.aspx", list, new() { ["__EVENTTARGET"] = row + "$del" });
+        Assert.Equal("1", site.Sql("select count(*) from [admin] where adminid=60400;"));
     }
 
     [Fact]

@@ -151,7 +151,7 @@ public class Clean
         {
             if (po.GetHtmlImageUrlList(str)[i].ToString().Contains("http://"))
             {
-                str = str.Replace(src[i].Value, "<img src=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + po.GetHtmlImageUrlList(str)[i].ToString() + "\" alt=\"" + po.GetHtmlImageUrlList(str)[i].ToString().Replace("!", "").Replace(".jpg", "") + "\" />");
+                str = str.Replace(src[i].Value, "<img src=\"" + po.GetHtmlImageUrlList(str)[i].ToString() + "\" alt=\"" + po.GetHtmlImageUrlList(str)[i].ToString().Replace("!", "").Replace(".jpg", "") + "\" />");
             }
             else
             {
@@ -210,16 +210,16 @@ public class Clean
                 pend = pstart;
                 do
                 {
-                    pend = doclinkLow.LastIndexOf("<", pend - 1, pend - start);
+                    pend = pend > start ? doclinkLow.LastIndexOf("<", pend - 1, pend - start) : -1;
                 }
                 while (pend != -1 && doclinkLow.Substring(pend + 1, 1) == "!");
-                sstart = doclinkLow.LastIndexOf(">", pstart - 1, pstart - start);
+                sstart = pstart > start ? doclinkLow.LastIndexOf(">", pstart - 1, pstart - start) : -1;
                 if (pend <= sstart)
                 {
-                    pend = doclinkLow.LastIndexOf("<", pstart - 1, pstart - start);
+                    pend = pstart > start ? doclinkLow.LastIndexOf("<", pstart - 1, pstart - start) : -1;
                     if (pend != -1 && doclinkLow.Substring(pend + 1, 1) != "!")
                     {
-                        if (doclinkLow.Substring(pend + 1, 1) == "a" || doclinkLow.Substring(pend + 3, 3) == "img")
+                        if (doclinkLow.Substring(pend + 1, 1) == "a" || doclinkLow.Substring(pend + 1, 3) == "img")
                         {
                             start = pstart + keyword.Length;
                         }
@@ -233,7 +233,7 @@ public class Clean
                             cunt = cunt + 1;
                         }
                     }
-                    else if ((sstart = doclinkLow.LastIndexOf(">", pstart - 1, pstart - start)) != -1)
+                    else if ((sstart = pstart > start ? doclinkLow.LastIndexOf(">", pstart - 1, pstart - start) : -1) != -1)
                     {
                         if (doclinkLow.Substring(doclinkLow.IndexOf('<', start) + 1, 2) == "~~")
                         {

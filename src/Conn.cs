@@ -43,19 +43,35 @@ public class Conn
     public void Cmd(string strcmd)
     {
         ConnOpen();
-        comm = new OleDbCommand(strcmd, conn);
-        comm.ExecuteNonQuery();
-        ConnClose();
+        try
+        {
+            comm = new OleDbCommand(strcmd, conn);
+            comm.ExecuteNonQuery();
+            ConnClose();
+        }
+        catch
+        {
+            ConnClose();
+            throw;
+        }
     }
     public string Cmdid(string strcmd)
     {
         ConnOpen();
-        comm = new OleDbCommand(strcmd, conn);
-        comm1 = new OleDbCommand("select @@identity", conn);
-        comm.ExecuteNonQuery();
-        string other_id = comm1.ExecuteScalar().ToString();
-        ConnClose();
-        return other_id;
+        try
+        {
+            comm = new OleDbCommand(strcmd, conn);
+            comm1 = new OleDbCommand("select @@identity", conn);
+            comm.ExecuteNonQuery();
+            string other_id = comm1.ExecuteScalar().ToString();
+            ConnClose();
+            return other_id;
+        }
+        catch
+        {
+            ConnClose();
+            throw;
+        }
     }
     public string key()
     {
@@ -79,52 +95,100 @@ public class Conn
     public int Count(string strcmd)
     {
         ConnOpen();
-        comm = new OleDbCommand(strcmd, conn);
-        int i = Convert.ToInt32(comm.ExecuteScalar());
-        ConnClose();
-        return i;
+        try
+        {
+            comm = new OleDbCommand(strcmd, conn);
+            int i = Convert.ToInt32(comm.ExecuteScalar());
+            ConnClose();
+            return i;
+        }
+        catch
+        {
+            ConnClose();
+            throw;
+        }
     }
     public OleDbDataReader Xiandatadr(string strcmd)
     {
         ConnOpen();
-        comm = new OleDbCommand(strcmd, conn);
-        dr = comm.ExecuteReader();
-        return dr;
+        try
+        {
+            comm = new OleDbCommand(strcmd, conn);
+            dr = comm.ExecuteReader();
+            return dr;
+        }
+        catch
+        {
+            ConnClose();
+            throw;
+        }
     }
     public DataSet Xiandatads(string strcmd)
     {
         ConnOpen();
-        comm = new OleDbCommand(strcmd, conn);
-        da = new OleDbDataAdapter();
-        da.SelectCommand = comm;
-        ds = new DataSet();
-        da.Fill(ds);
-        ConnClose();
-        return ds;
+        try
+        {
+            comm = new OleDbCommand(strcmd, conn);
+            da = new OleDbDataAdapter();
+            da.SelectCommand = comm;
+            ds = new DataSet();
+            da.Fill(ds);
+            ConnClose();
+            return ds;
+        }
+        catch
+        {
+            ConnClose();
+            throw;
+        }
     }
     public Boolean yanemail(string strOleDb)
     {
         Xiandatadr(strOleDb);
-        if (dr.Read())
-            return true;
-        else
-            return false;
+        try
+        {
+            if (dr.Read())
+                return true;
+            else
+                return false;
+        }
+        finally
+        {
+            dr.Close();
+            ConnClose();
+        }
     }
     public int yanreg(string strcmd)
     {
         ConnOpen();
-        comm = new OleDbCommand(strcmd, conn);
-        int i = Convert.ToInt32(comm.ExecuteScalar());
-        ConnClose();
-        return i;
+        try
+        {
+            comm = new OleDbCommand(strcmd, conn);
+            int i = Convert.ToInt32(comm.ExecuteScalar());
+            ConnClose();
+            return i;
+        }
+        catch
+        {
+            ConnClose();
+            throw;
+        }
     }
     public int yan(string strcmd)
     {
         ConnOpen();
-        comm = new OleDbCommand(strcmd, conn);
-        int i = Convert.ToInt32(comm.ExecuteScalar());
-        ConnClose();
-        return i;
+        try
+        {
+            comm = new OleDbCommand(strcmd, conn);
+            int i = Convert.ToInt32(comm.ExecuteScalar());
+            ConnClose();
+            return i;
+        }
+        catch
+        {
+            ConnClose();
+            throw;
+        }
     }
     //后台登录
     public int Countadmin(string adminuser)

@@ -100,7 +100,15 @@ public class List
         OleDbDataAdapter adapter = new OleDbDataAdapter();
         adapter.SelectCommand = mycom;
         DataSet ds = new DataSet();
-        adapter.Fill(ds, "user");
+        try
+        {
+            adapter.Fill(ds, "user");
+        }
+        catch
+        {
+            conn.ConnClose();
+            throw;
+        }
         if (ds.Tables["user"].Rows.Count != 0)
         {
             for (int i = 0; i < ds.Tables["user"].Rows.Count; i++)
@@ -129,7 +137,7 @@ public class List
         // even when the query returns nothing.
         DropDownList1.Items.Insert(0, new ListItem("请选择", ""));
         DropDownList1.Items.FindByValue("").Selected = true;
-        // The connection is closed only on the normal path; an exception from Fill leaves it open.
+        // The connection is closed here on the normal path and in the catch above when Fill throws.
         conn.ConnClose();
     }
     

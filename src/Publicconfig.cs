@@ -17,7 +17,7 @@ public string GetContent(string str, string start, string last,int n)
 {
     if (str.ToLower().IndexOf(start.ToLower())>= 0)
     {
-       if (str.ToLower().IndexOf(last.ToLower()) >= 0) 
+       if (str.ToLower().IndexOf(last.ToLower(), n == 3 || n == 4 ? str.ToLower().LastIndexOf(start.ToLower()) : str.ToLower().IndexOf(start.ToLower())) >= 0) 
          { 
              switch (n)
              {
@@ -109,6 +109,7 @@ public string getsearch(string strUrl)
   		Stream s = wResponse.GetResponseStream();
  		StreamReader streamReader = new StreamReader(s, Encoding.Default);
      	string Html = streamReader.ReadToEnd();
+  		wResponse.Close();
   		return Html;
 		}
   		 catch
@@ -124,6 +125,7 @@ public static void post(string t)
   	Stream s = wResponse.GetResponseStream();
  	StreamReader streamReader = new StreamReader(s, Encoding.Default);
  	streamReader.ReadToEnd();
+ 	wResponse.Close();
 	}
 //下载图片等比例变形生成
 public void CreateThumbnail(int intThumbWidth, int intThumbHeight, string sSavePath,string mode)
@@ -131,7 +133,9 @@ public void CreateThumbnail(int intThumbWidth, int intThumbHeight, string sSaveP
    WebRequest wRequest = WebRequest.Create(sSavePath);
       WebResponse wResponse = wRequest.GetResponse();
       Stream s = wResponse.GetResponseStream();
-      System.Drawing.Image iOriginalImg = System.Drawing.Image.FromStream(s);
+      System.Drawing.Image iOriginalImg;
+      try { iOriginalImg = System.Drawing.Image.FromStream(s); }
+      catch { s.Close(); throw; }
   		s.Close();
 		int w = intThumbWidth;
 		int h = intThumbHeight;;
@@ -191,6 +195,8 @@ public void CreateThumbnail(int intThumbWidth, int intThumbHeight, string sSaveP
    		HttpContext.Current.Response.BinaryWrite(ss);
    		//释放资源
    		graphic.Dispose();
+   		iOriginalImg.Dispose();
+   		outimg.Dispose();
    		HttpContext.Current.Response.End();
 }
 //下载图片等比例变形生成
@@ -199,7 +205,9 @@ public void CreateThumbnailb(int intThumbWidth, int intThumbHeight, string sSave
   		WebRequest wRequest = WebRequest.Create(sSavePath);
   		WebResponse wResponse = wRequest.GetResponse();
   		Stream s = wResponse.GetResponseStream();
-  		System.Drawing.Image iOriginalImg = System.Drawing.Image.FromStream(s);
+  		System.Drawing.Image iOriginalImg;
+  		try { iOriginalImg = System.Drawing.Image.FromStream(s); }
+  		catch { s.Close(); throw; }
   		s.Close();
 		int w=0;
 		int h=0;
@@ -273,6 +281,8 @@ public void CreateThumbnailb(int intThumbWidth, int intThumbHeight, string sSave
    		HttpContext.Current.Response.BinaryWrite(ss);
    		//释放资源
    		graphic.Dispose();
+   		iOriginalImg.Dispose();
+   		outimg.Dispose();
    		HttpContext.Current.Response.End();		
 }
 }

@@ -36,7 +36,7 @@ public string Upload(HtmlInputFile File1, Label message)
    int beginPos = filePath.LastIndexOf(@"\");
    string filename = filePath.Substring(beginPos + 1);
    int lastPos = filename.LastIndexOf(".");
-   string fileex = filename.Substring(lastPos);
+   string fileex = lastPos < 0 ? "" : filename.Substring(lastPos);
    //允许上传的文件类型   
    string extensionAccpet = ".jpg|.jpeg|.gif|.png";   
    //开始尝试上传图片
@@ -51,6 +51,7 @@ public string Upload(HtmlInputFile File1, Label message)
           img.Dispose();            
           return "";         
 		    }
+       img.Dispose();
     }      
  
 	catch
@@ -59,7 +60,7 @@ public string Upload(HtmlInputFile File1, Label message)
        return "";      
 		}
    //判断类型
-	if (extensionAccpet.IndexOf(fileex.ToString()) < 0)
+	if (fileex == "" || extensionAccpet.IndexOf(fileex.ToString()) < 0)
 		{         
           message.Text = "允许上传的文件类型为：" + extensionAccpet + ",请更换文件再试";         
           return "";

@@ -90,6 +90,12 @@ public class DetailTests(SiteFixture site)
         var page = await site.Client().GetStringAsync("other.aspx?id=46001");
         Assert.Contains("<h1>关于四六</h1>", page);
         Assert.Contains("<p>四六内容</p>", page);
+        // Link keywords at the start and after a short tag; an absolute image address stays as it is.
+        site.Sql("insert into Dortatec_neoption(id,Dortatec_neword,Dortatec_neurl) values (46101,'/k46.html','甲四六'),(46102,'/k46.html','乙六');" +
+                 "insert into news(id,title,content) values (46002,'四六二','甲四六&lt;img src=“http://img.example/p46.gif“&gt;&lt;b&gt;乙六');");
+        page = await site.Client().GetStringAsync("other.aspx?id=46002");
+        Assert.Contains(">甲四六</a><img src=\"http://img.example/p46.gif\"", page);
+        Assert.Contains("<b><a href='/k46.html' title='乙六' target='_self'>乙六</a>", page);
     }
 
     [Fact]

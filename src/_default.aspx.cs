@@ -59,24 +59,20 @@ public class _default : System.Web.UI.Page
     #endregion
     protected void Page_Load(object sender, EventArgs e)
     {
-        // Everything runs only on the first request. A user control added dynamically here is not
-        // re-added on postback, so it will be missing from postback responses.
-        if (!Page.IsPostBack)
-        {
-            //根据webconfig中appSettings的设置读取配置信息
-            Configuration configuration = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
-            System.Configuration.AppSettingsSection appSetting = configuration.AppSettings;
-            // A missing "skin", "defaulttitle", "defaultkeywords" or "defaultdescription" key makes the indexer return
-            // null, and .Value then throws.
-            skin = appSetting.Settings["skin"].Value;
-            //读取title
-            defaulttitle = appSetting.Settings["defaulttitle"].Value;
-            //读取keywords
-            defaultkeywords = appSetting.Settings["defaultkeywords"].Value;
-            //读取description
-            defaultdescription = appSetting.Settings["defaultdescription"].Value;
-            //加载模板
-            Ph1.Controls.Add(this.LoadControl("" + skin + "/ListHome.ascx"));
-        }
+        // Runs on every request: a user control added dynamically must be added again on postback.
+        //根据webconfig中appSettings的设置读取配置信息
+        Configuration configuration = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+        System.Configuration.AppSettingsSection appSetting = configuration.AppSettings;
+        // A missing "skin", "defaulttitle", "defaultkeywords" or "defaultdescription" key makes the indexer return
+        // null, and .Value then throws.
+        skin = appSetting.Settings["skin"].Value;
+        //读取title
+        defaulttitle = appSetting.Settings["defaulttitle"].Value;
+        //读取keywords
+        defaultkeywords = appSetting.Settings["defaultkeywords"].Value;
+        //读取description
+        defaultdescription = appSetting.Settings["defaultdescription"].Value;
+        //加载模板
+        Ph1.Controls.Add(this.LoadControl("" + skin + "/ListHome.ascx"));
     }
 }

@@ -12,9 +12,11 @@ public class PublicTests(SiteFixture site)
     public async Task F1_home_page_shows_the_configured_title_and_the_skin_home()
     {
         var title = Regex.Match(File.ReadAllText(Path.Combine(site.Web, "web.config")), "key=\"defaulttitle\" value=\"([^\"]*)\"").Groups[1].Value;
-        var page = await Get("default.aspx");
-        Assert.Contains("<title>" + title + "</title>", page);
-        Assert.Contains("id=\"ctl00_listinfo\"", page);
+        foreach (var page in new[] { await Get("default.aspx"), await SiteFixture.PostBack(site.Client(), "default.aspx", await Get("default.aspx"), new()) })
+        {
+            Assert.Contains("<title>" + title + "</title>", page);
+            Assert.Contains("id=\"ctl00_listinfo\"", page);
+        }
     }
 
     [Fact]

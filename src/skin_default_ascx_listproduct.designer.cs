@@ -51,10 +51,3 @@ public partial class skin_default_ascx_listproduct {
         }
     }
 }
-
-public partial class skin_jbf_ascx_listproduct {
-
-    protected global::System.Web.UI.WebControls.Repeater Repeater1;
-
-    protected global::System.Web.UI.WebControls.Label fenye;
-}

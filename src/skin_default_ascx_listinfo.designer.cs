@@ -1,4 +1,4 @@
-public partial class skin_default_ascx_listmachine {
+public partial class skin_default_ascx_listinfo {
     
     /// <summary>
     ///tree1 控件。
@@ -50,11 +50,4 @@ public partial class skin_default_ascx_listmachine {
             return this.Context.ApplicationInstance;
         }
     }
-}
-
-public partial class skin_jbf_ascx_listmachine {
-
-    protected global::System.Web.UI.WebControls.Repeater Repeater1;
-
-    protected global::System.Web.UI.WebControls.Label fenye;
 }

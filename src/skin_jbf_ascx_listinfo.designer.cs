@@ -1,0 +1,6 @@
+public partial class skin_jbf_ascx_listinfo {
+
+    protected global::System.Web.UI.WebControls.Repeater Repeater1;
+
+    protected global::System.Web.UI.WebControls.Label fenye;
+}

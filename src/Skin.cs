@@ -21,7 +21,6 @@ public class Skin
 	//读到模板头部
 	public static  string head()
 	{
-    	Text t=new Text();    
         string filePath ="/skin/"+skin()+"/index_header.ashx";
   	 StreamReader sr = new StreamReader(HttpContext.Current.Server.MapPath(filePath), System.Text.Encoding.Default);  
      string head=sr.ReadToEnd();
@@ -64,7 +63,6 @@ public class Skin
     	string filePath = "/skin/" + skin() + "/index_footer.ashx"; 
     	StreamReader sr = new StreamReader(HttpContext.Current.Server.MapPath(filePath), System.Text.Encoding.Default); 
     	string foot = sr.ReadToEnd();
-    	Text t=new Text();
     	sr.Close();
     	foot = foot.Replace("##失志求##", "http://" + System.Web.HttpContext.Current.Request.Url.Host); if (!Clean.Power())
     	{ 

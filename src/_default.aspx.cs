@@ -23,7 +23,6 @@ public class _default : System.Web.UI.Page
     private string _mdefaultdescription;
     private string _msiteurl;
     private string _mcopy;
-    Conn conn = new Conn();
     #endregion
     #region 定义全局的属性
     public string skin

@@ -12,7 +12,6 @@ using System.Web.Configuration;
 
 public partial class admin_editconfig : System.Web.UI.Page
 {
-    Text Text = new Text();
     List List = new List();
     Conn MyConn = new Conn();
     protected void Page_Load(object sender, EventArgs e)

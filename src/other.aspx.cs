@@ -18,7 +18,6 @@ public partial class web_other : System.Web.UI.Page
     public string siteurl { get; set; }
     public string website { get; set; }
     Conn conn = new Conn();
-    List listclass = new List();
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!Page.IsPostBack)

@@ -11,7 +11,6 @@ using System.Data.OleDb;
 public partial class skin_black_ascx_default : System.Web.UI.UserControl
 {
     Conn Conn = new Conn();
-    Text Txt = new Text();
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!Page.IsPostBack)

@@ -15,7 +15,6 @@ public partial class skin_default_ascx_default : System.Web.UI.UserControl
     /// query, so an exception midway leaves it open.
     /// </summary>
     Conn Conn = new Conn();
-    Text Text = new Text();
 
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -19,7 +19,6 @@ public class skin_jbf_ascx_default : System.Web.UI.UserControl
     protected System.Web.UI.WebControls.Label listnews;
     protected System.Web.UI.WebControls.Label listbbs;
     protected System.Web.UI.WebControls.Label link;
-    Text txt = new Text();
     Conn myconn = new Conn();
 
     protected void Page_Load(object sender, EventArgs e)

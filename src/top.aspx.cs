@@ -8,8 +8,6 @@ using System.Web.UI.HtmlControls;
 
 public partial class admin_top : System.Web.UI.Page
 {
-
-    Text ooo = new Text();
     Conn ys = new Conn();
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -9,7 +9,6 @@ using System.Data.OleDb;
 
 public partial class web_vpic : System.Web.UI.Page
 {
-    Conn conn = new Conn();
     Publicconfig pc = new Publicconfig();
 
     protected void Page_Load(object sender, EventArgs e)

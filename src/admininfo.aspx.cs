@@ -11,7 +11,7 @@ using System.IO;
 
 public class admin_admininfo : System.Web.UI.Page
 {
-    Conn sysrs = new Conn();
+    Conn conn = new Conn();
     protected bool IsChecked;
    
 
@@ -20,7 +20,7 @@ public class admin_admininfo : System.Web.UI.Page
 
 
                         //每次请求（含回发）都检查登录与权限，不通过（或没有 n）即结束响应
-                        if (Request.Cookies["admin"] == null || Convert.ToInt32(sysrs.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0)
+                        if (Request.Cookies["admin"] == null || Convert.ToInt32(conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0)
                             {
                                 Response.Write("<script language=\"Javascript\">top.location.href='login.aspx';</script>");
                                 Response.End();
@@ -91,7 +91,7 @@ public class admin_admininfo : System.Web.UI.Page
                                 {
                                     thisPageNO = 1;
                                 }
-                                sysrs.Adminlist(Repeater1, fenye, "select * from c_ad" + sql1, "admininfo.aspx?n=" + Server.UrlEncode(Clean.Encode(Request.QueryString["n"].ToString())) + (Request.QueryString["keywords"] == null ? "" : "&keywords=" + Server.UrlEncode(Request.QueryString["keywords"])), thisPageNO);
+                                conn.Adminlist(Repeater1, fenye, "select * from c_ad" + sql1, "admininfo.aspx?n=" + Server.UrlEncode(Clean.Encode(Request.QueryString["n"].ToString())) + (Request.QueryString["keywords"] == null ? "" : "&keywords=" + Server.UrlEncode(Request.QueryString["keywords"])), thisPageNO);
                 Submit2.Attributes.Add("onclick", "return confirm('真的要批量删除吗?');");
 
             }
@@ -112,7 +112,7 @@ public class admin_admininfo : System.Web.UI.Page
         {
             DataRowView rowview = (DataRowView)e.Item.DataItem;
             Label neirong = (Label)e.Item.FindControl("c_ad_content");
-            Label dizhi = (Label)e.Item.FindControl("id");
+            Label id = (Label)e.Item.FindControl("id");
             Label time = (Label)e.Item.FindControl("c_ad_homeurl");
             Label state = (Label)e.Item.FindControl("c_ad_state");
 
@@ -120,7 +120,7 @@ public class admin_admininfo : System.Web.UI.Page
 
             if (rowview != null)
             {
-                dizhi.Text = rowview["c_ad_id"].ToString();
+                id.Text = rowview["c_ad_id"].ToString();
 
                 if (System.Text.RegularExpressions.Regex.Replace(Clean.Decode(rowview["c_ad_content"].ToString()), "<.*?>", "").Length > 150)
                 {
@@ -145,7 +145,7 @@ public class admin_admininfo : System.Web.UI.Page
     protected void Submit2_ServerClick(object sender, EventArgs e)
     {
         string admin = Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()));
-        sysrs.ConnOpen();
+        conn.ConnOpen();
         foreach (RepeaterItem rItem in Repeater1.Items)
         {
             IsChecked = ((HtmlInputCheckBox)rItem.FindControl("Checkbox1")).Checked;
@@ -153,13 +153,13 @@ public class admin_admininfo : System.Web.UI.Page
             int c_id = Convert.ToInt32(hif.Value.ToString());
             if (IsChecked)
             {
-                OleDbCommand command = new OleDbCommand("DELETE * from [c_ad] WHERE [c_ad_id] = " + c_id + " and [c_ad_admin] = '" + SqlText(admin) + "'", sysrs.conn);
+                OleDbCommand command = new OleDbCommand("DELETE * from [c_ad] WHERE [c_ad_id] = " + c_id + " and [c_ad_admin] = '" + SqlText(admin) + "'", conn.conn);
                 command.ExecuteNonQuery();
 
 
                 //只删本人名下（下面将删除记录的）图片文件
                 string sqlw = "select * from [c_ad_img] WHERE [c_ad_id] = " + c_id + " and [c_ad_admin] = ?";
-                OleDbCommand objCommandw = new OleDbCommand(sqlw, sysrs.conn);
+                OleDbCommand objCommandw = new OleDbCommand(sqlw, conn.conn);
                 objCommandw.Parameters.AddWithValue("@c_ad_admin", admin);
                 OleDbDataAdapter adaw = new OleDbDataAdapter();
                 adaw.SelectCommand = objCommandw;
@@ -173,14 +173,14 @@ public class admin_admininfo : System.Web.UI.Page
                     }
                 }
 
-                OleDbCommand command1 = new OleDbCommand("DELETE * from [c_ad_img] WHERE [c_ad_id] = " + c_id + " and [c_ad_admin] = '" + SqlText(admin) + "'", sysrs.conn);
+                OleDbCommand command1 = new OleDbCommand("DELETE * from [c_ad_img] WHERE [c_ad_id] = " + c_id + " and [c_ad_admin] = '" + SqlText(admin) + "'", conn.conn);
                 command1.ExecuteNonQuery();
 
 
 
             }
         }
-        sysrs.ConnClose();
+        conn.ConnClose();
         Jscript.Url(Request.Url.AbsoluteUri);
     }
     protected void Button1_Click(object sender, EventArgs e)

@@ -30,17 +30,17 @@ public partial class admin_backup : System.Web.UI.Page
     {
         try
         {
-            string url = (Conn.accessString).ToString();
-            url = url.Substring(1, url.Length - 7);
+            string program = (Conn.accessString).ToString();
+            program = program.Substring(1, program.Length - 7);
             string Fpath = "/data/#" + Server.MapPath("../data/#dorvitra.mdb");
             ProcessStartInfo startInfo = new ProcessStartInfo();
-            startInfo.FileName = url;
+            startInfo.FileName = program;
             startInfo.Arguments = Fpath;
             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
             startInfo.WorkingDirectory = Server.MapPath("../data/");
-            Process killprocess = new Process();
-            killprocess.StartInfo = startInfo;
-            killprocess.Start();
+            Process process = new Process();
+            process.StartInfo = startInfo;
+            process.Start();
             Jscript.Alert("备份成功！");
             Jscript.Url(Request.Url.AbsoluteUri);
         }

@@ -29,12 +29,12 @@ public partial class admin_editpass : System.Web.UI.Page
     protected void Button1_Click(object sender, EventArgs e)
     {
         //提取数据
-        string url = Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()));
+        string user = Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()));
         string password = FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Text).ToString(), "MD5");
         Conn.ConnOpen();
         Conn.comm = new OleDbCommand("update [admin] set adminpass=? where Adminuser=?", Conn.conn);
         Conn.comm.Parameters.AddWithValue("adminpass", password);
-        Conn.comm.Parameters.AddWithValue("Adminuser", url);
+        Conn.comm.Parameters.AddWithValue("Adminuser", user);
         Conn.comm.ExecuteNonQuery();
         Conn.ConnClose();
         Jscript.Alert("修改密码成功！");

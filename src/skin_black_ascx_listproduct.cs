@@ -3,13 +3,13 @@ using System;
 public partial class skin_black_ascx_listproduct : System.Web.UI.UserControl
 {
 
-    Conn ls = new Conn();
+    Conn conn = new Conn();
 
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!Page.IsPostBack)
         {
-            int xk = Convert.ToInt32(Clean.Encode(Request.QueryString["ptid"].ToString()));
+            int ptid = Convert.ToInt32(Clean.Encode(Request.QueryString["ptid"].ToString()));
             string tty = Clean.Encode(Request.QueryString["Keyword"] ?? "");
             string page_index;
           
@@ -21,7 +21,7 @@ public partial class skin_black_ascx_listproduct : System.Web.UI.UserControl
             {
                 page_index="1";
             }
-            ls.List(Repeater1, fenye,Welcome.mos+"production where table_name='" +xk+ "' order by px desc,date desc",Welcome.skin,xk,Convert.ToInt32(page_index));
+            conn.List(Repeater1, fenye,Welcome.mos+"production where table_name='" +ptid+ "' order by px desc,date desc",Welcome.skin,ptid,Convert.ToInt32(page_index));
         }
     }
     protected void Repeater1_ItemCreated(object sender, System.Web.UI.WebControls.RepeaterItemEventArgs e)

@@ -2,40 +2,40 @@ using System;
 
 public partial class skin_black_ascx_other : System.Web.UI.UserControl
 {
-    Conn ys = new Conn();
+    Conn conn = new Conn();
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!Page.IsPostBack)
         {
-            ys.ConnOpen();
+            conn.ConnOpen();
             try
             {
-                System.Data.OleDb.OleDbCommand vw = new System.Data.OleDb.OleDbCommand(Welcome.mos + "news where datediff(month,date,getdate())>=5", ys.conn);
-                System.Data.OleDb.OleDbDataAdapter hlv = new System.Data.OleDb.OleDbDataAdapter();
-                hlv.SelectCommand = vw;
-                System.Data.DataSet uba = new System.Data.DataSet();
-                hlv.Fill(uba, "MyFunny04");
+                System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand(Welcome.mos + "news where datediff(month,date,getdate())>=5", conn.conn);
+                System.Data.OleDb.OleDbDataAdapter da = new System.Data.OleDb.OleDbDataAdapter();
+                da.SelectCommand = cmd;
+                System.Data.DataSet ds = new System.Data.DataSet();
+                da.Fill(ds, "news");
                 listtree.Text += "<dl><dt><a href='/plus/jiaocheng.aspx'>" + Welcome.new1 + " <span style='color:red'>◥</span></a></dt>";
                 listtree.Text += "<dd>";
-                if(uba.Tables["MyFunny04"].Rows.Count!=0)
-                    for(int i=0;i<uba.Tables["MyFunny04"].Rows.Count;i++)
-                         listtree.Text+="<a href='http://"+ Request.Url.Host +"/show.aspx?id="+ uba.Tables["MyFunny04"].Rows[i]["tid"].ToString() +"'>"+ System.Web.HttpUtility.HtmlEncode(uba.Tables["MyFunny04"].Rows[i]["title"].ToString()) +"</a>";
+                if(ds.Tables["news"].Rows.Count!=0)
+                    for(int i=0;i<ds.Tables["news"].Rows.Count;i++)
+                         listtree.Text+="<a href='http://"+ Request.Url.Host +"/show.aspx?id="+ ds.Tables["news"].Rows[i]["tid"].ToString() +"'>"+ System.Web.HttpUtility.HtmlEncode(ds.Tables["news"].Rows[i]["title"].ToString()) +"</a>";
                 listtree.Text += "</dd><dd></dd><dd></dd></dl>";
-                System.Data.OleDb.OleDbCommand cv = new System.Data.OleDb.OleDbCommand(Welcome.mos + "production order by px desc,date desc", ys.conn);
-                System.Data.OleDb.OleDbDataAdapter mra = new System.Data.OleDb.OleDbDataAdapter();
-                mra.SelectCommand = cv;
-                System.Data.DataSet ba = new System.Data.DataSet();
-                mra.Fill(ba, "MyFunny05");
+                System.Data.OleDb.OleDbCommand cmd2 = new System.Data.OleDb.OleDbCommand(Welcome.mos + "production order by px desc,date desc", conn.conn);
+                System.Data.OleDb.OleDbDataAdapter da2 = new System.Data.OleDb.OleDbDataAdapter();
+                da2.SelectCommand = cmd2;
+                System.Data.DataSet ds2 = new System.Data.DataSet();
+                da2.Fill(ds2, "production");
                 listtree.Text += "<dl><dt><a href='/plus/tech.aspx'>" + Welcome.new2 + "  <span style='color:red'>◥</span></a></dt>";
                 listtree.Text += "<dd>";
-                if (ba.Tables["MyFunny05"].Rows.Count != 0)
-                    for (int i = 0; i < ba.Tables["MyFunny05"].Rows.Count; i++)
-                        listtree.Text += "<a href='http://" + Request.Url.Host + "/product.aspx?id=" + ba.Tables["MyFunny05"].Rows[i]["tid"].ToString() + "'>" + System.Web.HttpUtility.HtmlEncode(ba.Tables["MyFunny05"].Rows[i]["title"].ToString()) + "</a>";
+                if (ds2.Tables["production"].Rows.Count != 0)
+                    for (int i = 0; i < ds2.Tables["production"].Rows.Count; i++)
+                        listtree.Text += "<a href='http://" + Request.Url.Host + "/product.aspx?id=" + ds2.Tables["production"].Rows[i]["tid"].ToString() + "'>" + System.Web.HttpUtility.HtmlEncode(ds2.Tables["production"].Rows[i]["title"].ToString()) + "</a>";
                 listtree.Text += "</dd><dd></dd><dd></dd></dl>";
             }
             finally
             {
-                ys.ConnClose();
+                conn.ConnClose();
             }
         }
 

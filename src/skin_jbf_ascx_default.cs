@@ -30,33 +30,33 @@ public class skin_jbf_ascx_default : System.Web.UI.UserControl
             {
                 // A nonzero recommend flag selects the entry; within the same sortrank the newest
                 // sendtime comes first, and top 3 caps the list.
-                OleDbCommand cmdbound = new OleDbCommand("select top 3 * from channel_about where recommend<>0 order by sortrank asc,sendtime desc", myconn.conn);
-                OleDbDataAdapter dabound = new OleDbDataAdapter();
-                dabound.SelectCommand = cmdbound;
-                DataSet dsbound = new DataSet();
-                dabound.Fill(dsbound, "table");
-                if (dsbound.Tables["table"].Rows.Count != 0)
+                OleDbCommand cmdabout = new OleDbCommand("select top 3 * from channel_about where recommend<>0 order by sortrank asc,sendtime desc", myconn.conn);
+                OleDbDataAdapter daabout = new OleDbDataAdapter();
+                daabout.SelectCommand = cmdabout;
+                DataSet dsabout = new DataSet();
+                daabout.Fill(dsabout, "table");
+                if (dsabout.Tables["table"].Rows.Count != 0)
                 {
                     // Company entries go in a left-floated column and product entries in a
                     // right-floated one, so both lists share the listinfo label side by side.
                     listinfo.Text += "<div style=\"width:189px;float:left;\">";
-                    for (int i = 0; i < dsbound.Tables["table"].Rows.Count; i++)
+                    for (int i = 0; i < dsabout.Tables["table"].Rows.Count; i++)
                     {
-                        listinfo.Text = listinfo.Text + "<li><a href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + "/about/" + dsbound.Tables["table"].Rows[i]["id"].ToString() + "/\" title=\"" + dsbound.Tables["table"].Rows[i]["id"].ToString() + "\">" + dsbound.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
+                        listinfo.Text = listinfo.Text + "<li><a href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + "/about/" + dsabout.Tables["table"].Rows[i]["id"].ToString() + "/\" title=\"" + dsabout.Tables["table"].Rows[i]["id"].ToString() + "\">" + dsabout.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
                     }
                     listinfo.Text += "</div>";
                 }
-                OleDbCommand cmdnews = new OleDbCommand("select top 3 * from channel_product where recommend<>0 order by sortrank asc,sendtime desc", myconn.conn);
-                OleDbDataAdapter daadvert = new OleDbDataAdapter();
-                daadvert.SelectCommand = cmdnews;
-                DataSet dsadvert = new DataSet();
-                daadvert.Fill(dsadvert, "table");
-                if (dsadvert.Tables["table"].Rows.Count != 0)
+                OleDbCommand cmdproduct = new OleDbCommand("select top 3 * from channel_product where recommend<>0 order by sortrank asc,sendtime desc", myconn.conn);
+                OleDbDataAdapter daproduct = new OleDbDataAdapter();
+                daproduct.SelectCommand = cmdproduct;
+                DataSet dsproduct = new DataSet();
+                daproduct.Fill(dsproduct, "table");
+                if (dsproduct.Tables["table"].Rows.Count != 0)
                 {
                     listinfo.Text += "<div style=\"width:189px;float:right;\">";
-                    for (int i = 0; i < dsadvert.Tables["table"].Rows.Count; i++)
+                    for (int i = 0; i < dsproduct.Tables["table"].Rows.Count; i++)
                     {
-                        listinfo.Text = listinfo.Text + "<li><a href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + "/product/" + dsadvert.Tables["table"].Rows[i]["id"].ToString() + "/\" title=\"" + dsadvert.Tables["table"].Rows[i]["id"].ToString() + "\">" + dsadvert.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
+                        listinfo.Text = listinfo.Text + "<li><a href=\"http://" + System.Web.HttpContext.Current.Request.Url.Host + "/product/" + dsproduct.Tables["table"].Rows[i]["id"].ToString() + "/\" title=\"" + dsproduct.Tables["table"].Rows[i]["id"].ToString() + "\">" + dsproduct.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
                     }
                     listinfo.Text += "</div>";
                 }

@@ -25,19 +25,19 @@ public class skin_jbf_ascx_other : System.Web.UI.UserControl
             {
                 // The channel is a fixed literal here, so unlike the section menu no query string
                 // value is read.
-                OleDbCommand cmdnews = new OleDbCommand("select * from channel_sorting where channel='other' order by sortrank asc", myconn.conn);
-                OleDbDataAdapter daadvert = new OleDbDataAdapter();
-                daadvert.SelectCommand = cmdnews;
-                DataSet dsadvert = new DataSet();
-                daadvert.Fill(dsadvert, "table");
+                OleDbCommand cmdsorting = new OleDbCommand("select * from channel_sorting where channel='other' order by sortrank asc", myconn.conn);
+                OleDbDataAdapter dasorting = new OleDbDataAdapter();
+                dasorting.SelectCommand = cmdsorting;
+                DataSet dssorting = new DataSet();
+                dasorting.Fill(dssorting, "table");
                 listtree.Text += "<div class=\"cp_left_title\"><div class=\"images\"><img src=\"/images/menu/image_other.png\" alt=\"\" /></div>";
                 listtree.Text += "</div><ul class=\"tree-menu\">";
                 // With no rows, the title and an empty list are still written.
-                if (dsadvert.Tables["table"].Rows.Count != 0)
+                if (dssorting.Tables["table"].Rows.Count != 0)
                 {
-                    for (int i = 0; i < dsadvert.Tables["table"].Rows.Count; i++)
+                    for (int i = 0; i < dssorting.Tables["table"].Rows.Count; i++)
                     {
-                        listtree.Text = listtree.Text + "<li><a href=\"http://" + Request.Url.Host + "/other/" + dsadvert.Tables["table"].Rows[i]["id"].ToString() + "/\">" + dsadvert.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
+                        listtree.Text = listtree.Text + "<li><a href=\"http://" + Request.Url.Host + "/other/" + dssorting.Tables["table"].Rows[i]["id"].ToString() + "/\">" + dssorting.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
                     }
                 }
                 listtree.Text += "</ul>";

@@ -47,20 +47,20 @@ public class skin_jbf_ascx_tree : System.Web.UI.UserControl
             {
                 // The channel value is passed as a parameter, so it never becomes part of the SQL
                 // text.
-                OleDbCommand cmdnews = new OleDbCommand("select * from channel_sorting where channel=? order by sortrank asc", myconn.conn);
-                cmdnews.Parameters.AddWithValue("@channel", channel);
-                OleDbDataAdapter daadvert = new OleDbDataAdapter();
-                daadvert.SelectCommand = cmdnews;
-                DataSet dsadvert = new DataSet();
-                daadvert.Fill(dsadvert, "table");
+                OleDbCommand cmdsorting = new OleDbCommand("select * from channel_sorting where channel=? order by sortrank asc", myconn.conn);
+                cmdsorting.Parameters.AddWithValue("@channel", channel);
+                OleDbDataAdapter dasorting = new OleDbDataAdapter();
+                dasorting.SelectCommand = cmdsorting;
+                DataSet dssorting = new DataSet();
+                dasorting.Fill(dssorting, "table");
                 listtree.Text = listtree.Text + "<div class=\"cp_left_title\"><div class=\"images\"><img src=\"/images/menu/" + image + ".png\" alt=\"\" /></div>";
                 listtree.Text += "</div><ul class=\"tree-menu\">";
                 // On no rows the menu still renders its title and an empty list.
-                if (dsadvert.Tables["table"].Rows.Count != 0)
+                if (dssorting.Tables["table"].Rows.Count != 0)
                 {
-                    for (int i = 0; i < dsadvert.Tables["table"].Rows.Count; i++)
+                    for (int i = 0; i < dssorting.Tables["table"].Rows.Count; i++)
                     {
-                        listtree.Text = listtree.Text + "<li><a href=\"http://" + Request.Url.Host + "/" + tpath + "/" + dsadvert.Tables["table"].Rows[i]["channel"].ToString() + "/" + dsadvert.Tables["table"].Rows[i]["id"].ToString() + "/\">" + dsadvert.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
+                        listtree.Text = listtree.Text + "<li><a href=\"http://" + Request.Url.Host + "/" + tpath + "/" + dssorting.Tables["table"].Rows[i]["channel"].ToString() + "/" + dssorting.Tables["table"].Rows[i]["id"].ToString() + "/\">" + dssorting.Tables["table"].Rows[i]["chinaname"].ToString() + "</a></li>";
                     }
                 }
                 listtree.Text += "</ul>";

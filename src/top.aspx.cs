@@ -8,12 +8,12 @@ using System.Web.UI.HtmlControls;
 
 public partial class admin_top : System.Web.UI.Page
 {
-    Conn ys = new Conn();
+    Conn conn = new Conn();
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["Admin"] == null || Convert.ToInt32(ys.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["Admin"].Value.ToString())))) == 0)
+            if (Request.Cookies["Admin"] == null || Convert.ToInt32(conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["Admin"].Value.ToString())))) == 0)
             {
                 Response.Write(Welcome.loginagain);
                 Response.End();

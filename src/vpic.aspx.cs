@@ -20,11 +20,11 @@ public partial class web_vpic : System.Web.UI.Page
                 Jscript.Url("/default.aspx");
                 return;
             }
-            string imgsul = Clean.Encode(Request.QueryString["vpv"].ToString().Replace("@", ",").Replace("$", "/").Replace("#", ""));
+            string imgurl = Clean.Encode(Request.QueryString["vpv"].ToString().Replace("@", ",").Replace("$", "/").Replace("#", ""));
 
             int w = Convert.ToInt32(Clean.Encode(Request.QueryString["w"].ToString()));
             int h = Convert.ToInt32(Clean.Encode(Request.QueryString["h"].ToString()));
-            pc.CreateThumbnailb(w, h, Server.MapPath("/" + imgsul), "3");
+            pc.CreateThumbnailb(w, h, Server.MapPath("/" + imgurl), "3");
 
         }
     }

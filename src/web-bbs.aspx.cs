@@ -98,9 +98,9 @@ public class web_bbs : System.Web.UI.Page
             list.Listonline(onlinetitle, "select * from onlineset");//调用绑定上线级别属性值以及内容方法
             try
             {
-                int xxx = Convert.ToInt32(Clean.Encode(Request.QueryString["xxx"].ToString()));//接收参数
-                onlinetitle.SelectedValue = xxx.ToString();//选择对应的级别
-                db.Xiandatadr("select * from onlineset where id=" + xxx);
+                int id = Convert.ToInt32(Clean.Encode(Request.QueryString["xxx"].ToString()));//接收参数
+                onlinetitle.SelectedValue = id.ToString();//选择对应的级别
+                db.Xiandatadr("select * from onlineset where id=" + id);
                 if (db.dr.Read())
                 {
                     this.online = db.dr["titlenub"].ToString();

@@ -197,7 +197,7 @@ public class Conn
             return 0;
         ConnOpen();
         comm = new OleDbCommand("select  Count(*) From admin where Adminuser=?", conn);
-        comm.Parameters.AddWithValue("@Adminuser", (object)adminuser ?? "");
+        comm.Parameters.AddWithValue("@Adminuser", adminuser ?? "");
         int i = Convert.ToInt32(comm.ExecuteScalar());
         ConnClose();
         return i;
@@ -205,10 +205,8 @@ public class Conn
     public void yan1(Label label1)
     {
         Random r = new Random();
-        int a1 = r.Next(1, 50);
-        int num1 = Convert.ToInt32(a1.ToString());
-        int b1 = r.Next(1, 50);
-        int num2 = Convert.ToInt32(b1.ToString());
+        int num1 = r.Next(1, 50);
+        int num2 = r.Next(1, 50);
         int num = num1 + num2;
 
         //答案只留在服务器端的会话里，login.aspx 从 Session["yan"] 读取

@@ -138,7 +138,7 @@ public void CreateThumbnail(int intThumbWidth, int intThumbHeight, string sSaveP
       catch { s.Close(); throw; }
   		s.Close();
 		int w = intThumbWidth;
-		int h = intThumbHeight;;
+		int h = intThumbHeight;
 		int x = 0;
 		int y = 0;
 		int ow =iOriginalImg.Width;
@@ -218,7 +218,7 @@ public void CreateThumbnailb(int intThumbWidth, int intThumbHeight, string sSave
 		if (iOriginalImg.Width>=700)
 		{
 		w = intThumbWidth;
-		h = intThumbHeight;;
+		h = intThumbHeight;
 		ow =iOriginalImg.Width;
 		oh =iOriginalImg.Height;
 		

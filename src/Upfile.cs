@@ -60,12 +60,12 @@ public string Upload(HtmlInputFile File1, Label message)
        return "";      
 		}
    //判断类型
-	if (fileex == "" || extensionAccpet.IndexOf(fileex.ToString()) < 0)
+	if (fileex == "" || extensionAccpet.IndexOf(fileex) < 0)
 		{         
           message.Text = "允许上传的文件类型为：" + extensionAccpet + ",请更换文件再试";         
           return "";
 	   }
 		//成功的返回新文件名
-         string newFilePath = newFileName.ToString() + fileex;         return newFilePath;
+         string newFilePath = newFileName + fileex;         return newFilePath;
 }
 }

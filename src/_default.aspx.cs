@@ -72,6 +72,6 @@ public class _default : System.Web.UI.Page
         //读取description
         defaultdescription = appSetting.Settings["defaultdescription"].Value;
         //加载模板
-        Ph1.Controls.Add(this.LoadControl("" + skin + "/ListHome.ascx"));
+        Ph1.Controls.Add(this.LoadControl(skin + "/ListHome.ascx"));
     }
 }

@@ -27,7 +27,7 @@ public class admin_addadmin : System.Web.UI.Page
     {
         //每次请求（含回发）都检查登录与权限，不通过即结束响应
         if ((Request.Cookies["admin"] == null) ||
-            (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.KVE"]].Value.ToString())))) == 0))
+            (Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.KVE"]].Value.ToString()))) == 0))
         {
             Response.Write(CTXHp863dhDz0.Res["CTXHp863dhDz.WT1"]);
             Response.End();
@@ -60,16 +60,16 @@ public class admin_addadmin : System.Web.UI.Page
             admincodes = admincodes.Substring(0, admincodes.Length - 1);
 
             string adminusers = Clean.Encode(adminuser.Value.ToString());
-            string adminpasss = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Value).ToString(), CTXHp863dhDz0.Res["CTXHp863dhDz.KTR"]);
+            string adminpasss = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Value), CTXHp863dhDz0.Res["CTXHp863dhDz.KTR"]);
 
             Conn.Cmd(CTXHp863dhDz0.Res["CTXHp863dhDz.DI8"] + adminusers + CTXHp863dhDz0.Res["CTXHp863dhDz.DI9"] + adminpasss + CTXHp863dhDz0.Res["CTXHp863dhDz.DI9"] + admincodes + CTXHp863dhDz0.Res["CTXHp863dhDz.DIA"]);
             Jscript.Alert(CTXHp863dhDz0.Res["CTXHp863dhDz.DIB"]);
-            Jscript.Url(Request.Url.AbsoluteUri.ToString());
+            Jscript.Url(Request.Url.AbsoluteUri);
         }
         else
         {
             Jscript.Alert(CTXHp863dhDz0.Res["CTXHp863dhDz.mvc"]);
-            Jscript.Url(Request.Url.AbsoluteUri.ToString());
+            Jscript.Url(Request.Url.AbsoluteUri);
         }
     }    
     protected void DropDownList1_SelectedIndexChanged(object sender, EventArgs e)
@@ -122,12 +122,12 @@ public class admin_addadmin : System.Web.UI.Page
             admincodes = admincodes.Substring(0, admincodes.Length - 1);
             Conn.Cmd(CTXHp863dhDz0.Res["CTXHp863dhDz.DIH"] + admincodes + CTXHp863dhDz0.Res["CTXHp863dhDz.DII"] + Clean.Encode(DropDownList1.SelectedValue.ToString()));
             Jscript.Alert(CTXHp863dhDz0.Res["CTXHp863dhDz.DIJ"]);
-            Jscript.Url(Request.Url.AbsoluteUri.ToString());
+            Jscript.Url(Request.Url.AbsoluteUri);
         }
         else
         {
             Jscript.Alert(CTXHp863dhDz0.Res["CTXHp863dhDz.mvc"]);
-            Jscript.Url(Request.Url.AbsoluteUri.ToString());
+            Jscript.Url(Request.Url.AbsoluteUri);
         }
     }
     protected void Button3_Click(object sender, EventArgs e)
@@ -141,6 +141,6 @@ public class admin_addadmin : System.Web.UI.Page
             Conn.Cmd(CTXHp863dhDz0.Res["CTXHp863dhDz.DIM"] + Clean.Encode(DropDownList1.SelectedValue.ToString()));
             Jscript.Alert(CTXHp863dhDz0.Res["CTXHp863dhDz.DIN"] + DropDownList1.SelectedItem.Text + CTXHp863dhDz0.Res["CTXHp863dhDz.DIO"]);
         }
-        Jscript.Url(Request.Url.AbsoluteUri.ToString());
+        Jscript.Url(Request.Url.AbsoluteUri);
     }
 }

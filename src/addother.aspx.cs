@@ -14,7 +14,7 @@ public partial class admin_addother : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         //每次请求（含回发）都检查登录与权限，不通过即结束响应
-        if (Request.Cookies["admin"] == null || Convert.ToInt32(MyConn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))))==0)
+        if (Request.Cookies["admin"] == null || MyConn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))==0)
         {
             Response.Write("您没有权限查看本页面！");
             Response.End();

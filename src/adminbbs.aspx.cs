@@ -18,7 +18,7 @@ public class admin_adminbbs : System.Web.UI.Page
     {
         //每次请求（含回发）都检查登录与权限，不通过即结束响应
         if ((Request.Cookies["admin"] == null) ||
-            (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.KVE"]].Value.ToString())))) == 0))
+            (Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[CTXHp863dhDz0.Res["CTXHp863dhDz.KVE"]].Value.ToString()))) == 0))
         {
             Response.Write(CTXHp863dhDz0.Res["CTXHp863dhDz.WT1"]);
             Response.End();

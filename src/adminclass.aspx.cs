@@ -18,7 +18,7 @@ public class admin_adminclass : System.Web.UI.Page {
     protected HtmlForm form1;
 
     protected void Page_Load(object sender, System.EventArgs e) {
-        if ((Request.Cookies["admin"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0)) {
+        if ((Request.Cookies["admin"] == null) || (Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))) == 0)) {
             Response.Write("<script language=javascript type=text/javascript>top.location.href='/'</script>");
             Response.End();
             return;
@@ -66,10 +66,10 @@ public class admin_adminclass : System.Web.UI.Page {
         int RecordCount = Conn.Count(st);
         if (RecordCount > 0) {
             Jscript.Alert("分类下存在员工,不允许删除");
-            Jscript.Url(Request.Url.AbsoluteUri ?? "");
+            Jscript.Url(Request.Url.AbsoluteUri);
         } else {
             Conn.Cmd("delete from crm_adminclass where AdminClassId=" + idd + "");
-            Jscript.Url(Request.Url.AbsoluteUri ?? "");
+            Jscript.Url(Request.Url.AbsoluteUri);
         }
     }
 
@@ -100,6 +100,6 @@ public class admin_adminclass : System.Web.UI.Page {
             Conn.comm.ExecuteNonQuery();
         }
         Conn.ConnClose();
-        Jscript.Url(Request.Url.AbsoluteUri ?? "");
+        Jscript.Url(Request.Url.AbsoluteUri);
     }
 }

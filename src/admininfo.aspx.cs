@@ -20,7 +20,7 @@ public class admin_admininfo : System.Web.UI.Page
 
 
                         //每次请求（含回发）都检查登录与权限，不通过（或没有 n）即结束响应
-                        if (Request.Cookies["admin"] == null || Convert.ToInt32(conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0)
+                        if (Request.Cookies["admin"] == null || conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))) == 0)
                             {
                                 Response.Write("<script language=\"Javascript\">top.location.href='login.aspx';</script>");
                                 Response.End();

@@ -14,7 +14,7 @@ public partial class admin_backup : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         //每次请求（含回发）都检查登录与权限，不通过即结束响应
-        if ((Request.Cookies["admin"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0))
+        if ((Request.Cookies["admin"] == null) || (Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))) == 0))
         {
             Response.Write("<script>top.location.href='login.aspx'</script>");
             Response.End();
@@ -30,7 +30,7 @@ public partial class admin_backup : System.Web.UI.Page
     {
         try
         {
-            string program = (Conn.accessString).ToString();
+            string program = Conn.accessString;
             program = program.Substring(1, program.Length - 7);
             string Fpath = "/data/#" + Server.MapPath("../data/#dorvitra.mdb");
             ProcessStartInfo startInfo = new ProcessStartInfo();
@@ -53,7 +53,7 @@ public partial class admin_backup : System.Web.UI.Page
     protected void Submit3_ServerClick(object sender, EventArgs e)//开始下载
     {
         Response.ContentType = "application/x-zip-compressed";
-        Response.AddHeader("Content-Disposition", "attachment;filename=M.Net+\u5206\u7C7B\u4FE1\u606F\u53D1\u5E03\u7CFB\u7EDF\u4E13\u4E1A\u7248["+Convert.ToDateTime(System.DateTime.Now.ToString()).ToShortDateString() +"].zip");
+        Response.AddHeader("Content-Disposition", "attachment;filename=M.Net+\u5206\u7C7B\u4FE1\u606F\u53D1\u5E03\u7CFB\u7EDF\u4E13\u4E1A\u7248["+DateTime.Now.ToShortDateString() +"].zip");
         String filepath = Server.MapPath("../data/#dorvitra.mdb");
         Response.TransmitFile(filepath);
         Response.End();

@@ -15,7 +15,7 @@ public partial class admin_default : System.Web.UI.Page
     {
         if (!Page.IsPostBack)//如果不是首次加载
         {
-            if ((Request.Cookies["admin"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0))
+            if ((Request.Cookies["admin"] == null) || (Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))) == 0))
             {
                 Response.Write("<script>top.location.href='login.aspx'</script>");
             }

@@ -14,7 +14,7 @@ public partial class admin_editpass : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         //每次请求（含回发）都检查登录与权限，不通过即结束响应
-        if ((Request.Cookies["admin"] == null) || (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0))
+        if ((Request.Cookies["admin"] == null) || (Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))) == 0))
         {
             Response.Write("<script>top.location.href='login.aspx'</script>");
             Response.End();
@@ -30,7 +30,7 @@ public partial class admin_editpass : System.Web.UI.Page
     {
         //提取数据
         string user = Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()));
-        string password = FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Text).ToString(), "MD5");
+        string password = FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Text), "MD5");
         Conn.ConnOpen();
         Conn.comm = new OleDbCommand("update [admin] set adminpass=? where Adminuser=?", Conn.conn);
         Conn.comm.Parameters.AddWithValue("adminpass", password);

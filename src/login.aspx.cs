@@ -27,7 +27,7 @@ public partial class admin_login : System.Web.UI.Page
         }
         //提取数据
         string user = Clean.Encode(adminuser.Text);
-        string password = FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Text).ToString(), "MD5");
+        string password = FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Text), "MD5");
         Conn.ConnOpen();
         Conn.comm = new OleDbCommand("select admincode from [admin] where Adminuser=? and adminpass=?", Conn.conn);
         Conn.comm.Parameters.AddWithValue("Adminuser", user);

@@ -11,7 +11,6 @@ public partial class skin_black_ascx_listmachine : System.Web.UI.UserControl
         {
 
             int ptid = Convert.ToInt32(Clean.Encode(Request.QueryString["ptid"].ToString()));
-             string tty = Clean.Encode(Request.QueryString["Keyword"] ?? "");
             string page_index;
           
             if (System.Web.HttpContext.Current.Request.QueryString["page"] != null)

@@ -19,10 +19,8 @@ public partial class skin_default_ascx_listinfo : System.Web.UI.UserControl
         if (!Page.IsPostBack)
         { 
         // A missing id throws on ToString, and a non-numeric id throws in ToInt32, so id must be
-        // present; a missing kw reads as empty.
+        // present.
         int classid = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));
-        // keyWord is read but not used in the query below.
-        string keyWord = Clean.Encode(Request.QueryString["kw"] ?? "");
         int PageNo = 1;
         if (System.Web.HttpContext.Current.Request.QueryString["page"] != null)
         {

@@ -19,11 +19,9 @@ public partial class them_pic : System.Web.UI.Page
             // 98.
             Random random = new Random();
             //  随机生成2个1-49的数字
-            int Number1 = random.Next(1, 50);
-            int A = Convert.ToInt32(Number1.ToString());
+            int A = random.Next(1, 50);
 
-            int Number2 = random.Next(1, 50);
-            int B = Convert.ToInt32(Number2.ToString());
+            int B = random.Next(1, 50);
 
            // The session keeps only the sum, for example 12 + 30 stores 42, and the image shows
            // the question.

@@ -13,7 +13,7 @@ public partial class admin_top : System.Web.UI.Page
     {
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["Admin"] == null || Convert.ToInt32(conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["Admin"].Value.ToString())))) == 0)
+            if (Request.Cookies["Admin"] == null || conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["Admin"].Value.ToString()))) == 0)
             {
                 Response.Write(Welcome.loginagain);
                 Response.End();

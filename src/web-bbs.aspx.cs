@@ -88,10 +88,8 @@ public class web_bbs : System.Web.UI.Page
         if (!Page.IsPostBack)
         {
             System.Configuration.Configuration config = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(System.Web.HttpContext.Current.Request.ApplicationPath);
-            System.Configuration.AppSettingsSection appconfig = (System.Configuration.AppSettingsSection)config.AppSettings;
-            {
-                this.skin = appconfig.Settings["skin"].Value;
-            }
+            System.Configuration.AppSettingsSection appconfig = config.AppSettings;
+            this.skin = appconfig.Settings["skin"].Value;
             this.siteurl = Request.Url.Host;
             this.website = Powered.website();
             Ph1.Controls.Add(this.TemplateControl.LoadControl("~/" + skin + "/web-head.ascx"));//动态加载公用模板
@@ -183,7 +181,7 @@ public class web_bbs : System.Web.UI.Page
         //发送邮件
         System.Configuration.Configuration config = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(System.Web.HttpContext.Current.Request.ApplicationPath);
 
-        System.Configuration.AppSettingsSection appconfig = (System.Configuration.AppSettingsSection)config.AppSettings;
+        System.Configuration.AppSettingsSection appconfig = config.AppSettings;
 
         string sendmail = appconfig.Settings["email"].Value;
 

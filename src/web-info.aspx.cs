@@ -147,10 +147,8 @@ public class web_info : System.Web.UI.Page
         if (!Page.IsPostBack)
         {
             System.Configuration.Configuration config = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(System.Web.HttpContext.Current.Request.ApplicationPath);
-            System.Configuration.AppSettingsSection appconfig = (System.Configuration.AppSettingsSection)config.AppSettings;
-            {
-                this.skin = appconfig.Settings["skin"].Value;
-            }
+            System.Configuration.AppSettingsSection appconfig = config.AppSettings;
+            this.skin = appconfig.Settings["skin"].Value;
             this.siteurl = Request.Url.Host;
             this.website = Powered.website();
             try 

@@ -34,7 +34,7 @@ public partial class web_listproduct : System.Web.UI.Page
             {
                 // A missing or non-numeric id throws here and falls into the catch, so the page
                 // still renders with empty class fields.
-                int classid = Convert.ToInt32(Clean.Encode((Request.QueryString["id"].ToString())));
+                int classid = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));
                 Conn.Xiandatadr("select * from SKPz_Sort where src = " + classid + "");
                 while (Conn.dr.Read())
                 {

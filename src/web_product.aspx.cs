@@ -35,7 +35,7 @@ public partial class web_product : System.Web.UI.Page
             try
             {
                 // A missing or non-numeric id throws here; the catch leaves the fields empty.
-                int id = Convert.ToInt32(Clean.Encode((Request.QueryString["id"].ToString())));
+                int id = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));
                 Conn.Xiandatadr("select * from SKPz_Product where src = " + id);
                 //更新点击数
                 OleDbCommand cmd3 = new OleDbCommand("UPDATE SKPz_Product SET Integral = Integral + 1 Where src=" + id, Conn.conn);

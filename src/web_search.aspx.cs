@@ -41,8 +41,7 @@ public partial class web_search : System.Web.UI.Page
             conn.Search(Repeater1, fenye, "select * from sl_message where m_title like '%" + safeKeywords + "%' and m_ifcheck=1 order by id desc", "web_search.aspx", keywords, p_Page);
 
 
-            System.DateTime dtNow = System.DateTime.Now;
-            string MyTime = dtNow.ToString();
+            string MyTime = System.DateTime.Now.ToString();
             conn.ConnOpen();
             // The counter is keyed by the exact keyword text, so different spellings are counted
             // separately.

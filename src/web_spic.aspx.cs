@@ -19,11 +19,11 @@ public partial class web_spic : System.Web.UI.Page
             }
             else
             {
-                int id = Convert.ToInt32(Clean.Encode((Request.QueryString["id"].ToString())));
+                int id = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));
                 // width and height are required too; if either is absent, ToString on null throws
                 // before any query runs.
-                int width = Convert.ToInt32(Clean.Encode((Request.QueryString["width"].ToString())));
-                int height = Convert.ToInt32(Clean.Encode((Request.QueryString["height"].ToString())));
+                int width = Convert.ToInt32(Clean.Encode(Request.QueryString["width"].ToString()));
+                int height = Convert.ToInt32(Clean.Encode(Request.QueryString["height"].ToString()));
                 string imageurl = "";
                 Conn.Xiandatadr("select top 1 * from SKPz_Product where id = "+id);
                 try

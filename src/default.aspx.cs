@@ -17,7 +17,7 @@ public partial class admin_default : System.Web.UI.Page
         {
             if ((Request.Cookies["admin"] == null) || (Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))) == 0))
             {
-                Response.Write("<script>top.location.href='login.aspx'</script>");
+                Response.Write(Welcome.loginagain);
             }
 
         }

@@ -19,7 +19,7 @@ public partial class admin_editconfig : System.Web.UI.Page
         //每次请求（含回发）都检查登录与权限，不通过即结束响应
         if ((Request.Cookies["admin"] == null) || (MyConn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))) == 0))
         {
-            Response.Write("<script>top.location.href='login.aspx'</script>");
+            Response.Write(Welcome.loginagain);
             Response.End();
         }
         else if (Clean.Admincode(Request.Cookies["admincode"].Value, "editconfig"))

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.OleDb;
-using System.Configuration;
 using System.Web.Configuration;
 
 public partial class web_machine : System.Web.UI.Page

@@ -256,7 +256,6 @@ public class Conn
         {
             fenye.Text += "<a href=" + url + (url.Contains("?") ? "&" : "?") + "page=" + (i) + ">..." + pages + "</a>";
         }
-        fenye.Text += "";
         Repeater1.DataSource = ps;
         Repeater1.DataBind();
 
@@ -311,7 +310,6 @@ public class Conn
         {
             fenye.Text += "<a href=" + url + (url.Contains("?") ? "&" : "?classid=" + classid + "&") + "page=" + (pages) + ">" + pages + "...</a>";
         }
-        fenye.Text += "";
         Repeater1.DataSource = ps;
         Repeater1.DataBind();
     }
@@ -364,7 +362,6 @@ public class Conn
         {
             fenye.Text += "<a href=" + url + "?keyword=" + HttpUtility.UrlEncode(keywords) + "&page=" + (pages) + ">" + pages + "...</a>";
         }
-        fenye.Text += "";
         Repeater1.DataSource = ps;
         Repeater1.DataBind();
     }

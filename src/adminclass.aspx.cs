@@ -11,7 +11,7 @@ public class admin_adminclass : System.Web.UI.Page {
     Conn Conn = new Conn();
 
 
-    protected string _m;
+    protected string flagtext;
     protected Repeater Repeater1;
     protected Label fenye;
     protected HtmlInputSubmit Submit1;
@@ -49,11 +49,11 @@ public class admin_adminclass : System.Web.UI.Page {
             del.Attributes.Add("onclick", "return Choice('确定删除?(此操作不可逆!)')");
             if (rowv != null) {
                 if (rowv["flag"].ToString() == "1") {
-                    _m = "禁用";
+                    flagtext = "禁用";
                 } else if (rowv["flag"].ToString() == "0") {
-                    _m = "正常";
+                    flagtext = "正常";
                 } else {
-                    _m = "";
+                    flagtext = "";
                 }
             }
         }

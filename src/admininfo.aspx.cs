@@ -17,84 +17,78 @@ public class admin_admininfo : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-
-
-                        //每次请求（含回发）都检查登录与权限，不通过（或没有 n）即结束响应
-                        if (Request.Cookies["admin"] == null || conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))) == 0)
-                            {
-                                Response.Write("<script language=\"Javascript\">top.location.href='login.aspx';</script>");
-                                Response.End();
-                            }
-                                if (Request.QueryString["n"] == "1")
-                                {
-                    if (Clean.Admincode(Request.Cookies["admincode"].Value, "1848"))
-                                            {
-                                                Jscript.Url("right.aspx");
-                                                Response.End();
-                                            }
-                                }
-                                else if (Request.QueryString["n"] == "2")
-                                {
-                    if (Clean.Admincode(Request.Cookies["admincode"].Value, "148"))
-                                            {
-                                                Jscript.Url("right.aspx");
-                                                Response.End();
-                                            }
-                                }
-                                else if (Request.QueryString["n"] == "3")
-                                {
-                    if (Clean.Admincode(Request.Cookies["admincode"].Value, "548"))
-                                            {
-                                                Jscript.Url("right.aspx");
-                                                Response.End();
-                                            }
-                                }
-                                else
-                                {
-                                    Jscript.Url("right.aspx");
-                                    Response.End();
-                                }
-            if (!Page.IsPostBack)
+        //每次请求（含回发）都检查登录与权限，不通过（或没有 n）即结束响应
+        if (Request.Cookies["admin"] == null || conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))) == 0)
+        {
+            Response.Write("<script language=\"Javascript\">top.location.href='login.aspx';</script>");
+            Response.End();
+        }
+        if (Request.QueryString["n"] == "1")
+        {
+            if (Clean.Admincode(Request.Cookies["admincode"].Value, "1848"))
             {
-
-                                string sql = "";
-                                string sql1 = "";
-
-                                if (Request.QueryString["keywords"] == null)
-                                {
-                                    string n = Clean.Encode(Request.QueryString["n"].ToString());
-                                    sql = " and c_ad_type='" + SqlText(n) + "' order by c_ad_id desc";
-                        sql1 = " Where c_ad_type='" + SqlText(n) + "' order by c_ad_id desc";
-                                }
-                                else
-                                {
-                                    string keywords = Server.UrlDecode(Clean.Encode(Request.QueryString["keywords"].ToString()));
-                                    this.keywords.Text = keywords;
-                                    string n = Clean.Encode(Request.QueryString["n"].ToString());
-                        sql = " and c_ad_type='" + SqlText(n) + "' and c_ad_title like '%" + SqlText(keywords) + "%' order by c_ad_id desc";
-                        sql1 = " Where c_ad_type='" + SqlText(n) + "' and c_ad_title like '%" + SqlText(keywords) + "%' order by c_ad_id desc";
-                                }
-
-                                int thisPageNO;
-                                if (System.Web.HttpContext.Current.Request.QueryString["page"] != null)
-                                {
-                                    try
-                                    {
-                                        thisPageNO = Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["page"]);
-                                    }
-                                    catch
-                                    {
-                                        thisPageNO = 1;
-                                    }
-                                }
-                                else
-                                {
-                                    thisPageNO = 1;
-                                }
-                                conn.Adminlist(Repeater1, fenye, "select * from c_ad" + sql1, "admininfo.aspx?n=" + Server.UrlEncode(Clean.Encode(Request.QueryString["n"].ToString())) + (Request.QueryString["keywords"] == null ? "" : "&keywords=" + Server.UrlEncode(Request.QueryString["keywords"])), thisPageNO);
-                Submit2.Attributes.Add("onclick", "return confirm('真的要批量删除吗?');");
-
+                Jscript.Url("right.aspx");
+                Response.End();
             }
+        }
+        else if (Request.QueryString["n"] == "2")
+        {
+            if (Clean.Admincode(Request.Cookies["admincode"].Value, "148"))
+            {
+                Jscript.Url("right.aspx");
+                Response.End();
+            }
+        }
+        else if (Request.QueryString["n"] == "3")
+        {
+            if (Clean.Admincode(Request.Cookies["admincode"].Value, "548"))
+            {
+                Jscript.Url("right.aspx");
+                Response.End();
+            }
+        }
+        else
+        {
+            Jscript.Url("right.aspx");
+            Response.End();
+        }
+        if (!Page.IsPostBack)
+        {
+            string sql1 = "";
+
+            if (Request.QueryString["keywords"] == null)
+            {
+                string n = Clean.Encode(Request.QueryString["n"].ToString());
+                sql1 = " Where c_ad_type='" + SqlText(n) + "' order by c_ad_id desc";
+            }
+            else
+            {
+                string keywords = Server.UrlDecode(Clean.Encode(Request.QueryString["keywords"].ToString()));
+                this.keywords.Text = keywords;
+                string n = Clean.Encode(Request.QueryString["n"].ToString());
+                sql1 = " Where c_ad_type='" + SqlText(n) + "' and c_ad_title like '%" + SqlText(keywords) + "%' order by c_ad_id desc";
+            }
+
+            int thisPageNO;
+            if (System.Web.HttpContext.Current.Request.QueryString["page"] != null)
+            {
+                try
+                {
+                    thisPageNO = Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["page"]);
+                }
+                catch
+                {
+                    thisPageNO = 1;
+                }
+            }
+            else
+            {
+                thisPageNO = 1;
+            }
+            conn.Adminlist(Repeater1, fenye, "select * from c_ad" + sql1, "admininfo.aspx?n=" + Server.UrlEncode(Clean.Encode(Request.QueryString["n"].ToString())) + (Request.QueryString["keywords"] == null ? "" : "&keywords=" + Server.UrlEncode(Request.QueryString["keywords"])), thisPageNO);
+            Submit2.Attributes.Add("onclick", "return confirm('真的要批量删除吗?');");
+
+        }
     }
 
     private static string SqlText(string value)
@@ -192,10 +186,10 @@ public class admin_admininfo : System.Web.UI.Page
         }
         else
         {
-                 URL = "admininfo.aspx?keywords=" + Server.UrlEncode(Clean.Encode(keywords.Text.ToString())) + "&n=" + Clean.Encode(Request.QueryString["n"]);
+            URL = "admininfo.aspx?keywords=" + Server.UrlEncode(Clean.Encode(keywords.Text.ToString())) + "&n=" + Clean.Encode(Request.QueryString["n"]);
         }
 
-        Jscript.Url(@URL);
+        Jscript.Url(URL);
     }
     
     protected global::System.Web.UI.WebControls.TextBox keywords;

@@ -14,7 +14,7 @@ function Choice(msg) { return confirm(msg); }
 <ItemTemplate>
 <tr>
 <td><input type="hidden" id="AdminClassId" runat="server" value='<%# Eval("AdminClassId") %>' /><input type="text" id="ClassName" runat="server" value='<%# Eval("ClassName") %>' /></td>
-<td><input type="text" id="flag" runat="server" value='<%# Eval("flag") %>' /><%# _m %></td>
+<td><input type="text" id="flag" runat="server" value='<%# Eval("flag") %>' /><%# flagtext %></td>
 <td><input type="text" id="Description" runat="server" value='<%# Eval("Description") %>' /></td>
 <td><textarea id="Power" runat="server" value='<%# Eval("Power") %>'></textarea></td>
 <td><input type="text" id="orders" runat="server" value='<%# Eval("orders") %>' /></td>

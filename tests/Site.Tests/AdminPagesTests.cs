@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Site.Tests;
 
-/// <summary>Administration part 2 (JOBS A5-A7, A11-A13); ids and values 60000-69999.</summary>
+/// <summary>Administration pages that edit content; ids and values 60000-69999.</summary>
 [Collection("site")]
 public class AdminPagesTests(SiteFixture site)
 {
@@ -41,7 +41,7 @@ public class AdminPagesTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A5_addclass_lists_classes_and_adds_a_product_class()
+    public async Task Addclass_lists_classes_and_adds_a_product_class()
     {
         site.Sql("insert into class(id,classname,name,type,px) values (60001,'c','螺丝60001',1,1);");
         var admin = await site.Admin();
@@ -57,7 +57,7 @@ public class AdminPagesTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A6_adminclass_pages_the_groups_and_saves_every_row()
+    public async Task Adminclass_pages_the_groups_and_saves_every_row()
     {
         for (var id = 60010; id <= 60018; id++)
             site.Sql($"insert into crm_adminclass values ({id},'组{id}',{id % 2},'说明{id}','权{id}',{id - 70000});");
@@ -78,7 +78,7 @@ public class AdminPagesTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A6_adminclass_deletes_a_group_only_while_no_staff_uses_it()
+    public async Task Adminclass_deletes_a_group_only_while_no_staff_uses_it()
     {
         // first in the list; removed after, so that the paging test finds only its own rows
         site.Sql("insert into crm_adminclass values (60020,'用60020',0,'','',-20000),(60021,'空60021',0,'','',-19999); insert into crm_admin values (60022,60020);");
@@ -98,7 +98,7 @@ public class AdminPagesTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A7_admininfo_lists_ads_by_type_and_finds_by_keyword()
+    public async Task Admininfo_lists_ads_by_type_and_finds_by_keyword()
     {
         site.Sql("insert into c_ad values (60101,'1','甲广告60101','<b>甲内容</b>','2099-01-01 00:00:00','admin'),"
                + "(60102,'2','乙广告60102','乙内容','2001-01-01 00:00:00','admin'),(60103,'3','丙广告60103','丙内容','2099-01-01 00:00:00','admin'),"
@@ -126,7 +126,7 @@ public class AdminPagesTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A7_admininfo_deletes_the_checked_ads_of_the_user_with_their_files()
+    public async Task Admininfo_deletes_the_checked_ads_of_the_user_with_their_files()
     {
         site.Sql("insert into c_ad values (60111,'1','删60111','','2099-01-01 00:00:00','admin'),(60112,'1','他人60112','','2099-01-01 00:00:00','other60112');"
                + "insert into c_ad_img values (60113,60111,'/images/ad60111.gif','admin'),(60114,60112,'/images/ad60112.gif','other60112');");
@@ -147,7 +147,7 @@ public class AdminPagesTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A11_addother_saves_a_page_and_editother_opened_by_its_address_loads_and_saves_it()
+    public async Task Addother_saves_a_page_and_editother_opened_by_its_address_loads_and_saves_it()
     {
         var admin = await site.Admin();
         var page = await admin.GetStringAsync("admin/addother.aspx");
@@ -172,7 +172,7 @@ public class AdminPagesTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A12_addpic_uploads_refuses_saves_the_template_and_deletes()
+    public async Task Addpic_uploads_refuses_saves_the_template_and_deletes()
     {
         var admin = await site.Admin();
         var images = Path.Combine(site.Web, "images");
@@ -215,7 +215,7 @@ public class AdminPagesTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A13_pages_with_hidden_strings_compile_and_fail_at_the_lookup()
+    public async Task Pages_with_hidden_strings_compile_and_fail_at_the_lookup()
     {
         var admin = await site.Admin();
         foreach (var path in new[] { "addadmin.aspx", "adminbbs.aspx", "editinfo.aspx?type=1" })

@@ -11,7 +11,7 @@ public class AdminTests(SiteFixture site)
         Regex.Match(page, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>").Value, "value=\"([^\"]*)\"").Groups[1].Value);
 
     [Fact]
-    public async Task A1_login_checks_captcha_and_password_and_records_the_time()
+    public async Task Login_checks_captcha_and_password_and_records_the_time()
     {
         site.Sql($"insert into [admin](adminid,Adminuser,adminpass,admincode) values (50010,'u50010','{SiteFixture.Md5("pw50010")}','editpass');");
         var form = await site.Client().GetAsync("admin/login.aspx");
@@ -24,7 +24,7 @@ public class AdminTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A2_menu_links_every_admin_page_and_logout_ends_the_login()
+    public async Task Menu_links_every_admin_page_and_logout_ends_the_login()
     {
         var client = await site.Admin();
         var left = await client.GetStringAsync("admin/left.aspx");
@@ -43,7 +43,7 @@ public class AdminTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A3_dashboard_counts_all_and_todays_rows()
+    public async Task Dashboard_counts_all_and_todays_rows()
     {
         site.Sql("""
             insert into info(infoid,infodate) values (50030,datetime('now','localtime')),(50031,datetime('now','localtime','-3 days'));
@@ -63,7 +63,7 @@ public class AdminTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A4_password_change_lets_the_new_password_log_in()
+    public async Task Password_change_lets_the_new_password_log_in()
     {
         site.Sql($"insert into [admin](adminid,Adminuser,adminpass,admincode) values (50040,'u50040','{SiteFixture.Md5("old50040")}','editpass');");
         var client = await site.Admin("u50040", "old50040");
@@ -74,7 +74,7 @@ public class AdminTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A8_admin_list_shows_login_time_edits_titles_and_deletes()
+    public async Task Admin_list_shows_login_time_edits_titles_and_deletes()
     {
         site.Sql("insert into [admin](adminid,Adminuser,title,admindatetime) values (50051,'u50051','t50051','2020-05-06 07:08:09'),(50052,'u50052','t50052',null);");
         var client = await site.Admin();
@@ -95,7 +95,7 @@ public class AdminTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A9_backup_copies_the_database_beside_it_and_sends_the_file()
+    public async Task Backup_copies_the_database_beside_it_and_sends_the_file()
     {
         site.Sql("insert into SKPz_Sort(src,title) values (50090,'备份50090');");
         var client = await site.Admin();
@@ -111,7 +111,7 @@ public class AdminTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task A10_saved_title_and_skin_change_the_public_home_page()
+    public async Task Saved_title_and_skin_change_the_public_home_page()
     {
         site.Sql("insert into Link(Link_Id,Link_Name,Link_Url) values (50060,'链接50060','site.example');");
         var client = await site.Admin();

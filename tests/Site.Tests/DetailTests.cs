@@ -7,7 +7,7 @@ namespace Site.Tests;
 public class DetailTests(SiteFixture site)
 {
     [Fact]
-    public async Task F11_product_detail_counts_the_view_and_links_the_related_product_by_src()
+    public async Task Product_detail_counts_the_view_and_links_the_related_product_by_src()
     {
         site.Sql("insert into SKPz_Product(id,src,ssort,Name,productcode,price,explain,Integral) values " +
                  "(41001,41011,'g41','钳子甲','C-1','10元','甲',0),(41002,41012,'g41','钳子乙','C-2','11元','&lt;b&gt;乙说明&lt;/b&gt;',5);");
@@ -19,7 +19,7 @@ public class DetailTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F12_search_pages_approved_messages_and_counts_the_keyword()
+    public async Task Search_pages_approved_messages_and_counts_the_keyword()
     {
         for (var i = 1; i <= 13; i++)
             site.Sql($"insert into sl_message(id,m_title,m_content,m_url) values ({42000 + i},'锤四二{i}号','c','m/{i}.html');");
@@ -37,7 +37,7 @@ public class DetailTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F13_article_detail_counts_the_view_and_lists_related_articles()
+    public async Task Article_detail_counts_the_view_and_lists_related_articles()
     {
         site.Sql("insert into article(id,ClassID,ClassName,Title,contents,theme,hits) values " +
                  "(43001,43100,'行业四三','文一','x',0,0),(43002,43100,'行业四三','文二','正文二',0,3),(43003,43100,'行业四三','文三','x',1,0);");
@@ -51,7 +51,7 @@ public class DetailTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F14_contact_form_refuses_a_wrong_captcha_and_saves_and_mails_with_the_right_one()
+    public async Task Contact_form_refuses_a_wrong_captcha_and_saves_and_mails_with_the_right_one()
     {
         site.Sql("insert into onlineset(id,serviceName,titlenub,info,email) values " +
                  "(44001,'客服四四','四四','电话一|电话二','svc44001@site.example'),(44002,'客服四五','四五','','x@site.example');");
@@ -78,7 +78,7 @@ public class DetailTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F15_captcha_is_a_gif()
+    public async Task Captcha_is_a_gif()
     {
         var response = await site.Client().GetAsync("them_pic.aspx");
         Assert.Equal("image/gif", response.Content.Headers.ContentType?.MediaType);
@@ -86,7 +86,7 @@ public class DetailTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F16_other_page_shows_the_news_item()
+    public async Task Other_page_shows_the_news_item()
     {
         site.Sql("insert into news(id,title,content) values (46001,'关于四六','&lt;p&gt;四六内容&lt;/p&gt;');");
         var page = await site.Client().GetStringAsync("other.aspx?id=46001");
@@ -101,7 +101,7 @@ public class DetailTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F17_machine_detail_counts_the_view_and_lists_the_same_class()
+    public async Task Machine_detail_counts_the_view_and_lists_the_same_class()
     {
         site.Sql("insert into products(id,classid,classname,title,model,keywords,content,samount) values " +
                  "(47001,47100,'机类四七','机甲','M7','键七','机甲内容',2),(47002,47100,'机类四七','机乙','M8','k','c',0);");
@@ -113,7 +113,7 @@ public class DetailTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F19_vpic_scales_wide_images_keeps_small_ones_and_sends_a_request_without_image_home()
+    public async Task Vpic_scales_wide_images_keeps_small_ones_and_sends_a_request_without_image_home()
     {
         Directory.CreateDirectory(Path.Combine(site.Web, "images"));
         File.WriteAllBytes(Path.Combine(site.Web, "images", "w49001.bmp"), Bmp(720, 10));
@@ -125,7 +125,7 @@ public class DetailTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F20_spic_scales_the_product_picture()
+    public async Task Spic_scales_the_product_picture()
     {
         Directory.CreateDirectory(Path.Combine(site.Web, "config", "upload"));
         File.WriteAllBytes(Path.Combine(site.Web, "config", "upload", "p40201.bmp"), Bmp(30, 20));
@@ -134,7 +134,7 @@ public class DetailTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F21_header_lists_short_arclinks_and_footer_shows_the_unlicensed_notice()
+    public async Task Header_lists_short_arclinks_and_footer_shows_the_unlicensed_notice()
     {
         site.Sql("insert into arclink(id,img) values (48001,'q48'),(48002,'long48002');");
         await Task.Delay(1100); // Skin.head caches arclink for a second

@@ -9,7 +9,7 @@ public class PublicTests(SiteFixture site)
     private Task<string> Get(string path) => site.Client().GetStringAsync(path);
 
     [Fact]
-    public async Task F1_home_page_shows_the_configured_title_and_the_skin_home()
+    public async Task Home_page_shows_the_configured_title_and_the_skin_home()
     {
         var title = Regex.Match(File.ReadAllText(Path.Combine(site.Web, "web.config")), "key=\"defaulttitle\" value=\"([^\"]*)\"").Groups[1].Value;
         foreach (var page in new[] { await Get("default.aspx"), await SiteFixture.PostBack(site.Client(), "default.aspx", await Get("default.aspx"), new()) })
@@ -20,7 +20,7 @@ public class PublicTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F2_default_home_lists_information_cases_news_guestbook_and_links()
+    public async Task Default_home_lists_information_cases_news_guestbook_and_links()
     {
         site.Sql("""
             insert into Zalrenia_information(Zalrenia_id,Zalrenia_classid,Zalrenia_name,Zalrenia_specl) values (10001,1,'F2<b>资讯',900000),(10002,3,'F2案例',900000),(10003,2,'F2不显示',900000);
@@ -39,7 +39,7 @@ public class PublicTests(SiteFixture site)
     }
 
     [Fact]
-    public Task F3_black_home_lists_newest_and_most_viewed_products_news_board_and_links() => site.InSkin("black", async () =>
+    public Task Black_home_lists_newest_and_most_viewed_products_news_board_and_links() => site.InSkin("black", async () =>
     {
         site.Sql("""
             insert into product(Info_Id,Info_Title,Info_Time) values (10011,'F3新品','2999-01-01');
@@ -60,7 +60,7 @@ public class PublicTests(SiteFixture site)
     });
 
     [Fact]
-    public Task F4_jbf_home_lists_about_product_information_solutions_and_links() => site.InSkin("jbf", async () =>
+    public Task Jbf_home_lists_about_product_information_solutions_and_links() => site.InSkin("jbf", async () =>
     {
         site.Sql("""
             insert into channel_about(id,chinaname,recommend,sortrank) values (10021,'F4关于',1,-900000),(10022,'F4不推荐',0,-900000);
@@ -80,7 +80,7 @@ public class PublicTests(SiteFixture site)
     });
 
     [Fact]
-    public async Task F5_default_menus_write_tree_calls_that_the_skin_script_draws()
+    public async Task Default_menus_write_tree_calls_that_the_skin_script_draws()
     {
         site.Sql("""
             insert into web_class(classid,cname,url,real_url,xtype) values (10031,'F5专题','f5.html','f5r.html','@');
@@ -98,7 +98,7 @@ public class PublicTests(SiteFixture site)
     }
 
     [Fact]
-    public Task F6_black_menus_link_readme_entries_old_news_and_production() => site.InSkin("black", async () =>
+    public Task Black_menus_link_readme_entries_old_news_and_production() => site.InSkin("black", async () =>
     {
         site.Sql("""
             insert into ReadMe(Class_Name,class,ClassZ_Name,ClassZ_Url) values ('guestbook','f6c','F6留言管理','f6list'),('Lv2','f6s','F6子项','f6s');
@@ -117,7 +117,7 @@ public class PublicTests(SiteFixture site)
     });
 
     [Fact]
-    public Task F7_jbf_menus_link_channel_sortings() => site.InSkin("jbf", async () =>
+    public Task Jbf_menus_link_channel_sortings() => site.InSkin("jbf", async () =>
     {
         site.Sql("""
             insert into channel_sorting(id,channel,chinaname) values (10051,'other','F7其他'),(10052,'3','F7品牌');
@@ -146,7 +146,7 @@ public class PublicTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F8_info_lists_show_the_heading_and_page_by_twelve_in_each_skin()
+    public async Task Info_lists_show_the_heading_and_page_by_twelve_in_each_skin()
     {
         const string sort = "insert into SKPz_Sort(src,title) values (10061,'列表');";
         await Paged("web_listinfo.aspx", sort + "insert into web_class(classid,cname,bclassname) values (1,'x','news');",
@@ -158,7 +158,7 @@ public class PublicTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F9_product_lists_show_the_heading_and_page_by_twelve_in_each_skin()
+    public async Task Product_lists_show_the_heading_and_page_by_twelve_in_each_skin()
     {
         const string sort = "insert into SKPz_Sort(src,title) values (10071,'列表');";
         await Paged("web_listproduct.aspx", sort, "?id=10071&classid=show",
@@ -170,7 +170,7 @@ public class PublicTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F10_machine_lists_show_the_heading_and_page_by_twelve_in_each_skin()
+    public async Task Machine_lists_show_the_heading_and_page_by_twelve_in_each_skin()
     {
         const string sort = "insert into sl_class(id,c_name) values (10081,'列表');";
         await Paged("web_listmachine.aspx", sort, "?typeid=10081&id=10081&classid=down",
@@ -192,7 +192,7 @@ public class PublicTests(SiteFixture site)
     }
 
     [Fact]
-    public async Task F18_sitemap_lists_classes_and_products()
+    public async Task Sitemap_lists_classes_and_products()
     {
         site.Sql("insert into class(id,classname) values (18001,'扳手类'); insert into products(id,classid,title) values (18002,18001,'扳手');");
         var xml = await Get("sitemap.aspx");

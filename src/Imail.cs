@@ -25,10 +25,7 @@ public class Imail
         message.Subject = _emailtitle;
         message.Body = _emailinfo;
 
-        message.BodyEncoding = System.Text.Encoding.GetEncoding("UTF-8");
         message.IsBodyHtml = true;
-        // The body ends up in the system default encoding, because this later assignment replaces
-        // the one above.
         message.BodyEncoding = myEncoding;
         message.SubjectEncoding = myEncoding;
         message.HeadersEncoding = myEncoding;

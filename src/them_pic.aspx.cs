@@ -52,10 +52,6 @@ public partial class them_pic : System.Web.UI.Page
 
             Point DrawPoint = new System.Drawing.Point(1, 15);
 
-            // 指定笔的颜色属性
-
-            Pen DrawPen = new Pen(Color.White, 3);
-
          
                 // 指定字体的颜色属性
 

@@ -48,9 +48,6 @@ public partial class web_search : System.Web.UI.Page
             OleDbCommand cmd1 = new OleDbCommand("select count(*) from sl_searchkey where s_keyword=?", conn.conn);
             cmd1.Parameters.AddWithValue("@s_keyword", keywords);
             int total = Convert.ToInt32(cmd1.ExecuteScalar());
-            OleDbCommand cmd2 = new OleDbCommand("select total(s_paixu) from sl_searchkey where s_keyword=?", conn.conn);
-            cmd2.Parameters.AddWithValue("@s_keyword", keywords);
-            int s_paixus = Convert.ToInt32(cmd2.ExecuteScalar());
             // A new keyword row is inserted when none exists; otherwise the existing row's s_paixu
             // is incremented and s_time refreshed.
             if (total == 0)

@@ -11,16 +11,16 @@ public class Welcome
     }
 
     //查询语句开头，后接表名
-    public static string mos = "select * from ";
+    public static string selectfrom = "select * from ";
 
     //往期新闻标题
-    public static string new1 = "往期新闻";
+    public static string oldnews = "往期新闻";
 
     //产品标题
-    public static string new2 = "最新产品";
+    public static string newproducts = "最新产品";
 
     //分页链接地址：当前页面及其参数，页码由分页另加
-    public static string skin
+    public static string pagerurl
     {
         get
         {

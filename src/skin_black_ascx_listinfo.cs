@@ -20,7 +20,7 @@ public partial class skin_black_ascx_listinfo : System.Web.UI.UserControl
             {
                 page_index="1";
             }
-            conn.List(Repeater1, fenye,Welcome.mos+"news where table_name='"+ ptid +"' order by px desc,date desc", Welcome.skin, ptid,Convert.ToInt32(page_index));
+            conn.List(Repeater1, fenye,Welcome.selectfrom+"news where table_name='"+ ptid +"' order by px desc,date desc", Welcome.pagerurl, ptid,Convert.ToInt32(page_index));
         }
 
     }

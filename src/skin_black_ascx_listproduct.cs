@@ -20,7 +20,7 @@ public partial class skin_black_ascx_listproduct : System.Web.UI.UserControl
             {
                 page_index="1";
             }
-            conn.List(Repeater1, fenye,Welcome.mos+"production where table_name='" +ptid+ "' order by px desc,date desc",Welcome.skin,ptid,Convert.ToInt32(page_index));
+            conn.List(Repeater1, fenye,Welcome.selectfrom+"production where table_name='" +ptid+ "' order by px desc,date desc",Welcome.pagerurl,ptid,Convert.ToInt32(page_index));
         }
     }
     protected void Repeater1_ItemCreated(object sender, System.Web.UI.WebControls.RepeaterItemEventArgs e)

@@ -33,7 +33,7 @@ public partial class skin_default_ascx_listinfo : System.Web.UI.UserControl
             PageNo = 1;
         }
         // classid is concatenated into the SQL as an int, so only digits reach the query text.
-        Conn.List(Repeater1, fenye, @"select * from [Zalrenia_information] where Zalrenia_classid=" + classid + @" order by Zalrenia_id desc", Welcome.skin, classid, PageNo);
+        Conn.List(Repeater1, fenye, @"select * from [Zalrenia_information] where Zalrenia_classid=" + classid + @" order by Zalrenia_id desc", Welcome.pagerurl, classid, PageNo);
         }
     }
 

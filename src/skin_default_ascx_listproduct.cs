@@ -31,7 +31,7 @@ public partial class skin_default_ascx_listproduct : System.Web.UI.UserControl
             PageNo = 1;
         }
         // classid is an int when concatenated, so only its digits enter the SQL text.
-        Conn.List(Repeater1, fenye, @"select * from [Zalrenia_product] where Zalrenia_classid=" + classid + @" order by Zalrenia_id desc", Welcome.skin, classid, PageNo);
+        Conn.List(Repeater1, fenye, @"select * from [Zalrenia_product] where Zalrenia_classid=" + classid + @" order by Zalrenia_id desc", Welcome.pagerurl, classid, PageNo);
         }
     }
 

@@ -33,7 +33,7 @@ public partial class skin_jbf_ascx_listinfo : System.Web.UI.UserControl
 			{
 				page = 1;
 			}
-			conn.List(Repeater1, fenye, "select * from B_info where nodeid=" + nodeid + " and delstate=1 order by id desc", Welcome.skin, nodeid, page);
+			conn.List(Repeater1, fenye, "select * from B_info where nodeid=" + nodeid + " and delstate=1 order by id desc", Welcome.pagerurl, nodeid, page);
 		}
 	}
 	protected void Repeater1_ItemCreated(Object sender, RepeaterItemEventArgs e)
